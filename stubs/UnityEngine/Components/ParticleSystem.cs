@@ -1,0 +1,18 @@
+// Stand-in for Unity's engine: ParticleSystem. No particles are simulated or emitted; it keeps its start
+// values and whether it plays.
+using System;
+
+namespace UnityEngine
+{
+	public sealed class ParticleSystem : Component
+	{
+		public Color startColor { get; set; } = Color.white;
+		public float startSize { get; set; } = 1f;
+		public float startLifetime { get; set; } = 5f;
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Emit(int count) { }
+	}
+}
