@@ -1,3 +1,4 @@
+global using ExtensionMethods;
 using System.Linq;
 using UnityEngine;
 using System.Collections;
@@ -7,6 +8,8 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+
+namespace ExtensionMethods;
 
 ///<summary>
 /// Extension Method class will consol transforms
@@ -196,7 +199,7 @@ public static class Extensions
   ///<summary>
   /// Gets the distance between two Vector3s discounting the y
   /// </summary>
-	public static float ReturnXZLengthFromVectors( Vector3 v1 , Vector3 v2){
+	public static float ReturnXZLengthFromVectors( this Vector3 v1 , Vector3 v2){
 		// set the v1.y = 0 and v2.y = 0
 		v1.y = 0;
 		// Example: (0,5,0) and (3,0,4) give 5.
@@ -276,7 +279,7 @@ public static class Extensions
   ///<summary>
   /// This should be used when trying to move a character instead of the transform
   /// </summary>
-	public static IEnumerator MoveCharacterOverTime( CharacterController charController , Vector3 startPos , Vector3 endPos , float dur ){
+	public static IEnumerator MoveCharacterOverTime( this CharacterController charController , Vector3 startPos , Vector3 endPos , float dur ){
     
     float rate = 1.0f / dur;
     float index = 0.0f;
@@ -305,7 +308,7 @@ public static class Extensions
   ///<summary>
   /// Moves the transform from its local position to the endPos over duration
   /// </summary>
-  public static IEnumerator MoveTransformToLocWithDur( Transform tran , Vector3 endPos , float dur ){
+  public static IEnumerator MoveTransformToLocWithDur( this Transform tran , Vector3 endPos , float dur ){
 
     float rate = 1.0f / dur;
     float index = 0.0f;
@@ -363,7 +366,7 @@ public static class Extensions
   /// Turns an integer into a decimal place styled string
   /// EG. 7957202 becomes "7,957,202"
   /// </summary>
-	public static string GetDecimalStyleStringFromInt( int i ){
+	public static string GetDecimalStyleStringFromInt( this int i ){
 		// n0 uses the current culture's group separator, so the comma appears only in cultures
 		// that use one.
 		string val = string.Format("{0:n0}", i);
@@ -374,7 +377,7 @@ public static class Extensions
   /// Turns a float into a decimal place styled string with one decimal,
   /// or none when the fraction is below 0.1
   /// </summary>
-  public static string GetDecimalStyleStringFromFloat( float floatNum ){
+  public static string GetDecimalStyleStringFromFloat( this float floatNum ){
     
     string val = string.Format("{0:n1}", floatNum );
     
@@ -389,7 +392,7 @@ public static class Extensions
   ///<summary>
   /// Converts an integer of seconds to a string foramtted as d:hh:mm:ss
   /// </summary>
-	public static string GetTimeStringFormattedFromSeconds( int totalSeconds ){
+	public static string GetTimeStringFormattedFromSeconds( this int totalSeconds ){
 
     // minToSeconds holds 3600 (one hour) and hourToSeconds holds 86400 (one day). These are the
     // thresholds below.
@@ -472,7 +475,7 @@ public static class Extensions
   /// If chanceValue 90 , then will return true 90% of the time 
   /// </summary>
   public static bool GetSuccessResultFromChanceOutOf100( 
-  float chanceValue ){
+  this float chanceValue ){
     float rand = GetRandomFloatBetween( 0 , 100 );
     // A chanceValue of 0 never succeeds and one above 100 always does.
     return rand < chanceValue;

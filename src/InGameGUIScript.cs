@@ -97,7 +97,7 @@ public class InGameGUIScript : MonoBehaviour {
 
 			// The pause button stays hidden on normal-difficulty stages 1–3 until the
 			// equipment-and-skills tutorial is completed.
-			if (!Global.HasCompletedTutorial("EquipmentAndSkillsTutorial") && gameScene.gameStageInfo != null && gameScene.gameStageInfo.stageNumber <= 3 && gameScene.gameStageInfo.stageDifficultyMode == GameStageDifficultyMode.kGameStageDifficultyModeNormal) {
+			if (!Global.HasCompletedTutorial("EquipmentAndSkillsTutorial") && gameScene.gameStageInfo != null && gameScene.gameStageInfo.stageNumber <= 3 && gameScene.gameStageInfo.stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeNormal) {
 				Transform pauseBtn = Extensions.SearchForChildInHeirarchy(this.transform, "PauseBtn");
 				pauseBtn.gameObject.SetActive(false);
 			}
@@ -188,7 +188,7 @@ public class InGameGUIScript : MonoBehaviour {
 		if (!Global.HasCompletedTutorial(TutorialMaster.tutorial.tmObject.myTutorials[id].tutorialName) && id == 0
 		    && player.characterInfoSave.playerLevel == 1 
 		    && gameScene.gameStageInfo.stageNumber == 1 
-		    && gameScene.gameStageInfo.stageDifficultyMode == GameStageDifficultyMode.kGameStageDifficultyModeNormal) {
+		    && gameScene.gameStageInfo.stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeNormal) {
 			return true;
 		}
 		return false;

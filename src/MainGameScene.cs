@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum GamePlayState { kGamePlayStateActive, kGamePlayStateInactive, kGamePlayStatePaused };
+public enum GamePlayState { kGamePlayStateActive, kGamePlayStateInactive, kGamePlayStatePaused, kGamePlayStateCompleted };
 
 public class MainGameScene : MonoBehaviour
 {

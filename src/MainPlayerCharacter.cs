@@ -568,17 +568,17 @@ public class MainPlayerCharacter : GamePlayer
         if (actualKBType == GamePlayerKnockBackType.kKnockBackTypeDefault)
         {
             trigger = "TriggerDefaultKnockback";
-            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGender.Male) ? "Male" : "Female") + "_Default";
+            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGenderType.kPlayerGenderMale) ? "Male" : "Female") + "_Default";
         }
         if (actualKBType == GamePlayerKnockBackType.kKnockBackTypeStrong)
         {
             trigger = "TriggerStrongKnockback";
-            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGender.Male) ? "Male" : "Female") + "_Strong";
+            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGenderType.kPlayerGenderMale) ? "Male" : "Female") + "_Strong";
         }
         if (actualKBType == GamePlayerKnockBackType.kKnockBackTypeFall)
         {
             trigger = "TriggerFallKnockback";
-            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGender.Male) ? "Male" : "Female") + "_Fall";
+            sfxStr = "Knockback_" + ((characterInfoSave.playerGender == PlayerGenderType.kPlayerGenderMale) ? "Male" : "Female") + "_Fall";
         }
 
         cancelAttackCombo();

@@ -1208,7 +1208,7 @@ public class Monster : GamePlayer
 
         // The timers only advance while the scene accepts input, so pauses and cutscenes freeze
         // cooldowns.
-        if (gameScene.gamePlayState == GameScenePlayState.kGameScenePlayStateAcceptingInput)
+        if (gameScene.gamePlayState == GamePlayState.kGamePlayStateActive)
         {
             if (activatingAttackingDelay > 0f) {
                 activatingAttackingDelay -= Time.deltaTime;

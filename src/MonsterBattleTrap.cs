@@ -121,7 +121,7 @@ public class MonsterBattleTrap : Monster {
 			return;
 		}
 		int stageLevel = gameStageScene.gameStageInfo.stageNumber;
-		setMonsterLevelAndVersion(stageLevel);
+		setMonsterLevelAndVersion(stageLevel, monsterVersion);
 
 		// Proximity traps stay asleep until Update sees a hero within proximityAwakenRange.
 		if(sleepUntilProximityAwaken == false) {
@@ -486,7 +486,7 @@ public class MonsterBattleTrap : Monster {
 		//Default get closet enemy player
 		GamePlayer enemyToTarget = null;
 
-		float charRotYRadians = DegreeToRadian * transform.rotation.eulerAngles.y;
+		float charRotYRadians = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 		float frontDistanceTo = 1f;
 		// Distance is measured from a point 1 unit in front of the trap, so among equally close
 		// heroes the one ahead of it wins.

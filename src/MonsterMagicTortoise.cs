@@ -178,7 +178,7 @@ public class MonsterMagicTortoise : Monster
 	void activateMagicShot() {
 
 		// Skips the shot if the monster left the normal state during the 0.6 s delay.
-		if (this.attackingState != MonsterMainState.kMonsterIsNormal) {
+		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}
 
@@ -226,7 +226,7 @@ public class MonsterMagicTortoise : Monster
 	public void activateLightningStrikes ()
 	{
 
-		if (this.attackingState != MonsterMainState.kMonsterIsNormal) {
+		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}
 

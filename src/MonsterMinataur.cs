@@ -117,7 +117,7 @@ public class MonsterMinataur : Monster
 	void activateGroundSmash() {
 
 		// Skips the effect if the monster left the normal state during the delay.
-		if (this.attackingState != MonsterMainState.kMonsterIsNormal) {
+		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}
 			
@@ -147,7 +147,7 @@ public class MonsterMinataur : Monster
 
 	void activateWaveAttack() {
 
-		if (this.attackingState != MonsterMainState.kMonsterIsNormal) {
+		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}
 

@@ -254,7 +254,7 @@ public class MonsterMinotaurBoss : MonsterBoss {
     {
 
         // Check for staggered state to cancel out of attack.
-        if (this.attackingState != MonsterAttackingState.MonsterAttackingStateAttacking) { return; }
+        if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) { return; }
 
         // Check to see if the player is in range
         if (!this.isTargetPlayerAttackable()) { return; }
@@ -284,7 +284,7 @@ public class MonsterMinotaurBoss : MonsterBoss {
     {
 
         // Check for staggered state to cancel out of attack.
-        if (this.attackingState != MonsterAttackingState.MonsterAttackingStateAttacking) { return; }
+        if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) { return; }
 
         // Check to see if the player is in range
         if (!this.isTargetPlayerAttackable()) { return; }

@@ -1,0 +1,7 @@
+public enum AnimationType
+{
+	kAnimationTypeAttack,
+	kAnimationTypeKnockback,
+	kAnimationTypeDeath,
+	kAnimationTypeReturnToIdle,
+}

@@ -1,0 +1,10 @@
+public enum CharacterInformationProperty
+{
+	kCharacterInformationPropertyCoinBalance,
+	kCharacterInformationPropertyCrystalBalance,
+	kCharacterInformationPropertyStonesBalance,
+	kCharacterInformationPropertyStonesBalanceLimit,
+	kCharacterInformationPropertyBattleEnergy,
+	kCharacterInformationPropertyBattleEnergyLimit,
+	kCharacterInformationPropertyInventoryCapacity,
+}

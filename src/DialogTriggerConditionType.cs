@@ -1,0 +1,10 @@
+public enum DialogTriggerConditionType
+{
+	kTriggerRequiresNothing,
+	kTriggerRequresPlayerLevel,
+	kTriggerRequiresStageCleared,
+	kTriggerRequiresBattleWave,
+	kTriggerRequiresBossSpawn,
+	kTriggerRequiresBossKill,
+	kTriggerRequiresPet,
+}

@@ -1,0 +1,11 @@
+public enum GameItemHUDButtonAction
+{
+	kGameItemHUDButtonActionClose,
+	kGameItemHUDButtonActionEquip,
+	kGameItemHUDButtonActionUnequip,
+	kGameItemHUDButtonActionUpgrade,
+	kGameItemHUDButtonActionEnchantmentGemSlotPressed,
+	kGameItemHUDButtonActionSellItem,
+	kGameItemHUDButtonActionUseItem,
+	kGameItemHUDButtonActionMergeItem,
+}

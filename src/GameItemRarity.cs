@@ -1,0 +1,8 @@
+public enum GameItemRarity
+{
+	kGameItemRarityGreen,
+	kGameItemRarityBlue,
+	kGameItemRarityPurple,
+	kGameItemRarityOrange,
+	kGameItemRarityGem,
+}

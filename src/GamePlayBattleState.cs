@@ -1,0 +1,6 @@
+public enum GamePlayBattleState
+{
+	kGamePlayBattleStateNone,
+	kGamePlayBattleStateStandard,
+	kGamePlayBattleStateBoss,
+}

@@ -1,0 +1,9 @@
+public enum GamePlayMusicType
+{
+	kGamePlayMusicNone,
+	kGamePlayBattleMusicTheme,
+	kGamePlayBattleMusicBattle,
+	kGamePlayBattleMusicBoss,
+	kGamePlayGameOverWin,
+	kGamePlayGameOverLose,
+}

@@ -1,0 +1,9 @@
+public enum GameSceneWorldTextType
+{
+	kGameSceneWorldTextTypeDefault,
+	kGameSceneWorldTextTypeDamageToEnemy,
+	kGameSceneWorldTextTypeCriticalDamageToEnemy,
+	kGameSceneWorldTextTypeDamageToPlayer,
+	kGameSceneWorldTextTypeCollectedCoins,
+	kGameSceneWorldTextTypeBossRageMode,
+}

@@ -1,0 +1,8 @@
+public enum GreaterLessThanOperator
+{
+	kEqualTo,
+	kGreaterThan,
+	kGreaterThanOrEqualTo,
+	kLessThan,
+	kLessThanOrEqualTo,
+}

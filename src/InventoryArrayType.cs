@@ -1,0 +1,12 @@
+/// <summary>Bit mask of the stores CharacterInformation searches: bag, materials, equipped slots, or all of them.</summary>
+public enum InventoryArrayType
+{
+	kInventoryArrayInventoryBagItems = 1,
+	kInventoryArrayMaterialItems = 2,
+	kInventoryArrayEquippedItems = 4,
+	kInventoryArrayAllArrays = 8,
+	kInventoryArrayInventoryItems = kInventoryArrayInventoryBagItems,
+	kInventoryArrayCurrentInventory = kInventoryArrayInventoryBagItems | kInventoryArrayEquippedItems,
+	kInventoryArrayEquipmentSlots = kInventoryArrayCurrentInventory,
+	kInventoryArrayAllItems = kInventoryArrayAllArrays,
+}

@@ -1,0 +1,5 @@
+public enum InventorySlotState
+{
+	kInventorySlotStateEmpty,
+	kInventorySlotStateFull,
+}

@@ -1,0 +1,13 @@
+public enum MathFunctionType
+{
+	kMathFunctionLerp,
+	kMathFunctionBerp,
+	kMathFunctionHermite,
+	kMathFunctionSinerp,
+	kMathFunctionSinusoidalIn,
+	kMathFunctionSinusoidalInOut,
+	kMathFunctionSinusoidalOut,
+	kMathFunctionCoserp,
+	kMathFunctionBounce,
+	kMathFunctionSmoothstep,
+}

@@ -1,0 +1,6 @@
+public enum MonsterStrength
+{
+	kMonsterStrengthNormal,
+	kMonsterStrengthStrong,
+	kMonsterStrengthElite,
+}

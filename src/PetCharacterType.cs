@@ -1,0 +1,8 @@
+public enum PetCharacterType
+{
+	kPetCharacterWolf,
+	kPetCharacterTurtleMan,
+	kPetCharacterHydra,
+	kPetCharacterDarkKnight,
+	kPetCharacterLavaLeaper,
+}

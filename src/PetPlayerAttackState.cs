@@ -1,0 +1,6 @@
+public enum PetPlayerAttackState
+{
+	kPetPlayerAttackStateNotAttacking,
+	kPetPlayerAttackStateIsAttacking,
+	kPetPlayerAttackStateCoolingDown,
+}

@@ -1,0 +1,5 @@
+public enum PlayerGenderType
+{
+	kPlayerGenderMale,
+	kPlayerGenderFemale,
+}

@@ -1,0 +1,14 @@
+public enum PlayerSkillSpecialEffectType
+{
+	kPlayerSkillSpecialEffectMaximumHealthBonus,
+	kPlayerSkillSpecialEffectMaximumManaBonus,
+	kPlayerSkillSpecialEffectDamagePercentBonus,
+	kPlayerSkillSpecialEffectAgilityPercentBonus,
+	kPlayerSkillSpecialEffectHealthRecoveryPerHit,
+	kPlayerSkillSpecialEffectManaRecoveryPerHit,
+	kPlayerSkillSpecialEffectChanceToStunOnHit,
+	kPlayerSkillSpecialEffectChanceToReviveAfterDeath,
+	kPlayerSkillSpecialEffectChanceBlockAndReturnAllDamageSuffered,
+	kPlayerSkillSpecialEffectCoinBonus,
+	kPlayerSkillSpecialEffectXPBonus,
+}

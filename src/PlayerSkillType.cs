@@ -1,0 +1,6 @@
+public enum PlayerSkillType
+{
+	kPlayerSkillTypeActiveSkill,
+	kPlayerSkillTypePassiveSkill,
+	kPlayerSkillTypeSpecialSkill,
+}

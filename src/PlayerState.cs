@@ -1,0 +1,11 @@
+public enum PlayerState
+{
+	kPlayerStateIdle,
+	kPlayerStateRunning,
+	kPlayerStateAttacking,
+	kPlayerStateWaitingAtkComboContinuation,
+	kPlayerStateReturningToIdlePoseAfterAnim,
+	kPlayerStateUsingSkill,
+	kPlayerStateKnockBackFromAttack,
+	kPlayerStateDead,
+}

@@ -1,0 +1,6 @@
+public enum StoryDialogAction
+{
+	kDialogActionNone,
+	kDialogActionFadeInAvatar,
+	kDialogActionFadeOutAvatar,
+}
