@@ -78,7 +78,7 @@ public class GameLoginGUI : BaseMenuGUI {
 		characterGUI.gameObject.SetActive(false);
 		characterHolderObj.SetActive(true);
 		characterGUI.gameObject.SetActive(true);
-		characterGUI.refreshDisplayedPlayer();
+		StartCoroutine(Extensions.DelayWithDurationAndCallback(0.1f, () => { characterGUI.refreshDisplayedPlayer(); }));
 
 		if (!GameAccountManager.DoesAccountExistOnDevice()) {
 			tryFetchAccountFromServer();

@@ -39,6 +39,7 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 	/// </summary>
 	protected override void Awake ()
 	{
+		base.Awake ();
 		Global.refreshGlobalVariables ();
 
 		Debug.Log("Active gc is " + Global.activeGamePlayerClassType);

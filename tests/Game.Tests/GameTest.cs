@@ -22,6 +22,9 @@ public abstract class GameTest : IDisposable
 		StandInPlayer.Reset();
 		GameAccountManager.InitStaticVariables();
 		Global.refreshGlobalVariables();
+		Global.playInTestMode = false;
+		Global.textSizeModify = 0;
+		StorylineDialogManager.ForceDialogOnForTesting = false;
 	}
 
 	public virtual void Dispose()
