@@ -65,6 +65,7 @@ public class SkillUpgradePopupGUI : MonoBehaviour
 	public void showSkillUpgradePopupForSkillID(string skillID)
 	{
 		gameObject.SetActive (true);
+		selectedSkillID = skillID;
 		var info = ActiveCharacter.getActiveCharacterInformation ();
 		var skillInfo = info.getPlayerSkillInformationByID(skillID);
 		updateSkillInfoFor (skillInfo);
