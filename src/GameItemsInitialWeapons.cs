@@ -555,6 +555,18 @@ public class GameItemsInitialWeapons : GameItemsDatabase {
 		allCreatedGameItems.Add( newFusionMageItemChaosStaff );
 		allCreatedGameItems.Add( newFusionMageItemChampionStaff );
 		allCreatedGameItems.Add( newFusionMageItemInfernalStaff );
+
+		// The blade the first chapter's Expert chest 4 gives (WorldMapChestRewards); added last so the
+		// positions of the items above stay as they were.
+		GameItem newBladeMasterItemDemonBlade = new GameItem( "Demon Blade", "SwordsmanWeaponsAtlas_13");
+		newBladeMasterItemDemonBlade.equipment3DModelFileName = "Swordsman_Weapon_14";
+		newBladeMasterItemDemonBlade.setItemEquipmentPropertiesWithEquipmentType( weaponEquipmentType, 4 , 15);
+		newBladeMasterItemDemonBlade.addItemFusionAttributeWithAttributeType( PlayerAttributeType.kPlayerAttributeTypeDamage, 155f );
+		newBladeMasterItemDemonBlade.addItemFusionAttributeWithAttributeType( PlayerAttributeType.kPlayerAttributeTypeHP, 310f );
+		newBladeMasterItemDemonBlade.addItemFusionAttributeWithAttributeType( PlayerAttributeType.kPlayerAttributeTypeCriticalChance, 1f );
+		newBladeMasterItemDemonBlade.addItemSetBonusWithSetRarityColor( newBladeMasterItemDemonBlade.getItemRarityFromStarRating(), 5, PlayerAttributeType.kPlayerAttributeTypeDamage, 150f );
+		newBladeMasterItemDemonBlade.uniqueToPlayerClassType = GamePlayerClassType.kPlayerClassBladeMaster;
+		allCreatedGameItems.Add( newBladeMasterItemDemonBlade );
 	}
 
 }
