@@ -17,6 +17,8 @@ public class AttackableObject : GamePlayer {
 		
 		health = maxHealth;
 		
+		// Placed in the scene, never spawned: ready once awake (the mini map marks ready objects).
+		gamePlayerIsReady = true;
 	}
 
 	public virtual void objectWasAttacked() {

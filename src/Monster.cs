@@ -493,7 +493,7 @@ public class Monster : GamePlayer
 
         // A type with no matching branch leaves triggerName empty.
         string triggerName = string.Empty;
-        if (updatedKnockBackType == GamePlayerKnockBackType.kKnockBackTypeNone) {
+        if (updatedKnockBackType == GamePlayerKnockBackType.kKnockBackTypeDefault) {
             triggerName = "TriggerDefaultKnockback";
         } 
         

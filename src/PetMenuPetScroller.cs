@@ -57,7 +57,7 @@ public class PetMenuPetScroller : MonoBehaviour {
             // name is replaced.
             PetCharacterProfile ownedPetProfile = PetCharacterManager.Instance.getSavedPetProfileForPetID(petUniqueID);
 
-            foreach (PetCharacterProfile currentPetProfilesList in allPets) {
+            foreach (PetCharacterProfile currentPetProfilesList in allPets.ToArray()) {
                 if (ownedPetProfile.petName.Equals(currentPetProfilesList.petName)) {
                     allPets[allPets.IndexOf(currentPetProfilesList)] = ownedPetProfile;
                 }

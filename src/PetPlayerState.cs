@@ -1,4 +1,5 @@
-/// <summary>MainGameScene names the inactive and following states kPetStateInactive and kPetStateChaseEnemies.</summary>
+/// <summary>MainGameScene names the inactive and following states kPetStateInactive and kPetStateChaseEnemies. Following
+/// (play resumed) is the idle state that PetGamePlayer runs and attacks from.</summary>
 public enum PetPlayerState
 {
 	kPetPlayerStateInactive,
@@ -7,11 +8,11 @@ public enum PetPlayerState
 	kPetPlayerStateSpawning,
 	kPetPlayerStateIdle,
 	kPetPlayerStateRunning,
-	kPetPlayerStateFollowing,
 	kPetPlayerStateIsAttacking,
 	kPetPlayerStateUsingSkill,
 	kPetPlayerStateKnockBackFromAttack,
 	kPetPlayerStateDead,
+	kPetPlayerStateFollowing = kPetPlayerStateIdle,
 	kPetStateInactive = kPetPlayerStateInactive,
 	kPetStateChaseEnemies = kPetPlayerStateFollowing,
 }

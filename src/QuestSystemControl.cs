@@ -67,6 +67,8 @@ public class QuestSystemControl : MonoBehaviour, IMessageHandler
 		// them by that same index, so that array must not be reordered after Start.
 		foreach (GameObject guiToAlign in objectsToHide) { originalObjPositions.Add(guiToAlign.transform.position); }
 		questHudOrigPos = questHUDObj.transform.position;
+		// Made during its first scene's sceneLoaded, it missed that call: set that scene up too.
+		StartCoroutine(setupQuestSystemForScene(SceneManager.GetActiveScene()));
 
 	}
 

@@ -195,9 +195,9 @@ public class StorylineDialogPiece:MonoBehaviour
     //---------------------------------------------------
     public void playPrevDialog()
     {
-        // After playNextDialog the index is one past the shown line, so one decrement lands on
-        // that same line. An index below zero matches nothing and closes the panel.
-        conversationIndex--;
+        // The index is one past the shown line, so the line before it is two back. An index below
+        // zero matches nothing and closes the panel.
+        conversationIndex -= 2;
 
         int dialogIndex = 0;
 
@@ -215,6 +215,7 @@ public class StorylineDialogPiece:MonoBehaviour
 
         // The tap hint shows only while the first line is current.
         tapTxt.SetActive(conversationIndex == 0);
+        conversationIndex++;
 
         if (didPlayConvo == false)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,14 @@ public abstract class GameTest : IDisposable
 		Global.playInTestMode = false;
 		Global.textSizeModify = 0;
 		StorylineDialogManager.ForceDialogOnForTesting = false;
+		StorylineDialogManager.StoryDialogIsActive = false;
+		// The pet catalogue is a static singleton that synthesis and the pet scroller write into.
+		PetCharacterManager.Instance.allGamePetProfilesArray = new PetCharacterManager().allGamePetProfilesArray;
+		// The event manager keeps the listeners of objects the reset destroyed without OnDisable.
+		foreach (FieldInfo f in typeof(GamePlayerEventManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+		{
+			f.SetValue(GamePlayerEventManager.Instance, null);
+		}
 	}
 
 	public virtual void Dispose()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: AudioSource and AudioClip. No sound is made; Play records that it plays.
+// Stand-in for Unity's engine: AudioSource and AudioClip. No sound is made; Play and PlayOneShot record that it plays.
 using System;
 
 namespace UnityEngine
@@ -14,6 +14,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip) { isPlaying = true; }
 	}
 }

@@ -111,6 +111,7 @@ namespace UnityEngine
 		}
 
 		// Active scene objects only (GameObjects and components on GameObjects active in the hierarchy).
+		// The array's element type is the asked type, as Unity's (so `as T[]` works).
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -123,7 +124,9 @@ namespace UnityEngine
 					if (!c.m_destroyed && type.IsInstanceOfType(c)) found.Add(c);
 				}
 			}
-			return found.ToArray();
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
 		}
 	}
 }

@@ -21,6 +21,11 @@ namespace PixelCrushers
 
 		private static readonly List<Registration> registrations = new List<Registration>();
 
+		static MessageSystem()
+		{
+			UnityEngine.StandInPlayer.Resetting += registrations.Clear;
+		}
+
 		public static void AddListener(IMessageHandler listener, string message, string parameter)
 		{
 			parameter = parameter ?? string.Empty;
