@@ -1728,9 +1728,10 @@ public class CharacterInformation
 	{
 		string key = stageID + stageDifficultyMode.ToString();
 
+		// A copy: a replay runs on it, and only setGameStageCompleted changes the saved record.
 		if (completedStoryGameStages.ContainsKey(key))
 		{
-			return completedStoryGameStages[key];
+			return completedStoryGameStages[key].SerializedClone();
 		}
 
 		return null;

@@ -335,10 +335,11 @@ public sealed class GameStageInfoManager
 			// stored ID, so a stage with a null stageID would throw here.
 			if(g.stageID.Equals(gameStageID))
 			{
-				retObj = g;
+				retObj = g.SerializedClone();
 			}
 		}
 		
+		// Returns a copy, so a stage run or a saved clear does not change the game-wide definition.
 		// Returns null when no stage has the given ID, including gameStageSurvivalChallengeID,
 		// which has no entry in allGameStages. Callers must check for null.
 		return retObj;

@@ -174,16 +174,16 @@ public class GameStageScene : MainGameScene
 	public void setupStageValuesWithStageID(string stageID)
 	{
 		GameDifficultyMode stageDifficultyMode = this.getStageDifficultyMode();
-		// A stage the player has cleared at this difficulty reuses a copy of its saved record. Otherwise a
-		// copy of the manager's definition is taken and tagged with the current difficulty.
+		// A stage the player has cleared at this difficulty reuses its saved record. Otherwise a
+		// fresh definition is taken from the manager and tagged with the current difficulty.
 		bool flag = this.player.characterInfoSave.hasPlayerCompletedGameStage(stageID, stageDifficultyMode);
 		if (flag)
 		{
-			this.gameStageInfo = Extensions.SerializedClone(this.player.characterInfoSave.getCompletedGameStageWithID(stageID, stageDifficultyMode));
+			this.gameStageInfo = this.player.characterInfoSave.getCompletedGameStageWithID(stageID, stageDifficultyMode);
 		}
 		else
 		{
-			this.gameStageInfo = Extensions.SerializedClone(GameStageInfoManager.Instance.getGameStageInfoForStageID(stageID));
+			this.gameStageInfo = GameStageInfoManager.Instance.getGameStageInfoForStageID(stageID);
 			this.gameStageInfo.stageDifficultyMode = stageDifficultyMode;
 		}
 		// Both paths reset per-run values, so a saved record does not carry over totals from an
