@@ -109,7 +109,7 @@ public class FusionTests : GameTest
 		{
 			int slot = n + 1;
 			enchant.gemEnchantmentIconSlots[n] = InventoryMenu.GemIcon(e, "GemSlot" + slot);
-			enchant.gemEnchantmentIconSlots[n].GetComponentInChildren<Button>(true).onClick.AddListener(() => enchant.gemSlotWasPressed(slot));
+			enchant.gemEnchantmentIconSlots[n].transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => enchant.gemSlotWasPressed(slot));
 		}
 		GemEnchantmentMenuGemScroller gems = C<GemEnchantmentMenuGemScroller>(e, "GemScroller");
 		gems.scrollerItemPrefab = InventoryMenu.Row<InventoryScrollerItem>("GemScrollerItem");

@@ -389,12 +389,12 @@ public class PetTests : GameTest
 			GamePlayerAnimationBehaviour attack = ScriptableObject.CreateInstance<GamePlayerAnimationBehaviour>();
 			attack.attackNumber = 1;
 			attack.OnStateEnter(a, end, 0);
-			wolf.SendMessage("checkIfHitTargetWithAttackNumber", 1);
+			wolf.gameObject.SendMessage("checkIfHitTargetWithAttackNumber", 1);
 			attack.OnStateUpdate(a, end, 0);
 		}
 		if (!a.GetBool("TriggerSkill1")) return 0;
 		a.SetBool("TriggerSkill1", false);
-		for (int i = 0; i < 5; i++) wolf.SendMessage("Skill1_CheckIfHitEnemy");
+		for (int i = 0; i < 5; i++) wolf.gameObject.SendMessage("Skill1_CheckIfHitEnemy", null);
 		GamePlayerSkillAnimationBehaviour bite = ScriptableObject.CreateInstance<GamePlayerSkillAnimationBehaviour>();
 		bite.skillNumber = 1;
 		bite.OnStateExit(a, end, 0);

@@ -424,7 +424,7 @@ public class StageTests : GameTest
 		portal.activatePortalWithStageID(GameStageInfoManager.gameStageSevenID);
 		Text title = town.guiHolder.GetComponentInChildren<GameSceneGUITextBox>().standardTxt;
 		Assert.Equal("Enter Stage: Obsidian Plains", title.text);
-		portal.SendMessage("OnTriggerEnter", town.player.physicsCharacterController);
+		portal.gameObject.SendMessage("OnTriggerEnter", town.player.physicsCharacterController);
 		Assert.True(town.popup.gameObject.activeSelf);
 		Assert.Equal("Do you want to teleport to this area: Obsidian Plains?", town.popup.bodyTxt.text);
 		town.popup.closeBox();   // "No": stays in town
@@ -432,7 +432,7 @@ public class StageTests : GameTest
 		Assert.False(town.popup.gameObject.activeSelf);
 		Assert.True(town.scene != null);
 
-		portal.SendMessage("OnTriggerEnter", town.player.physicsCharacterController);
+		portal.gameObject.SendMessage("OnTriggerEnter", town.player.physicsCharacterController);
 		town.popup.confirmWasPressed();
 		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "GameStage07", 2f));
 		Assert.NotNull(Object.FindObjectOfType<GameStage7>());

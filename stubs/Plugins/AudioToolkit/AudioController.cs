@@ -11,11 +11,9 @@ public static class AudioController
     private static AudioObject currentMusic;
     private static float globalVolume = 1f;
 
-    internal static string currentMusicID;
     internal static bool musicEnabled = true;
     internal static bool soundMuted;
     internal static bool musicPaused;
-    internal static bool soundPaused;
 
     static AudioController()
     {
@@ -24,11 +22,9 @@ public static class AudioController
             Playing.Clear();
             currentMusic = null;
             globalVolume = 1f;
-            currentMusicID = null;
             musicEnabled = true;
             soundMuted = false;
             musicPaused = false;
-            soundPaused = false;
         };
     }
 
@@ -77,7 +73,6 @@ public static class AudioController
         }
         currentMusic = CreateAudioObject(audioID, Vector3.zero, null);
         Object.DontDestroyOnLoad(currentMusic.gameObject);
-        currentMusicID = audioID;
         return currentMusic;
     }
 
@@ -100,13 +95,11 @@ public static class AudioController
     public static void PauseAll(float fadeOut)
     {
         musicPaused = true;
-        soundPaused = true;
     }
 
     public static void UnpauseAll(float fadeIn)
     {
         musicPaused = false;
-        soundPaused = false;
     }
 
     public static void UnpauseMusic(float fadeIn)

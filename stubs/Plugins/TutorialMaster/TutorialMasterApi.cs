@@ -7,10 +7,8 @@ using UnityEngine.Events;
 
 namespace HardCodeLab.TutorialMaster
 {
-    public class tutorial
+    public abstract class tutorial
     {
-        protected tutorial() { }
-
         /// <summary>The scene's TutorialMasterScript (set by its Awake).</summary>
         public static TutorialMasterScript tmObject;
 
@@ -53,10 +51,8 @@ namespace HardCodeLab.TutorialMaster
         }
     }
 
-    public class frame
+    public abstract class frame
     {
-        protected frame() { }
-
         /// <summary>Zero-based index of the current frame of the current tutorial.</summary>
         public static int id
         {
@@ -82,10 +78,8 @@ namespace HardCodeLab.TutorialMaster
         }
     }
 
-    public class data
+    public static class data
     {
-        protected data() { }
-
         /// <summary>When true, each tutorial's current frame is kept in PlayerPrefs.</summary>
         public static bool saveProgress;
 

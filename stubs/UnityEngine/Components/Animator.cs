@@ -21,7 +21,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public float normalizedTime { get; set; }
-		public float length { get; set; }
+		public float length { get; }
 	}
 
 	public class Animator : Behaviour
@@ -68,17 +68,16 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		public bool Play() { return true; }
+		public void Stop() { }
 	}
 
 	public struct Keyframe
 	{
-		public float time { get; set; }
-		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
+		public float time { get; }
+		public float value { get; }
+		public float inTangent { get; }
+		public float outTangent { get; }
 
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{

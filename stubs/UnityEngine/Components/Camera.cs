@@ -1,15 +1,13 @@
 // Stand-in for Unity's engine: Camera. Nothing is rendered. Camera.main is the first enabled, active camera
-// tagged "MainCamera". WorldToScreenPoint projects with the camera's transform, field of view (or orthographic
-// size) and its viewport rect of the fixed Screen, as Unity does.
+// tagged "MainCamera". WorldToScreenPoint projects in perspective with the camera's transform, field of view
+// and its viewport rect of the fixed Screen, as Unity does.
 using System;
 
 namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
-		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
+		public float fieldOfView { get; } = 60f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture { get; set; }
 
@@ -32,18 +30,9 @@ namespace UnityEngine
 			float aspect = pw / ph;
 
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float nx, ny;
-			if (orthographic)
-			{
-				nx = local.x / (orthographicSize * aspect);
-				ny = local.y / orthographicSize;
-			}
-			else
-			{
-				float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-				nx = local.x / (local.z * tanHalf * aspect);
-				ny = local.y / (local.z * tanHalf);
-			}
+			float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float nx = local.x / (local.z * tanHalf * aspect);
+			float ny = local.y / (local.z * tanHalf);
 			return new Vector3(px + (nx + 1f) * 0.5f * pw, py + (ny + 1f) * 0.5f * ph, local.z);
 		}
 	}

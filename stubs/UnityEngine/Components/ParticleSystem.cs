@@ -1,5 +1,4 @@
-// Stand-in for Unity's engine: ParticleSystem. No particles are simulated or emitted; it keeps its start
-// values and whether it plays.
+// Stand-in for Unity's engine: ParticleSystem. No particles are simulated or emitted; it keeps its start values.
 using System;
 
 namespace UnityEngine
@@ -9,10 +8,9 @@ namespace UnityEngine
 		public Color startColor { get; set; } = Color.white;
 		public float startSize { get; set; } = 1f;
 		public float startLifetime { get; set; } = 5f;
-		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Emit(int count) { }
 	}
 }

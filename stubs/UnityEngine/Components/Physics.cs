@@ -16,8 +16,8 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
+		public Vector3 center { get; }
+		public float radius { get; } = 0.5f;
 
 		public override Bounds bounds
 		{
@@ -33,10 +33,7 @@ namespace UnityEngine
 	[Flags]
 	public enum CollisionFlags
 	{
-		None = 0,
-		Sides = 1,
-		Above = 2,
-		Below = 4
+		None = 0
 	}
 
 	public class CharacterController : Collider
@@ -73,9 +70,7 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
 		Acceleration = 5
 	}
 
@@ -93,20 +88,17 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get; set; }
-
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Ray(Vector3 origin, Vector3 direction) { }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
+		public Vector3 point { get; }
 	}
 
 	public class Collision
 	{
-		public Collider collider { get; set; }
+		public Collider collider { get; }
 	}
 
 	public static class Physics

@@ -9,9 +9,7 @@ namespace UnityEngine.Rendering
 	public enum ShadowCastingMode
 	{
 		Off = 0,
-		On = 1,
-		TwoSided = 2,
-		ShadowsOnly = 3
+		On = 1
 	}
 }
 
@@ -73,20 +71,16 @@ namespace UnityEngine
 
 	public enum RenderTextureFormat
 	{
-		ARGB32 = 0,
 		RGB565 = 4
 	}
 
 	public class RenderTexture : Texture
 	{
-		public int depth { get; set; }
-		public RenderTextureFormat format { get; set; }
-
 		public RenderTexture() { }
 
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
-			this.width = width; this.height = height; this.depth = depth; this.format = format;
+			this.width = width; this.height = height;
 		}
 	}
 
@@ -123,7 +117,6 @@ namespace UnityEngine
 				}
 				return (Material[])shared.Clone();
 			}
-			set { sharedMaterials = value; instanced = true; }
 		}
 
 		public Material material

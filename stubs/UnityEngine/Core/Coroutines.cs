@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: coroutine types (YieldInstruction, Coroutine, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, CustomYieldInstruction, WaitUntil, WaitWhile).
+// WaitForEndOfFrame, CustomYieldInstruction, WaitUntil).
 // StandInPlayer steps the coroutines: see StandInPlayer.StepCoroutine.
 using System;
 using System.Collections;
@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal enum Wait { None, NextFrame, Seconds, EndOfFrame, Coroutine, Async }
 
 		internal readonly MonoBehaviour m_owner;
-		internal readonly IEnumerator m_routine;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal Wait m_wait;
@@ -27,7 +26,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_routine = routine;
 			m_stack.Push(routine);
 		}
 
@@ -59,26 +57,6 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_WaitUntilTime = -1f;
-
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-
-		public float waitTime { get; set; }
-
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (m_WaitUntilTime < 0f) m_WaitUntilTime = Time.realtimeSinceStartup + waitTime;
-				bool wait = Time.realtimeSinceStartup < m_WaitUntilTime;
-				if (!wait) m_WaitUntilTime = -1f;
-				return wait;
-			}
-		}
-	}
-
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		readonly Func<bool> m_Predicate;
@@ -86,15 +64,6 @@ namespace UnityEngine
 		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
 
 		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-
-		public override bool keepWaiting { get { return m_Predicate(); } }
 	}
 
 	// A scene load started by SceneManager.LoadSceneAsync / Application.LoadLevelAsync.

@@ -1,8 +1,7 @@
 // Stand-in for Unity's engine: GameObject.
-// A GameObject made with `new` is a root of the active scene. It gets a Transform; it gets a RectTransform
-// instead when it is made with `new GameObject(name, typeof(RectTransform), ...)` or when
-// AddComponent<RectTransform>() is called (the RectTransform then replaces the Transform, keeping parent,
-// children and local position, rotation and scale), as Unity does.
+// A GameObject made with `new` is a root of the active scene. It gets a Transform; AddComponent<RectTransform>()
+// gives it a RectTransform instead (the RectTransform replaces the Transform, keeping parent, children and
+// local position, rotation and scale), as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -12,8 +11,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions
 	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
+		RequireReceiver = 0
 	}
 
 	public sealed class GameObject : Object
@@ -22,16 +20,10 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_activeSelf = true;
 		[NonSerialized] internal bool m_isAsset;
 		[NonSerialized] internal bool m_dontDestroyOnLoad;
-		[NonSerialized] internal bool m_pendingDestroy;
 		[NonSerialized] Transform m_transform;
 		[NonSerialized] string m_tag = "Untagged";
 
 		public GameObject(string name) : this(name, true) { }
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool inScene)
 		{
@@ -53,8 +45,6 @@ namespace UnityEngine
 		}
 
 		public int layer { get; set; }
-
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		// ---- activation ----
 
@@ -151,16 +141,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in m_components)
-			{
-				if (!c.m_destroyed && type.IsInstanceOfType(c)) found.Add(c);
-			}
-			return found.ToArray();
-		}
-
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public T GetComponentInChildren<T>(bool includeInactive)
@@ -169,42 +149,28 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : default(T);
 		}
 
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			List<Component> found = new List<Component>();
-			CollectInChildren(this, type, includeInactive, found, true);
-			return found.Count > 0 ? found[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
-			CollectInChildren(this, typeof(T), includeInactive, found, false);
+			CollectInChildren(this, typeof(T), includeInactive, found);
 			T[] result = new T[found.Count];
 			for (int i = 0; i < found.Count; i++) result[i] = (T)(object)found[i];
 			return result;
 		}
 
 		// Depth first, the object itself first.
-		static void CollectInChildren(GameObject go, Type type, bool includeInactive, List<Component> found, bool firstOnly)
+		static void CollectInChildren(GameObject go, Type type, bool includeInactive, List<Component> found)
 		{
 			if (!includeInactive && !go.activeInHierarchy) return;
 			foreach (Component c in go.m_components)
 			{
-				if (!c.m_destroyed && type.IsInstanceOfType(c))
-				{
-					found.Add(c);
-					if (firstOnly) return;
-				}
+				if (!c.m_destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
 			foreach (Transform child in go.m_transform.m_children)
 			{
-				CollectInChildren(child.m_gameObject, type, includeInactive, found, firstOnly);
-				if (firstOnly && found.Count > 0) return;
+				CollectInChildren(child.m_gameObject, type, includeInactive, found);
 			}
 		}
 
@@ -219,20 +185,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-			{
-				if (!t.m_gameObject.activeInHierarchy) continue;
-				Component c = t.m_gameObject.GetComponent(type);
-				if ((object)c != null) return c;
-			}
-			return null;
-		}
-
 		// ---- messages ----
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
@@ -310,16 +263,6 @@ namespace UnityEngine
 				if (go.m_tag == tag && go.activeInHierarchy) return go;
 			}
 			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in StandInPlayer.SceneObjects())
-			{
-				if (go.m_tag == tag && go.activeInHierarchy) found.Add(go);
-			}
-			return found.ToArray();
 		}
 	}
 }

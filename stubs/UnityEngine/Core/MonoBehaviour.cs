@@ -33,19 +33,6 @@ namespace UnityEngine
 			if (routine != null && routine.m_owner == this) routine.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in StandInPlayer.CoroutinesOf(this))
-			{
-				if (co.m_routine == routine) co.Stop();
-			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in StandInPlayer.CoroutinesOf(this)) co.Stop();
-		}
-
 		// ---- Invoke ----
 
 		public void Invoke(string methodName, float time)
@@ -58,11 +45,7 @@ namespace UnityEngine
 			StandInPlayer.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke() { StandInPlayer.CancelInvoke(this, null); }
-
 		public void CancelInvoke(string methodName) { StandInPlayer.CancelInvoke(this, methodName); }
-
-		public bool IsInvoking() { return StandInPlayer.IsInvoking(this, null); }
 
 		public bool IsInvoking(string methodName) { return StandInPlayer.IsInvoking(this, methodName); }
 	}

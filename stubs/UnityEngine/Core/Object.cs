@@ -65,11 +65,6 @@ namespace UnityEngine
 			return (T)ObjectCopier.Clone(original, null, true, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)ObjectCopier.Clone(original, parent, true, position, rotation);
-		}
-
 		// ---- Destroy ----
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value; }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 
@@ -47,15 +46,7 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v is float ? (float)v : 0f;
 		}
 
-		public static string GetString(string key)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is string ? (string)v : "";
-		}
-
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key) { Values.Remove(key); }
 
 		public static void DeleteAll() { Values.Clear(); }
 

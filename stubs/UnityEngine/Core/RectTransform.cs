@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: RectTransform, the Transform of a UI element.
-// A GameObject gets one instead of its Transform when made with `new GameObject(name, typeof(RectTransform))`
-// or by AddComponent<RectTransform>() (see GameObject.cs). Anchors and pivot stay at the centre (0.5, 0.5). anchoredPosition is the pivot's position relative
+// A GameObject gets one instead of its Transform by AddComponent<RectTransform>() (see GameObject.cs). Anchors and pivot stay at the centre (0.5, 0.5). anchoredPosition is the pivot's position relative
 // to the anchor reference point in the parent's rect, as in Unity: localPosition.xy = reference + anchoredPosition.
 using System;
 

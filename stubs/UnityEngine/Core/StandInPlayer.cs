@@ -106,7 +106,6 @@ namespace UnityEngine
 			SceneManager.ResetScenes();
 			Resources.ResetCache();
 			Application.ResetValues();
-			Input.Reset();
 			QualitySettings.Reset();
 			Action hooks = Resetting;
 			if (hooks != null) hooks();

@@ -102,7 +102,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return m_parent; }
-			set { SetParent(value, true); }
 		}
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }

@@ -22,15 +22,12 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		public int pointerId { get; set; }
-		public InputButton button { get; set; }
-		public Camera pressEventCamera { get; set; }
+		public Camera pressEventCamera { get; }
 	}
 
 	public interface IEventSystemHandler { }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: Rect.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -18,7 +17,5 @@ namespace UnityEngine
 		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
-
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 }

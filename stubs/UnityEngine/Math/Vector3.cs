@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: Vector3.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -60,6 +59,5 @@ namespace UnityEngine
 			return x == v.x && y == v.y && z == v.z;
 		}
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 }

@@ -27,7 +27,7 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		public bool interactable { get; set; } = true;
-		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+		public ColorBlock colors { get; } = ColorBlock.defaultColorBlock;
 
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
@@ -39,10 +39,9 @@ namespace UnityEngine.UI
 
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-		// As in Unity: a left click on an active, enabled, interactable button invokes onClick.
+		// As in Unity: a click on an active, enabled, interactable button invokes onClick.
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (eventData.button != PointerEventData.InputButton.Left) return;
 			if (!isActiveAndEnabled || !interactable) return;
 			onClick.Invoke();
 		}

@@ -15,7 +15,7 @@ namespace PixelCrushers.QuestMachine
 			quest.name = name;
 			quest.id = new StringField(id);
 			quest.title = new StringField(title);
-			quest.nodeList.Add(new QuestNode(new StringField("Start"), new StringField("Start"), QuestNodeType.Start));
+			quest.nodeList.Add(new QuestNode(new StringField("Start"), QuestNodeType.Start));
 		}
 
 		public void AddOfferContents(params QuestContent[] contents)
@@ -51,7 +51,6 @@ namespace PixelCrushers.QuestMachine
 			counter.name = new StringField(name);
 			counter.minValue = minValue;
 			counter.maxValue = randomizeMaxValue ? Random.Range(minValue, maxValue + 1) : maxValue;
-			counter.updateMode = updateMode;
 			counter.currentValue = currentValue;
 			quest.counterList.Add(counter);
 			return counter;
@@ -64,9 +63,8 @@ namespace PixelCrushers.QuestMachine
 
 		public QuestNode AddConditionNode(QuestNode parent, string id, string internalName, ConditionCountMode conditionCountMode, bool isOptional)
 		{
-			QuestNode node = new QuestNode(new StringField(id), new StringField(internalName), QuestNodeType.Condition);
+			QuestNode node = new QuestNode(new StringField(id), QuestNodeType.Condition);
 			node.conditionCountMode = conditionCountMode;
-			node.isOptional = isOptional;
 			return AddNode(parent, node);
 		}
 
@@ -83,10 +81,8 @@ namespace PixelCrushers.QuestMachine
 		public QuestNode AddDiscussQuestNode(QuestNode parent, QuestMessageParticipant participant, StringField entityID, bool isOptional)
 		{
 			string nodeID = "Discuss " + participant;
-			QuestNode node = new QuestNode(new StringField(nodeID), new StringField(nodeID), QuestNodeType.Discuss);
-			node.participant = participant;
+			QuestNode node = new QuestNode(new StringField(nodeID), QuestNodeType.Discuss);
 			node.entityID = entityID;
-			node.isOptional = isOptional;
 			return AddNode(parent, node);
 		}
 
@@ -108,7 +104,7 @@ namespace PixelCrushers.QuestMachine
 
 		public QuestNode AddSuccessNode(QuestNode parent)
 		{
-			return AddNode(parent, new QuestNode(new StringField("Success"), new StringField("Success"), QuestNodeType.Success));
+			return AddNode(parent, new QuestNode(new StringField("Success"), QuestNodeType.Success));
 		}
 
 		public Quest ToQuest()

@@ -13,7 +13,6 @@ namespace PixelCrushers.QuestMachine
 		public StringField name = new StringField();
 		public int minValue;
 		public int maxValue;
-		public QuestCounterUpdateMode updateMode;
 		public List<QuestCounterMessageEvent> messageEventList = new List<QuestCounterMessageEvent>();
 
 		[SerializeField]
@@ -74,7 +73,6 @@ namespace PixelCrushers.QuestMachine
 			copy.name = new StringField(StringField.GetStringValue(name));
 			copy.minValue = minValue;
 			copy.maxValue = maxValue;
-			copy.updateMode = updateMode;
 			copy.messageEventList.AddRange(messageEventList);
 			copy.m_currentValue = m_currentValue;
 			return copy;

@@ -11,9 +11,7 @@ namespace PixelCrushers.QuestMachine
 	public class QuestNode
 	{
 		public StringField id;
-		public StringField internalName;
 		public QuestNodeType nodeType;
-		public bool isOptional;
 		/// <summary>Indices of the child nodes in the quest's nodeList.</summary>
 		public List<int> childIndexList = new List<int>();
 
@@ -21,7 +19,6 @@ namespace PixelCrushers.QuestMachine
 		public List<CounterQuestCondition> conditionList = new List<CounterQuestCondition>();
 
 		/// <summary>For a discuss node: whom to talk with; an empty entityID means the quest's giver.</summary>
-		public QuestMessageParticipant participant;
 		public StringField entityID;
 
 		public List<QuestStateInfo> stateInfoList = new List<QuestStateInfo>();
@@ -29,10 +26,9 @@ namespace PixelCrushers.QuestMachine
 		[SerializeField]
 		private QuestNodeState m_state = QuestNodeState.Inactive;
 
-		public QuestNode(StringField id, StringField internalName, QuestNodeType nodeType)
+		public QuestNode(StringField id, QuestNodeType nodeType)
 		{
 			this.id = id;
-			this.internalName = internalName;
 			this.nodeType = nodeType;
 		}
 
@@ -68,12 +64,10 @@ namespace PixelCrushers.QuestMachine
 
 		internal QuestNode Clone()
 		{
-			QuestNode copy = new QuestNode(id, internalName, nodeType);
-			copy.isOptional = isOptional;
+			QuestNode copy = new QuestNode(id, nodeType);
 			copy.childIndexList.AddRange(childIndexList);
 			copy.conditionCountMode = conditionCountMode;
 			copy.conditionList.AddRange(conditionList);
-			copy.participant = participant;
 			copy.entityID = entityID;
 			foreach (QuestStateInfo info in stateInfoList) copy.stateInfoList.Add(info.Clone());
 			copy.m_state = m_state;

@@ -15,8 +15,6 @@ namespace PixelCrushers.QuestMachine
 
 		protected UnityUIIconListTemplate currentIconList { get; set; }
 		protected UnityUIButtonListTemplate currentButtonList { get; set; }
-		/// <summary>The selectables under this UI that controller navigation moves between.</summary>
-		protected List<Selectable> navigableSelectables { get; private set; }
 
 		protected abstract RectTransform currentContentContainer { get; }
 		protected abstract UnityUIInstancedContentManager currentContentManager { get; }
@@ -56,10 +54,8 @@ namespace PixelCrushers.QuestMachine
 			return subheadings[Mathf.Min(level - 2, subheadings.Length - 1)];
 		}
 
-		protected void RefreshNavigableSelectables()
-		{
-			navigableSelectables = new List<Selectable>(GetComponentsInChildren<Selectable>());
-		}
+		// Controller navigation between the UI's selectables is presentation only; the stand-in navigates nothing.
+		protected void RefreshNavigableSelectables() { }
 
 		protected virtual void SetContents(QuestParticipantTextInfo speaker, List<QuestContent> contents)
 		{
