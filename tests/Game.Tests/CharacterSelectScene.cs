@@ -47,9 +47,7 @@ public static class CharacterSelectScene
 		login.loadingSpinWheelGUI = Hidden<LoadingSpinWheelGUI>(canvas, "LoadingSpinWheel");
 		login.msgBar = Hidden<NotificationMsgBar>(canvas, "NotificationMsgBar");
 		login.msgBar.msgTxt = Scenes.Child<Text>(login.msgBar.gameObject, "Msg");
-		login.messagePopup = Hidden<MessagePopupBoxNotification>(canvas, "MessagePopup");
-		login.messagePopup.headerTxt = Scenes.Child<Text>(login.messagePopup.gameObject, "Header");
-		login.messagePopup.bodyTxt = Scenes.Child<Text>(login.messagePopup.gameObject, "Body");
+		login.messagePopup = Scenes.MessageBox(canvas);
 		login.serverConnect = Scenes.Child<GameServerConnect>(canvas, "GameServerConnect");
 		login.serverConnect.loadingGUI = login.loadingSpinWheelGUI;
 		login.serverConnect.stateTxt = Scenes.Child<Text>(login.serverConnect.gameObject, "State");

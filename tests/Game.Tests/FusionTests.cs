@@ -67,13 +67,13 @@ public class FusionTests : GameTest
 
 		ItemFusionMenuAltar altar = fusion.altar = C<ItemFusionMenuAltar>(f, "Altar");
 		altar.fusionMenu = fusion;
-		altar.altarItemIcon = InventoryMenu.Icon(altar.gameObject, "MainItemIcon");
+		altar.altarItemIcon = Scenes.ItemIcon(altar.gameObject, "MainItemIcon");
 		altar.slotButtons = new GameObject[7];
 		for (int n = 0; n < 7; n++)
 		{
 			int slot = n + 1;
 			altar.slotButtons[n] = Btn(altar.gameObject, "Slot" + slot, () => altar.slotButtonWasPressed(slot)).gameObject;
-			InventoryMenu.Icon(altar.slotButtons[n], "GameItemIcon");
+			Scenes.ItemIcon(altar.slotButtons[n], "GameItemIcon");
 		}
 
 		GameObject p = G(f, "EquipmentPicker", false);
@@ -100,7 +100,7 @@ public class FusionTests : GameTest
 		enchant = Scenes.Add<EnchantmentMenuGUI>(e);
 		i.gui.enchantmentMenu = e;
 		enchant.msgNotificationBar = i.town.notification;
-		enchant.gameItemIcon = InventoryMenu.Icon(e, "ItemIcon").gameObject;
+		enchant.gameItemIcon = Scenes.ItemIcon(e, "ItemIcon").gameObject;
 		enchant.itemNameTxt = C<Text>(e, "ItemName");
 		enchant.totalGemAttrContentHolder = G(e, "TotalGemAttributes").transform;
 		enchant.totalGemAttrTxtObj = InventoryMenu.AttrPiece();
@@ -126,7 +126,7 @@ public class FusionTests : GameTest
 		enchant.mergeGemsBtn = Btn(display, "MergeBtn", enchant.mergeGemsBtnWasPressed).gameObject;
 		enchant.removeGemBtn = Btn(display, "RemoveBtn", enchant.removeGemBtnWasPressed).gameObject;
 		enchant.removeAllGemsBtn = Btn(e, "RemoveAllBtn", enchant.removeAllGemsBtnWasPressed).gameObject;
-		enchant.transactionPopupGUI = InventoryMenu.Popup(e);
+		enchant.transactionPopupGUI = HomeTownScene.TransactionPopup(e);
 		enchant.mergeItemsPopupGUI = i.gui.mergeItemsPopupGUI;
 	}
 
@@ -182,7 +182,7 @@ public class FusionTests : GameTest
 		Assert.Equal(2, fused.itemFusionLevel); // 175 XP to level 2, 225 left of the 525 to level 3
 		Assert.Equal(225, fused.itemFusionXP);
 		Assert.True(fused.getGameItemTotalAttributeValue(HP) > mainHP);
-		Assert.Equal(2, GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClassAndPath(Blade, GameFileSaveManager.GetFilePathForPlayerProfile(Blade)).inventoryGameItemsDict[main.itemID].itemFusionLevel);
+		Assert.Equal(2, GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade).inventoryGameItemsDict[main.itemID].itemFusionLevel);
 		StandInPlayer.Run(0.6f); // the fusion effect, then the altar empties
 		Assert.Equal("Great Helmet (Lv. 2)", fusion.itemInfoBox.itemNameTxt.text);
 		Assert.Equal(0, fusion.altar.totalXPFromItems);

@@ -6,6 +6,8 @@
 //                                      with the town's messagePopup and notificationUI); set its fields before opening
 //                                      it with town.menu.showMenu(obj). Add menus before the first frame if Start must
 //                                      see them ("OpenGameMenuOnHomeMenuLoad").
+//   HomeTownScene.TransactionPopup(parent)   a hidden yes/no ItemTransactionPopupGUI of the town's menus (selling,
+//                                      gems, skills): title, body, price, gold/crystal icons; "OkBtn" confirms, "CloseBtn" cancels
 //   fields: shared, scene (MainGameScene, tag GameSceneManager), menu (MainMenuGUIScript), hud, notification, popup,
 //           server (GameServerConnect), canvas, guiHolder (HUD, joystick, CheatsBtn), menus, renderImage, cheatsButton,
 //           loadingScreen; player (after Build)
@@ -62,9 +64,7 @@ public class HomeTownScene
 
 		t.notification = Scenes.Add<NotificationMsgBar>(Scenes.Child(t.canvas, "NotificationMsgBar", false));
 		t.notification.msgTxt = Scenes.Child<Text>(t.notification.gameObject, "Msg");
-		t.popup = Scenes.Add<MessagePopupBoxNotification>(Scenes.Child(t.canvas, "MessagePopupBox", false));
-		t.popup.headerTxt = Scenes.Child<Text>(t.popup.gameObject, "Header");
-		t.popup.bodyTxt = Scenes.Child<Text>(t.popup.gameObject, "Body");
+		t.popup = Scenes.MessageBox(t.canvas);
 		t.menu.notificationUI = t.notification;
 		t.menu.messagePopup = t.popup;
 
@@ -92,5 +92,20 @@ public class HomeTownScene
 		all.Add(m.gameObject);
 		menu.allMenus = all.ToArray();
 		return m;
+	}
+
+	public static ItemTransactionPopupGUI TransactionPopup(GameObject parent)
+	{
+		ItemTransactionPopupGUI t = Scenes.Add<ItemTransactionPopupGUI>(Scenes.Child(parent, "TransactionPopup", false));
+		GameObject p = t.gameObject;
+		t.titleTxt = Scenes.Child<Text>(p, "Title");
+		t.bodyTxt = Scenes.Child<Text>(p, "Body");
+		t.priceTxt = Scenes.Child<Text>(p, "Price");
+		t.goldCoinIcon = Scenes.Child(p, "Gold");
+		t.crystalIcon = Scenes.Child(p, "Crystal");
+		t.btnTxt = Scenes.Child<Text>(p, "BtnTxt");
+		Scenes.Child<Button>(p, "OkBtn").onClick.AddListener(t.transactionBtnWasPressed);
+		Scenes.Child<Button>(p, "CloseBtn").onClick.AddListener(t.closePopup);
+		return t;
 	}
 }

@@ -13,40 +13,6 @@ public class HomeTownTests : GameTest
 
 	static T C<T>(GameObject parent, string name) where T : Component { return Scenes.Child<T>(parent, name); }
 
-	// The least SurvivalMenuGUI.showMenu/refreshGUI dereference: one level entry (level 1), the right panel and skip bar.
-	static SurvivalMenuGUI AddSurvivalMenu(HomeTownScene town)
-	{
-		SurvivalMenuGUI s = town.AddMenu<SurvivalMenuGUI>("SurvivalMenu");
-		GameObject g = s.gameObject;
-		SurvivalScrollerItem item = C<SurvivalScrollerItem>(g, "Level1");
-		item.levelNumber = 1;
-		item.levelNameTxt = C<Text>(item.gameObject, "Name");
-		item.killCountHolder = Scenes.Child(item.gameObject, "Kills");
-		item.killCountTxt = C<Text>(item.killCountHolder, "Count");
-		item.lockedImgObj = Scenes.Child(item.gameObject, "Locked");
-		item.unlockLvlTxt = C<Text>(item.lockedImgObj, "Unlock");
-		item.itemSelectedObj = Scenes.Child(item.gameObject, "Selected");
-		item.levelPreviewImg = C<Image>(item.gameObject, "Preview");
-		s.survivalLevelItems = new[] { item };
-		s.rightContent = Scenes.Child(g, "Right");
-		s.levelNameTxt = C<Text>(g, "LevelName");
-		s.survivalLevelPreviewImg = C<Image>(g, "LevelPreview");
-		s.levelKillCountTxt = C<Text>(g, "LevelKills");
-		s.skipBar = C<SurvivalLevelSkipProgressBar>(g, "SkipBar");
-		s.skipBar.barImg = C<Image>(s.skipBar.gameObject, "Bar");
-		s.skipBar.fillValueTxt = C<Text>(s.skipBar.gameObject, "Value");
-		s.skipBtn = C<Button>(g, "SkipBtn");
-		Scenes.Child(s.skipBtn.gameObject, "BtnGlow");
-		s.skipAvailableVFX = Scenes.Child(g, "SkipVFX");
-		s.skipActiveBar = Scenes.Child(g, "SkipActive");
-		s.playerLvlTxt = C<Text>(g, "PlayerLvl");
-		s.playerRecLvlTxt = C<Text>(g, "RecLvl");
-		s.currencyTxt = C<Text>(g, "Stones");
-		s.startBtn = C<Button>(g, "Start");
-		s.startBtnDisabled = C<Button>(g, "StartDisabled");
-		return s;
-	}
-
 	// The settings menu with its Low/Medium/High tabs, font and volume sliders and "Change character" button wired as
 	// the inspector would.
 	static SettingsMenuGUI AddSettingsMenu(HomeTownScene town, out Button changeCharacter)
@@ -85,7 +51,7 @@ public class HomeTownTests : GameTest
 
 	static CharacterInformation SavedProfile(GamePlayerClassType cls)
 	{
-		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClassAndPath(cls, GameFileSaveManager.GetFilePathForPlayerProfile(cls));
+		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(cls);
 	}
 
 	[Theory]
@@ -116,13 +82,11 @@ public class HomeTownTests : GameTest
 	public void Hub_OpensTheStoredMenuOnceAtStart_AndMenusOpenAndClose()
 	{
 		Scenes.SaveProfile(Blade);
-		StandInPlayer.SceneBuilder = name => AddSurvivalMenu(HomeTownScene.Build());
 		PlayerPrefs.SetInt("OpenGameMenuOnHomeMenuLoad", (int)GameMenuGUI.kGameSurvivalMenuGUI); // the defeat screen's "improve"
-		SceneManager.LoadScene("HomeTown");
-		StandInPlayer.Frame(1f / 30f);
+		SurvivalScene.Load("HomeTown");
 		StandInPlayer.Frame(1f / 30f);
 		HomeTownScene town = HomeTownScene.Current;
-		SurvivalMenuGUI survival = town.menus.GetComponentInChildren<SurvivalMenuGUI>(true);
+		SurvivalMenuGUI survival = SurvivalScene.Menu;
 
 		Assert.True(survival.menuIsOpen);
 		Assert.True(survival.gameObject.activeSelf);
@@ -152,7 +116,7 @@ public class HomeTownTests : GameTest
 		StandInPlayer.Frame(1f / 30f);
 		StandInPlayer.Frame(1f / 30f);
 		town = HomeTownScene.Current;
-		Assert.False(town.menus.GetComponentInChildren<SurvivalMenuGUI>(true).menuIsOpen);
+		Assert.False(SurvivalScene.Menu.menuIsOpen);
 		Assert.True(town.player.shouldStopMoving);
 		StandInPlayer.Run(1.3f);
 		Assert.False(town.player.shouldStopMoving);

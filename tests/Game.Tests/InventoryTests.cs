@@ -52,7 +52,7 @@ public class InventoryMenu
 			int n = i;
 			GameObject slot = Btn(ch, "Slot" + i, () => gui.slotButtonWasPressed(n)).gameObject;
 			G(slot, "SlotHighlight");
-			Icon(slot, "GameItemIcon");
+			Scenes.ItemIcon(slot, "GameItemIcon");
 			G(slot, "EquipmentHighlight", false);
 			G(slot, "EquipmentSetHighlight", false);
 			hud.slotButtons.Add(slot);
@@ -102,7 +102,7 @@ public class InventoryMenu
 
 		GameObject o = G(m, "NonEquipmentHUD", false);
 		other = Scenes.Add<GameItemNonEquipmentHUD>(o);
-		other.gameItemIcon = Icon(o, "Icon").gameObject;
+		other.gameItemIcon = Scenes.ItemIcon(o, "Icon").gameObject;
 		other.multipleItemsBG = G(o, "MultipleBG");
 		other.itemCountTxt = C<Text>(o, "Count");
 		other.itemNameTxt = C<Text>(o, "Name");
@@ -116,7 +116,7 @@ public class InventoryMenu
 		other.mergeBtn = Btn(o, "MergeBtn", () => other.buttonPressedWithTag(3)).gameObject;
 		gui.gameItemHUDForNonEquipmentItems = o;
 
-		sellPopup = Popup(m);
+		sellPopup = HomeTownScene.TransactionPopup(m);
 		gui.sellItemPopupObj = sellPopup.gameObject;
 		gui.upgradeOptionsPopupGUI = G(m, "UpgradeOptionsPopup", false);
 		Btn(gui.upgradeOptionsPopupGUI, "FusionBtn", gui.showFusionMenu);
@@ -129,7 +129,7 @@ public class InventoryMenu
 	{
 		GameObject h = G(parent, name, false);
 		GameItemHUD hud = Scenes.Add<GameItemHUD>(h);
-		hud.gameItemIcon = Icon(h, "Icon").gameObject;
+		hud.gameItemIcon = Scenes.ItemIcon(h, "Icon").gameObject;
 		hud.starRatingGroup = G(h, "StarRating");
 		for (int i = 1; i <= 5; i++) G(hud.starRatingGroup, "Star" + i);
 		hud.itemNameTxt = C<Text>(h, "Name");
@@ -167,28 +167,12 @@ public class InventoryMenu
 		return icon;
 	}
 
-	// A yes/no transaction popup: "OkBtn" confirms, "CloseBtn" cancels.
-	public static ItemTransactionPopupGUI Popup(GameObject parent)
-	{
-		GameObject p = G(parent, "TransactionPopup", false);
-		ItemTransactionPopupGUI t = Scenes.Add<ItemTransactionPopupGUI>(p);
-		t.titleTxt = C<Text>(p, "Title");
-		t.bodyTxt = C<Text>(p, "Body");
-		t.priceTxt = C<Text>(p, "Price");
-		t.goldCoinIcon = G(p, "Gold");
-		t.crystalIcon = G(p, "Crystal");
-		t.btnTxt = C<Text>(p, "BtnTxt");
-		Btn(p, "OkBtn", t.transactionBtnWasPressed);
-		Btn(p, "CloseBtn", t.closePopup);
-		return t;
-	}
-
 	// A scroller cell prefab: its image, selection mark and item icon, which is its button.
 	public static GameObject Row<T>(string name) where T : InventoryScrollerItem
 	{
 		GameObject row = Scenes.Prefab(name);
 		Scenes.Add<Image>(row);
-		GameObject icon = Icon(row, "GameItemIcon_Inv").gameObject;
+		GameObject icon = Scenes.ItemIcon(row, "GameItemIcon_Inv").gameObject;
 		Scenes.Add<IconButtonBehaviour>(icon);
 		T item = Scenes.Add<T>(row);
 		item.itemSelectedObj = G(row, "Selected");
@@ -206,15 +190,6 @@ public class InventoryMenu
 		C<Text>(p, "AttrTypeTxt");
 		C<Text>(p, "AttrValueTxt");
 		return p;
-	}
-
-	public static GameItemIcon Icon(GameObject parent, string name)
-	{
-		GameObject g = G(parent, name);
-		GameItemIcon icon = Scenes.Add<GameItemIcon>(g);
-		icon.itemRarityImage = C<Image>(g, "RarityOutline");
-		icon.itemArtImage = C<Image>(g, "ItemIcon");
-		return icon;
 	}
 
 	public static GameObject G(GameObject parent, string name, bool active = true) { return Scenes.Child(parent, name, active); }
@@ -292,7 +267,7 @@ public class InventoryTests : GameTest
 
 	static CharacterInformation SavedProfile()
 	{
-		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClassAndPath(Blade, GameFileSaveManager.GetFilePathForPlayerProfile(Blade));
+		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade);
 	}
 
 	[Fact]

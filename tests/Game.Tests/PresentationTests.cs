@@ -27,13 +27,6 @@ public class PresentationTests : GameTest
 		base.Dispose();
 	}
 
-	static Sprite Named(string name)
-	{
-		Sprite s = new Sprite();
-		s.name = name;
-		return s;
-	}
-
 	// The stage's mini map as the scene holds it: the DMMap, and MiniMapControl (on its own object, after the prefab
 	// references) with the map's (inactive) camera and the player icon.
 	static MiniMapControl MiniMap(DMMap map)
@@ -42,7 +35,7 @@ public class PresentationTests : GameTest
 		MiniMapControl c = Scenes.Add<MiniMapControl>(go);
 		c.dmmap = map;
 		c.minimapCamera = Scenes.Add<Camera>(Scenes.Child(go, "MiniMapCamera", false));
-		c.playerIcon = Named("PlayerArrow");
+		c.playerIcon = Scenes.Sprite("PlayerArrow");
 		return c;
 	}
 
@@ -50,7 +43,7 @@ public class PresentationTests : GameTest
 	public void J45_TheMiniMapMarksThePlayerChestsGiversAndMonsters_AndAKilledMonstersIconGoesWithIt()
 	{
 		string[] names = { "GlowCircle_ExtraSmall", "GlowCircle", "BaddieIcon", "EventIcon" };
-		Sprite[] icons = System.Array.ConvertAll(names, Named);
+		Sprite[] icons = System.Array.ConvertAll(names, Scenes.Sprite);
 		Scenes.Configure(sh => sh.sprites.minimapSprites = icons);
 		MiniMapControl mini = null;
 		Quest offer = ScriptableObject.CreateInstance<Quest>();
@@ -121,8 +114,6 @@ public class PresentationTests : GameTest
 	[Fact]
 	public void J46_GameStage08PlaysItsThemeThenItsBattleTheme_AndThePauseTogglesAndClickSoundsDriveTheAudio()
 	{
-		GameObject leaper = StageScene.MonsterPrefab<MonsterLavaLeaper>("LavaLeaper");
-		Scenes.Configure(sh => sh.monsters.lavaLeaper = leaper);
 		StageScene stage = StageScene.Load("GameStage08");
 		StandInPlayer.Run(0.5f);
 		Assert.Equal("LavaCaves_ThemeSong", Music);

@@ -15,7 +15,6 @@
 //                                      (radius 2.5) whose onAction opens the dialogue
 //   QuestScene.Drop<T>(name)           a quest collectable prefab (T) with its text box, for GeneralVFXReferences
 using System;
-using System.Reflection;
 using PixelCrushers;
 using PixelCrushers.QuestMachine;
 using UnityEngine;
@@ -95,10 +94,9 @@ public static class QuestScene
 		info.objectiveItemTemplate = Scenes.Add<UnityUIQuestObjectiveItemTemplate>(Scenes.Prefab("ObjectiveItem"));
 		info.objectiveItemTemplate.checkIcon = Scenes.Child(info.objectiveItemTemplate.gameObject, "Check");
 		info.objectiveItemTemplate.objectiveNameTxt = Scenes.Child<Text>(info.objectiveItemTemplate.gameObject, "Name");
-		info.gameItemPrefab = Scenes.Prefab("QuestRewardIcon");
-		Scenes.Child<Image>(info.gameItemPrefab, "RarityOutline");
-		Scenes.Child<Image>(info.gameItemPrefab, "ItemIcon");
-		Scenes.Add<GameItemIcon>(info.gameItemPrefab).itemCountTxt = Scenes.Child<Text>(info.gameItemPrefab, "Count");
+		GameItemIcon reward = Scenes.ItemIcon(Scenes.Prefabs, "QuestRewardIcon");
+		reward.itemCountTxt = Scenes.Child<Text>(reward.gameObject, "Count");
+		info.gameItemPrefab = reward.gameObject;
 	}
 
 	static UnityUITextTemplate TextTemplate(string name)
@@ -181,13 +179,9 @@ public static class QuestScene
 
 	public static GameObject Drop<T>(string name) where T : InGameDropCollectable
 	{
-		GameSceneGUITextBox box = Scenes.Add<GameSceneGUITextBox>(Scenes.Prefab(name + "TextBox"));
-		foreach (FieldInfo f in typeof(GameSceneGUITextBox).GetFields())
-		{
-			if (f.FieldType == typeof(Text)) f.SetValue(box, Scenes.Child<Text>(box.gameObject, f.Name));
-		}
+		GameObject box = StageScene.TextBoxPrefab(name + "TextBox");
 		T drop = Scenes.Add<T>(Scenes.Prefab(name));
-		drop.guiTextBox = box.gameObject;
+		drop.guiTextBox = box;
 		return drop.gameObject;
 	}
 }

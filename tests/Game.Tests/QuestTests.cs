@@ -103,7 +103,7 @@ public class QuestTests : GameTest
 		QuestListItem item = System.Array.Find(gui.questListScroller.scrollerContent.GetComponentsInChildren<QuestListItem>(), i => i.targetQuest == trolls);
 		item.GetComponent<Button>().onClick.Invoke();
 		gui.claimRewardsBtn.onClick.Invoke();
-		CharacterInformation saved = GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClassAndPath(Blade, GameFileSaveManager.GetFilePathForPlayerProfile(Blade));
+		CharacterInformation saved = GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade);
 		Assert.Equal(coins + 500, saved.coinBalance);   // the "Gold" x500 reward
 		Assert.Equal(3, saved.inventoryGameItemMaterialsDict["Pet Food_ID"].identicalNumberOfItems);
 		Assert.Equal(xp, saved.playerXP);               // xpReward and goldReward are only shown
@@ -253,10 +253,8 @@ public class QuestTests : GameTest
 	[Fact]
 	public void J38_InStageTwoAMinotaurDropsStolenJewels_PickingThemUpAndTheKillAdvanceTheQuests()
 	{
-		GameObject hydra = StageScene.MonsterPrefab<MonsterHydraBoss>("HydraBoss");
-		Scenes.Add<Renderer>(Scenes.Child(hydra, "BigFins"));
 		GameObject jewels = QuestScene.Drop<StolenJewelsDropCollectable>("StolenJewelsDrop");
-		Scenes.Configure(s => { s.monsters.hydraBoss = hydra; s.vfx.stolenJewelsDropCollectable = jewels; });
+		Scenes.Configure(s => s.vfx.stolenJewelsDropCollectable = jewels);
 		HomeTownScene town = LoadTown(false,
 			() => QuestScene.MakeQuest("Quest-117044", "Stolen Heirloom", 3, "Collected", "Jewel"),
 			() => QuestScene.MakeQuest("Quest-3", "Monster Hunt", 5, "KilledMonster", "Any"));

@@ -13,11 +13,15 @@
 //   Scenes.Shared() -> SharedParts     GameManager (if none yet), "PrefabReferences", MainCamera,
 //                                      "MonsterHolderNode"; all inactive until shared.Wake()
 //   Scenes.CaptureLog() -> LogCapture  the console while alive: .Text, .Exceptions
+//   Scenes.Sprite(name)                a sprite of that name
+//   Scenes.ItemIcon(parent, name)      a GameItemIcon on a new child, with its "RarityOutline" and "ItemIcon" images
+//   Scenes.MessageBox(parent)          a hidden yes/no MessagePopupBoxNotification with its header and body texts
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Scenes
@@ -272,7 +276,7 @@ public static class Scenes
 		if (go != null && !list.Contains(go)) list.Add(go);
 	}
 
-	static Sprite Sprite(string name)
+	public static Sprite Sprite(string name)
 	{
 		Sprite sp = new Sprite();
 		sp.name = name;
@@ -280,6 +284,24 @@ public static class Scenes
 	}
 
 	public static LogCapture CaptureLog() { return new LogCapture(); }
+
+	public static GameItemIcon ItemIcon(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		Image rarity = Child<Image>(go, "RarityOutline"), art = Child<Image>(go, "ItemIcon");
+		GameItemIcon icon = Add<GameItemIcon>(go);
+		icon.itemRarityImage = rarity;
+		icon.itemArtImage = art;
+		return icon;
+	}
+
+	public static MessagePopupBoxNotification MessageBox(GameObject parent)
+	{
+		MessagePopupBoxNotification box = Add<MessagePopupBoxNotification>(Child(parent, "MessagePopupBox", false));
+		box.headerTxt = Child<Text>(box.gameObject, "Header");
+		box.bodyTxt = Child<Text>(box.gameObject, "Body");
+		return box;
+	}
 }
 
 /// <summary>The roots that stage and town scenes share; Wake() wakes them in the order the scene needs.</summary>

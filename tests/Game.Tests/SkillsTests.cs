@@ -65,13 +65,7 @@ public class SkillsTests : GameTest
 		box.skillPriceTxt = C<Text>(b, "Price");
 		box.upgradeSuccessFX = Scenes.Child(b, "SuccessFX", false);
 		box.upgradeFailFX = Scenes.Child(b, "FailFX", false);
-		ItemTransactionPopupGUI p = box.transactionPopupGUI = Scenes.Add<ItemTransactionPopupGUI>(Scenes.Child(g, "TransactionPopup", false));
-		p.titleTxt = C<Text>(p.gameObject, "Title");
-		p.bodyTxt = C<Text>(p.gameObject, "Body");
-		p.priceTxt = C<Text>(p.gameObject, "Price");
-		p.btnTxt = C<Text>(p.gameObject, "BtnTxt");
-		p.goldCoinIcon = Scenes.Child(p.gameObject, "Coin");
-		p.crystalIcon = Scenes.Child(p.gameObject, "Crystal");
+		box.transactionPopupGUI = HomeTownScene.TransactionPopup(g);
 		s.skillUpgradePopup = Scenes.Add<SkillUpgradePopupGUI>(Scenes.Child(g, "UpgradePopup", false));
 		return s;
 	}

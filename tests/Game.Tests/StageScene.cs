@@ -3,6 +3,9 @@
 //                                      and runs the frame that builds it: Awake done, Start comes with the next frame
 //   StageScene.Builder(sceneName)      the host's builder: builds "GameStageNN" (script GameStage1..8, GameStage09, 10..20)
 //   StageScene.Build(sceneName) -> stage   the shared parts and the stage, woken now; StageScene.Current is the last one
+//   StageScene.Arena() -> stage        what every battle scene starts with: Scenes.Shared() with the stage prefabs below,
+//                                      map and playerSpawn; then stage.BuildGUI() (the InGameGUI canvas: gui, guiRoot) and
+//                                      stage.Open(script) -> scene (GameSceneManager with the script; all woken now)
 //   StageScene.MonsterPrefab<T>(name) / MonsterPrefab(type, name)  a monster prefab (Animator with knockback states;
 //                                      meshes BodyMesh, Weapon, golem, BigFins, L/RWeapon1-4; its VFX fields filled)
 //   StageScene.Controller(states...)   an animator controller having these states (HasState finds them)
@@ -59,14 +62,7 @@ public class StageScene
 	{
 		int n = int.Parse(sceneName.Substring("GameStage".Length));
 		Type script = typeof(GameStageScene).Assembly.GetType(n == 9 ? "GameStage09" : "GameStage" + n);
-		StageScene s = new StageScene();
-		s.shared = Scenes.Shared();
-		SharedPrefabs(s.shared);
-
-		s.map = Scenes.Root("GameMap", "GameMap");
-		s.playerSpawn = Scenes.Child(s.map, "PlayerSpawnPoint");
-		s.playerSpawn.tag = "PlayerSpawnPoint";
-		Scenes.Add<PlayerSpawnPoint>(s.playerSpawn);
+		StageScene s = Arena();
 		for (int a = 1; a <= Areas; a++)
 		{
 			Vector3 centre = new Vector3(0f, 0f, 30f * a);
@@ -86,12 +82,32 @@ public class StageScene
 		}
 
 		s.BuildGUI();
-		GameObject sceneObj = Scenes.Root("GameSceneManager", "GameSceneManager");
-		s.scene = (GameStageScene)Scenes.Add(sceneObj, script);
 		Current = s;
-		s.shared.Wake();
-		Scenes.Wake(s.map, s.guiRoot, sceneObj);
+		s.Open(script);
 		return s;
+	}
+
+	// What every battle scene starts with: the shared parts with the stage prefabs, the map with the player's spawn point.
+	public static StageScene Arena()
+	{
+		StageScene s = new StageScene();
+		s.shared = Scenes.Shared();
+		SharedPrefabs(s.shared);
+		s.map = Scenes.Root("GameMap", "GameMap");
+		s.playerSpawn = Scenes.Child(s.map, "PlayerSpawnPoint");
+		s.playerSpawn.tag = "PlayerSpawnPoint";
+		Scenes.Add<PlayerSpawnPoint>(s.playerSpawn);
+		return s;
+	}
+
+	// The scene manager with the scene's script (tag GameSceneManager); then wakes the shared parts, map, GUI and it.
+	public GameStageScene Open(Type script)
+	{
+		GameObject sceneObj = Scenes.Root("GameSceneManager", "GameSceneManager");
+		scene = (GameStageScene)Scenes.Add(sceneObj, script);
+		shared.Wake();
+		Scenes.Wake(map, guiRoot, sceneObj);
+		return scene;
 	}
 
 	// Shared parts the stage scripts reach that Scenes.Shared() leaves empty: the player prefabs' layer and
@@ -183,10 +199,7 @@ public class StageScene
 		txt.playerBuffTxt = Scenes.Child<Text>(t2, "BuffTxt");
 		lootedBox = Scenes.Prefab("ItemLootedNotification");
 		Scenes.Child<Text>(lootedBox, "Txt");
-		itemIcon = Scenes.Prefab("GameItemIcon");
-		Scenes.Child<Image>(itemIcon, "RarityOutline");
-		Scenes.Child<Image>(itemIcon, "ItemIcon");
-		Scenes.Add<GameItemIcon>(itemIcon);
+		itemIcon = Scenes.ItemIcon(Scenes.Prefabs, "GameItemIcon").gameObject;
 	}
 
 	public static GameObject MonsterPrefab<T>(string name) where T : Monster { return MonsterPrefab(typeof(T), name); }
@@ -254,7 +267,7 @@ public class StageScene
 	}
 
 	// The "InGameGUI" canvas with what the stage flow dereferences.
-	void BuildGUI()
+	public void BuildGUI()
 	{
 		guiRoot = Scenes.Root("InGameGUI");
 		gui = Scenes.Add<InGameGUIScript>(guiRoot);

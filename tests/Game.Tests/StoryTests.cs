@@ -26,15 +26,7 @@ public class StoryTests : GameTest
 		base.Dispose();
 	}
 
-	// --- scene parts (public for other tests): a yes/no box, the dialog GUI with its dialog prefab, Tutorial Master ---
-
-	public static MessagePopupBoxNotification MsgBox(GameObject parent)
-	{
-		MessagePopupBoxNotification box = Scenes.Add<MessagePopupBoxNotification>(Scenes.Child(parent, "MessagePopupBox", false));
-		box.headerTxt = Scenes.Child<Text>(box.gameObject, "Header");
-		box.bodyTxt = Scenes.Child<Text>(box.gameObject, "Body");
-		return box;
-	}
+	// --- scene parts (public for other tests): the dialog GUI with its dialog prefab, Tutorial Master ---
 
 	/// <summary>The StorylineDialogGUI under parent (InGameGUI or the HomeTown menu): BGTint, its yes/no box and the
 	/// dialog prefab (LeftDialog/RightDialog with AvatarNameTxt, Avatar, DialogTxt; TapTxt).</summary>
@@ -43,7 +35,7 @@ public class StoryTests : GameTest
 		GameObject go = Scenes.Child(parent, "StorylineDialogGUI", false);
 		StorylineDialogGUI gui = Scenes.Add<StorylineDialogGUI>(go);
 		Scenes.Child(go, "BGTint", false);
-		gui.msgBox = MsgBox(go);
+		gui.msgBox = Scenes.MessageBox(go);
 		GameObject piece = Scenes.Prefab("StorylineDialogPiece");
 		Scenes.Add<StorylineDialogPiece>(piece);
 		foreach (string side in new[] { "LeftDialog", "RightDialog" })
@@ -254,7 +246,7 @@ public class StoryTests : GameTest
 		Scenes.SaveProfile(Blade);
 		Global.SetTutorialIsOn(true);
 		StageScene stage = LoadStage();
-		Tutorials(stage.guiRoot, MsgBox(stage.guiRoot), false, ("GameplayIntroTutorial", 18));
+		Tutorials(stage.guiRoot, Scenes.MessageBox(stage.guiRoot), false, ("GameplayIntroTutorial", 18));
 		return stage;
 	}
 

@@ -8,10 +8,8 @@
 //                                      stone buttons 1/2/5/all, the buffs (prices BuffPrices), skip bar and skip
 //                                      buttons, start buttons; each Button wired as the inspector would.
 //                                      SurvivalScene.Menu is the last one added.
-//   fields: stage (StageScene parts: shared, gui, guiRoot, map, spawnGroups[1], scene; stage.Kill(monster)),
+//   fields: stage (StageScene.Arena() with BuildGUI/Open: shared, gui, guiRoot, map, spawnGroups[1], scene; stage.Kill),
 //           scene (GameStageSurvivalLevel), finish (SurvivalLevelFinishedGUI), selectBtn/replayBtn (its buttons)
-// StageScene's private SharedPrefabs (monsters, drops, VFX) and BuildGUI (the InGameGUI canvas) are called by
-// reflection until StageScene makes them public.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -57,24 +55,13 @@ public class SurvivalScene
 		return t;
 	}
 
-	static object Call(string method, object target, params object[] args)
-	{
-		return typeof(StageScene).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).Invoke(target, args);
-	}
-
 	public static SurvivalScene Build(string sceneName)
 	{
 		int n = int.Parse(sceneName.Substring("SurvivalLevel".Length));
 		Type script = new[] { typeof(GameStageCourtyard), typeof(SurvivalLevel2), typeof(GameStageHell) }[n - 1];   // level 4 has none
 		SurvivalScene s = new SurvivalScene();
-		StageScene st = s.stage = new StageScene();
-		st.shared = Scenes.Shared();
-		Call("SharedPrefabs", null, st.shared);
-		// The arena: the player's spawn point and battle area 1's spawn points in a ring of 12 m.
-		st.map = Scenes.Root("GameMap", "GameMap");
-		st.playerSpawn = Scenes.Child(st.map, "PlayerSpawnPoint");
-		st.playerSpawn.tag = "PlayerSpawnPoint";
-		Scenes.Add<PlayerSpawnPoint>(st.playerSpawn);
+		StageScene st = s.stage = StageScene.Arena();
+		// The arena: battle area 1's spawn points in a ring of 12 m around the player's spawn point.
 		st.spawnGroups[1] = C<BattleAreaSpawnPointGroup>(st.map, "SpawnPoints1");
 		st.spawnGroups[1].spawnPointsForBattleAreaNumber = 1;
 		for (int p = 0; p < 8; p++)
@@ -82,13 +69,10 @@ public class SurvivalScene
 			Scenes.Child(st.spawnGroups[1].gameObject, "SpawnPoint" + p).transform.position = Quaternion.Euler(0f, 45f * p, 0f) * new Vector3(0f, 0f, 12f);
 		}
 
-		Call("BuildGUI", st);
+		st.BuildGUI();
 		s.BuildSurvivalGUI(st.gui, st.guiRoot);
-		GameObject sceneObj = Scenes.Root("GameSceneManager", "GameSceneManager");
-		st.scene = s.scene = (GameStageSurvivalLevel)Scenes.Add(sceneObj, script);
 		Current = s;
-		st.shared.Wake();
-		Scenes.Wake(st.map, st.guiRoot, sceneObj);
+		s.scene = (GameStageSurvivalLevel)st.Open(script);
 		return s;
 	}
 

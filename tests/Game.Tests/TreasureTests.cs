@@ -15,8 +15,6 @@ public class TreasureTests : GameTest
 
 	static T C<T>(GameObject parent, string name) where T : Component { return Scenes.Child<T>(parent, name); }
 
-	static Sprite Sprite(string name) { Sprite s = new Sprite(); s.name = name; return s; }
-
 	// A chest with its button (chestWasPressed) and the selection box's x1 / x10 buttons (openChestsWasPressed).
 	static TreasureChestMenuChest Chest(GameObject menu, int number, int price)
 	{
@@ -25,7 +23,7 @@ public class TreasureTests : GameTest
 		c.treasureChestNumber = number;
 		c.openPrice = price;
 		c.chestImage = C<Image>(g, "ChestImage");
-		c.chestImage.sprite = Sprite("Chest" + number);
+		c.chestImage.sprite = Scenes.Sprite("Chest" + number);
 		c.openPriceTxt = C<Text>(g, "Price");
 		c.freeOpenTimeTxt = C<Text>(g, "FreeTime");
 		Scenes.Add<Button>(g).onClick.AddListener(c.chestWasPressed);
@@ -38,9 +36,7 @@ public class TreasureTests : GameTest
 	static TreasureRewardItemIcon Reward(GameObject parent, string name)
 	{
 		TreasureRewardItemIcon r = C<TreasureRewardItemIcon>(parent, name);
-		r.gameItemIcon = C<GameItemIcon>(r.gameObject, "GameItemIcon");
-		r.gameItemIcon.itemRarityImage = C<Image>(r.gameItemIcon.gameObject, "RarityOutline");
-		r.gameItemIcon.itemArtImage = C<Image>(r.gameItemIcon.gameObject, "ItemIcon");
+		r.gameItemIcon = Scenes.ItemIcon(r.gameObject, "GameItemIcon");
 		r.itemNameTxt = C<Text>(r.gameObject, "Name");
 		r.itemAmountTxt = C<Text>(r.gameObject, "Amount");
 		return r;
@@ -62,8 +58,8 @@ public class TreasureTests : GameTest
 		t.openAgainBtn.onClick.AddListener(t.openChestAgain);
 		t.openAgainBtnCurrencyIcon = C<Image>(t.openAgainBtn.gameObject, "Currency");
 		t.openAgainBtnPriceTxt = C<Text>(t.openAgainBtn.gameObject, "Price");
-		t.goldCoinSprite = Sprite("GoldCoin");
-		t.crytalSprite = Sprite("Crystal");
+		t.goldCoinSprite = Scenes.Sprite("GoldCoin");
+		t.crytalSprite = Scenes.Sprite("Crystal");
 		return t;
 	}
 

@@ -42,15 +42,7 @@ public class WorldMap
 		return slots;
 	}
 
-	static GameObject Icon(GameObject parent, string name)
-	{
-		GameObject go = Scenes.Child(parent, name);
-		GameItemIcon icon = Scenes.Add<GameItemIcon>(go);
-		icon.itemRarityImage = C<Image>(go, "RarityOutline");
-		icon.itemArtImage = C<Image>(go, "ItemIcon");
-		Scenes.Add<IconButtonBehaviour>(go);
-		return go;
-	}
+	static GameObject Icon(GameObject parent, string name) { return Scenes.Add<IconButtonBehaviour>(Scenes.ItemIcon(parent, name).gameObject).gameObject; }
 
 	public static WorldMap Build(HomeTownScene town)
 	{
@@ -147,7 +139,7 @@ public class WorldMapTests : GameTest
 
 	static CharacterInformation Saved()
 	{
-		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClassAndPath(Blade, GameFileSaveManager.GetFilePathForPlayerProfile(Blade));
+		return GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade);
 	}
 
 	static void FillBag(CharacterInformation hero, int freeSlots)
