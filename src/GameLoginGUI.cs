@@ -187,6 +187,8 @@ public class GameLoginGUI : BaseMenuGUI {
 
 	void accountLoadFinished(string str) {
 		Debug.Log(str);
+		characterGUI.gameObject.SetActive(false);
+		characterGUI.gameObject.SetActive(true);
 		characterGUI.setCharacterOnDisplay(0);
 		characterGUI.refreshDisplayedPlayer();
 		msgBar.activateMessageBoxWithMsgAndDuration(str, 2.5f);
@@ -194,6 +196,8 @@ public class GameLoginGUI : BaseMenuGUI {
 
 	void transferGuestAccountToNewAccount() {
 		GameFileSaveManager.ChangeSavePathFromToAccountUsername(GameAccountManager.guestAccountName, LoginPro.Session.Username);
+		characterGUI.gameObject.SetActive(false);
+		characterGUI.gameObject.SetActive(true);
 		characterGUI.refreshDisplayedPlayer();
 	}
 

@@ -3,8 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A row of tab buttons of which one is selected. Each button has a child named "Highlighted"
-/// that shows on the selected tab, and the selected tab's button is disabled so it cannot be
-/// pressed again.
+/// that shows on the selected tab.
 /// </summary>
 public class MultiTabButtons : MonoBehaviour
 {
@@ -19,8 +18,6 @@ public class MultiTabButtons : MonoBehaviour
 		{
 			Transform highlightTransform = tabButtons[i].transform.Find("Highlighted");
 			highlightTransform.gameObject.SetActive(i == index);
-
-			tabButtons[i].enabled = (i != index);
 		}
 	}
 }

@@ -53,6 +53,7 @@ public class SettingsMenuGUI : BaseMenuGUI
 		fontSizeSlider.value = Global.textSizeModify;
 
 
+		GameManager.instance.activeQualitySetting = GameManager.instance.getGameQuality ();
 		int gSetIndex = 0;
 		// Maps the quality enum to tab index 0 to 2. Any other value falls back to tab 0.
 		if (GameManager.instance.activeQualitySetting == CustomQualitySetting.kGameQualityLow)

@@ -21,7 +21,7 @@ public static class Program
 		StandInPlayer.Frame(1f / 30f);
 		for (int i = 0; i < quality.tabBtns.tabButtons.Length; i++)
 		{
-			if (!quality.tabBtns.tabButtons[i].enabled) Host("selected tab at start: " + LaunchScene.TabNames[i]);
+			if (quality.tabBtns.tabButtons[i].transform.Find("Highlighted").gameObject.activeSelf) Host("selected tab at start: " + LaunchScene.TabNames[i]);
 		}
 
 		int stage = 0;
@@ -39,7 +39,6 @@ public static class Program
 			else if (stage == 2 && launch.dawnblade.color.a >= 1f)
 			{
 				Host("title shown; pressing the " + tabName + " tab");
-				if (!quality.tabBtns.tabButtons[tab].enabled) Host("(the selected tab's Button is disabled: in Unity a player could not press it)");
 				quality.tabBtns.tabButtons[tab].onClick.Invoke();
 				Host("quality chosen: PlayerPrefs GameQuality = " + PlayerPrefs.GetInt("GameQuality")
 					+ ", Unity quality level = " + QualitySettings.GetQualityLevel());

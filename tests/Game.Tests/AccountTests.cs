@@ -8,6 +8,7 @@ using Xunit;
 public class AccountTests : GameTest
 {
 	const GamePlayerClassType Mage = GamePlayerClassType.kPlayerClassMage;
+	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
 
 	string ProfileFile(string account, GamePlayerClassType playerClass)
 	{
@@ -116,28 +117,31 @@ public class AccountTests : GameTest
 	{
 		using LogCapture log = Scenes.CaptureLog();
 		GameLoginGUI login = CharacterSelectScene.Load();
-		LoginPro.Session.SignIn("alice"); // alice's Mage was saved to the server from another device
-		GameAccountManager.SaveCharacterProfileOnWebServer(new CharacterInformation(Mage, "Merlin01"));
+		LoginPro.Session.SignIn("alice"); // alice's Blade Master and Rogue were saved to the server from another device
+		GameAccountManager.SaveCharacterProfileOnWebServer(new CharacterInformation(Blade, "Blade01"));
+		GameAccountManager.SaveCharacterProfileOnWebServer(new CharacterInformation(GamePlayerClassType.kPlayerClassRogueAssassin, "Rogue01"));
 		StandInPlayer.Frame(1f / 30f);
 
 		login.successfullyLoggedIn();
 		Assert.True(RunUntil(() => login.messagePopup.gameObject.activeSelf, 1f));
 		Assert.Equal("Load Game Save", login.messagePopup.headerTxt.text);
-		Assert.False(File.Exists(ProfileFile("alice", Mage)));
+		Assert.False(File.Exists(ProfileFile("alice", Blade)));
 		StandInPlayer.Run(0.5f); // the player reads the question
 		login.messagePopup.confirmWasPressed();
 		Assert.True(RunUntil(() => login.msgBar.gameObject.activeSelf, 1f));
 		Assert.Equal("Successfully Loaded Account!", login.msgBar.msgTxt.text);
 		Assert.Equal("Success!", login.serverConnect.stateTxt.text);
-		Assert.Equal("Merlin01", LoadProfile("alice", Mage).characterUserName);
+		Assert.Equal("Blade01", LoadProfile("alice", Blade).characterUserName);
+		Assert.Equal("Blade01 (Lv. 1)", login.characterGUI.playerUsernameTxt.text);
 		StandInPlayer.Run(0.5f);
 		Assert.Empty(log.Exceptions);
+		Assert.DoesNotContain("Player file is null", log.Text);
 	}
 
 	[Fact]
 	public void Login_WithNothingOnServer_OffersToMoveGuestSave_AndMovesIt()
 	{
-		Scenes.SaveProfile(Mage, "Merlin01");
+		Scenes.SaveProfile(Blade, "Blade01");
 		GameAccountManager.InitStaticVariables();
 		GameLoginGUI login = CharacterSelectScene.Load();
 
@@ -148,7 +152,8 @@ public class AccountTests : GameTest
 		StandInPlayer.Run(0.5f);
 		login.messagePopup.confirmWasPressed();
 		Assert.False(Directory.Exists(Path.Combine(dataPath, "User_Guest_Files")));
-		Assert.Equal("Merlin01", LoadProfile("alice", Mage).characterUserName);
+		Assert.Equal("Blade01", LoadProfile("alice", Blade).characterUserName);
+		Assert.Equal("Blade01 (Lv. 1)", login.characterGUI.playerUsernameTxt.text);
 	}
 
 	[Fact]

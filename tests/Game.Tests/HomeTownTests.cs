@@ -155,9 +155,13 @@ public class HomeTownTests : GameTest
 		SettingsMenuGUI settings = AddSettingsMenu(town, out changeCharacter);
 		Scenes.Add<FontSettingsManager>(town.canvas);
 		StandInPlayer.Frame(1f / 30f);
+		QualitySettings.SetQualityLevel(7, false); // Medium, as the launch screen sets it after the GameManager woke
 		town.menu.showMenu(settings.gameObject);
 		StandInPlayer.Frame(1f / 30f);
 		Button[] tabs = settings.qualityTabButtons.tabButtons;
+		Assert.True(tabs[1].transform.Find("Highlighted").gameObject.activeSelf);
+		Assert.True(tabs[1].enabled);
+		Assert.False(tabs[0].transform.Find("Highlighted").gameObject.activeSelf);
 
 		tabs[2].onClick.Invoke();
 		Assert.Equal(8, QualitySettings.GetQualityLevel());

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>J1: launch and graphics quality choice, through the launch scene the start example builds.</summary>
 public class LaunchTests : GameTest
 {
-	static bool Selected(Button tab) { return !tab.enabled && tab.transform.Find("Highlighted").gameObject.activeSelf; }
+	static bool Selected(Button tab) { return tab.transform.Find("Highlighted").gameObject.activeSelf; }
 
 	[Fact]
 	public void LogoFadesTitleShowsHighTabSavesQualityAndCharacterSelectLoadsThenHighIsSelectedOnRelaunch()
