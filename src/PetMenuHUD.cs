@@ -58,6 +58,7 @@ public class PetMenuHUD : MonoBehaviour {
         petNameTxt.text = displayedPetProfile.petName + " (Lv. " + displayedPetProfile.petLevel  + ")";
 
         GameItem spiritStones = activeChar.searchInventoryArrayForItemName(InventoryArrayType.kInventoryArrayMaterialItems, "Pet Spiritstone");
+        synthesizeStonesOwned = 0;
         if (spiritStones != null) {
             synthesizeStonesOwned = spiritStones.identicalNumberOfItems;
         }

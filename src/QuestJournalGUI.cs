@@ -154,13 +154,19 @@ public class QuestJournalGUI : UnityUIBaseUI, IQuestJournalUI
         questListScroller.updateQuestList(questListToShow.ToArray ());
         questListScroller.refreshAndSortItems();
 
-        // Falls back to the first item when nothing is selected. The cast below assumes the list
-        // is not empty.
+        // Falls back to the first item when nothing is selected. An empty list shows no quest.
         if (questListScroller.selectedItem == null) {
             questListScroller.selectItemAtIndex (0);
         }
 
         QuestListItem questItem = (QuestListItem)questListScroller.selectedItem;
+        if (questItem == null) {
+            questInfoGUI.Hide ();
+            claimRewardsBtn.gameObject.SetActive (false);
+            abandonQuestBtn.gameObject.SetActive (false);
+            openPortalBtn.gameObject.SetActive (false);
+            return;
+        }
 
         showQuestInfo (questItem.targetQuest);
     }

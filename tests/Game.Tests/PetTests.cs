@@ -285,6 +285,12 @@ public class PetTests : GameTest
 		Assert.True(hud.equipPetBtn.activeSelf);
 		Assert.False(item.lockedImgObj.activeSelf);
 		Assert.Equal("1", item.petLvlTxt.text);
+
+		// The stack is gone: the next pet is not free.
+		Press(menu, "Turtleman");
+		hud.synthesizePetBtnPressed();
+		Assert.Equal("Insufficient Funds", town.notification.msgTxt.text);
+		Assert.Single(Active.allOwnedPetIDs);
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 

@@ -212,6 +212,11 @@ public class QuestTests : GameTest
 		left[0].GetComponent<Button>().onClick.Invoke();
 		Assert.True(gui.claimRewardsBtn.gameObject.activeSelf);
 		Assert.False(gui.abandonQuestBtn.gameObject.activeSelf);
+
+		gui.claimRewardsBtn.onClick.Invoke(); // the last listed quest: an empty list, no quest shown
+		Assert.Empty(ListedItems(gui));
+		Assert.False(gui.questInfoGUI.isVisible);
+		Assert.False(gui.claimRewardsBtn.gameObject.activeSelf);
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 
