@@ -416,7 +416,7 @@ public class GameStage8 : GameStageScene
             stageMinLevel += 2;
             // When hidden is true, the wolf info built above is replaced and only the manticore is
             // queued. Both use spawn point 2.
-            bossBattleAreaMonsterObj = new GameStageBattleAreaEnemyInfo(this, GameStageMonsterType.kGameStageMonsterTypeManticore, 
+            bossBattleAreaMonsterObj = new GameStageBattleAreaEnemyInfo(this, GameStageMonsterType.kGameStageMonsterTypeManticoreBoss, 
                                                                         stageMinLevel, 2);
             // The preset goes on the MonsterManticoreBoss component of the replacement's
             // monsterObj. This relies on that object having the component, and on setting the

@@ -256,6 +256,19 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
+	public void J38_WhileBonebreakerIsWantedStageEightsWolfBossIsReplacedByTheManticoreBoss()
+	{
+		HomeTownScene town = LoadTown(false, () => QuestScene.MakeQuest("Quest-68126", "Bonebreaker", 1, "KilledBoss", "Bonebreaker"));
+		TalkToElder(town);
+
+		StageScene stage = LoadStage("GameStage08");
+		MonsterManticoreBoss boss = Monsters<MonsterManticoreBoss>(stage).Find(m => m.preset == MonsterManticoreBoss.Preset.Bonebreaker);
+		Assert.NotNull(boss);
+		Assert.Equal(10, boss.monsterLevel);
+		Assert.True(log.Exceptions.Count == 0, log.Text);
+	}
+
+	[Fact]
 	public void J38_InStageTwoAMinotaurDropsStolenJewels_PickingThemUpAndTheKillAdvanceTheQuests()
 	{
 		GameObject jewels = QuestScene.Drop<StolenJewelsDropCollectable>("StolenJewelsDrop");
