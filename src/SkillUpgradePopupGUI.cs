@@ -25,8 +25,56 @@ public class SkillUpgradePopupGUI : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// Shows the skill at its level beside a copy of it levelled once, the next level's values.
+	/// </summary>
 	public void updateSkillInfoFor(PlayerSkillInformation skillInfo)
 	{
+		skillNameTxt.text = skillInfo.skillName + " (Lv. " + skillInfo.skillLevel + ")";
+		skillDescTxt.text = skillInfo.skillDescription;
+		skillIcon.setDisplayedSkillForInfoBox(skillInfo);
+		upgradeBtnPriceTxt.text = Extensions.GetDecimalStyleStringFromInt(skillInfo.skillUpgradePrice);
+
+		var nextLvlInfo = (PlayerSkillInformation)GameUtilities.ByteArrayToObject(GameUtilities.ObjectToByteArray(skillInfo));
+		nextLvlInfo.levelUpSkill();
+
+		currentLvlTxt.text = "Lv. " + skillInfo.skillLevel;
+		nextLvlTxt.text = "Lv. " + nextLvlInfo.skillLevel;
+		updateAttributePieces(skillInfo, attributeContentTxtPieces, passiveSkillAttrTxt);
+		updateAttributePieces(nextLvlInfo, nextLvlAttributeContentTxtPieces, nextLvlPassiveSkillAttrTxt);
+	}
+
+	/// <summary>
+	/// As in SkillMenuInfoBox, the pieces are read by position: 0 damage, 1 mana, 2 cooldown, 3
+	/// effects, each with a child named ValueTxt. Special skills hide damage; passive skills show
+	/// only the effects text.
+	/// </summary>
+	void updateAttributePieces(PlayerSkillInformation skillInfo, GameObject[] pieces, Text passiveTxt)
+	{
+		bool isPassive = skillInfo.skillType == PlayerSkillType.kPlayerSkillTypePassiveSkill;
+		foreach (var ob in pieces)
+		{
+			ob.SetActive(!isPassive);
+		}
+		passiveTxt.gameObject.SetActive(isPassive);
+
+		if (isPassive)
+		{
+			passiveTxt.text = skillInfo.getSpecialEffectsDescriptionString();
+			return;
+		}
+
+		if (skillInfo.skillType == PlayerSkillType.kPlayerSkillTypeActiveSkill)
+		{
+			pieces[0].transform.Find("ValueTxt").GetComponent<Text>().text = skillInfo.getDamageDescriptionString();
+		}
+		else
+		{
+			pieces[0].SetActive(false);
+		}
+		pieces[1].transform.Find("ValueTxt").GetComponent<Text>().text = Extensions.GetDecimalStyleStringFromFloat(skillInfo.manaCost);
+		pieces[2].transform.Find("ValueTxt").GetComponent<Text>().text = Extensions.GetDecimalStyleStringFromFloat(skillInfo.cooldownDuration) + " Sec";
+		pieces[3].transform.Find("ValueTxt").GetComponent<Text>().text = skillInfo.getSpecialEffectsDescriptionString();
 	}
 
 	public void activateSkillUpgrade()

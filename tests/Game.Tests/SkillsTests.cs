@@ -38,6 +38,16 @@ public class SkillsTests : GameTest
 		return icons;
 	}
 
+	// The four attribute pieces (damage, mana, cooldown, effects), each with its ValueTxt.
+	static GameObject[] Pieces(GameObject parent, string name)
+	{
+		GameObject[] pieces = new GameObject[4];
+		for (int i = 0; i < 4; i++) C<Text>(pieces[i] = Scenes.Child(parent, name + i), "ValueTxt");
+		return pieces;
+	}
+
+	static string Value(GameObject piece) { return piece.transform.Find("ValueTxt").GetComponent<Text>().text; }
+
 	// The skills menu: 4 active, 1 special and 9 passive icons, the info box with its crystal popup, and the upgrade popup.
 	static SkillsMenuGUI AddSkillsMenu(HomeTownScene town)
 	{
@@ -53,8 +63,7 @@ public class SkillsTests : GameTest
 		box.skillNameTxt = C<Text>(b, "Name");
 		box.skillDescTxt = C<Text>(b, "Desc");
 		box.skillIcon = Icon(b, "Icon");
-		box.attributeContentTxtPieces = new GameObject[4];
-		for (int i = 0; i < 4; i++) C<Text>(box.attributeContentTxtPieces[i] = Scenes.Child(b, "Attr" + i), "ValueTxt");
+		box.attributeContentTxtPieces = Pieces(b, "Attr");
 		box.passiveSkillAttrTxt = C<Text>(b, "PassiveAttr");
 		box.upgradeBtn = C<Button>(b, "UpgradeBtn");
 		box.upgradeBtn.onClick.AddListener(box.activateSkillUpgrade);
@@ -66,7 +75,18 @@ public class SkillsTests : GameTest
 		box.upgradeSuccessFX = Scenes.Child(b, "SuccessFX", false);
 		box.upgradeFailFX = Scenes.Child(b, "FailFX", false);
 		box.transactionPopupGUI = HomeTownScene.TransactionPopup(g);
-		s.skillUpgradePopup = Scenes.Add<SkillUpgradePopupGUI>(Scenes.Child(g, "UpgradePopup", false));
+		SkillUpgradePopupGUI up = s.skillUpgradePopup = Scenes.Add<SkillUpgradePopupGUI>(Scenes.Child(g, "UpgradePopup", false));
+		GameObject u = up.gameObject;
+		up.skillNameTxt = C<Text>(u, "Name");
+		up.skillDescTxt = C<Text>(u, "Desc");
+		up.skillIcon = Icon(u, "Icon");
+		up.upgradeBtnPriceTxt = C<Text>(u, "Price");
+		up.currentLvlTxt = C<Text>(u, "Lvl");
+		up.nextLvlTxt = C<Text>(u, "NextLvl");
+		up.attributeContentTxtPieces = Pieces(u, "Attr");
+		up.passiveSkillAttrTxt = C<Text>(u, "PassiveAttr");
+		up.nextLvlAttributeContentTxtPieces = Pieces(u, "NextAttr");
+		up.nextLvlPassiveSkillAttrTxt = C<Text>(u, "NextPassiveAttr");
 		return s;
 	}
 
@@ -138,9 +158,21 @@ public class SkillsTests : GameTest
 
 		Profile.saveCharacterInformationForProperty(Coins, 900);
 		skills.showSkillUpgradePopup();
-		Assert.True(skills.skillUpgradePopup.gameObject.activeSelf);
-		skills.skillUpgradePopup.activateSkillUpgrade();
+		SkillUpgradePopupGUI popup = skills.skillUpgradePopup;
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal("Spinning Blade (Lv. 1)", popup.skillNameTxt.text);
+		Assert.Equal("900", popup.upgradeBtnPriceTxt.text);
+		Assert.Equal("Lv. 1", popup.currentLvlTxt.text);
+		Assert.Equal("Lv. 2", popup.nextLvlTxt.text);
+		PlayerSkillInformation spin = Profile.getPlayerSkillInformationByID("Spinning Blade_ID");
+		Assert.Equal(spin.getDamageDescriptionString(), Value(popup.attributeContentTxtPieces[0]));
+		string nextDamage = Value(popup.nextLvlAttributeContentTxtPieces[0]);
+		Assert.NotEqual(nextDamage, Value(popup.attributeContentTxtPieces[0]));
+		Assert.Equal(1, spin.skillLevel); // the next level is shown from a copy
+		popup.activateSkillUpgrade();
 		Assert.Equal(2, Profile.getPlayerSkillInformationByID("Spinning Blade_ID").skillLevel);
+		Assert.Equal("Spinning Blade (Lv. 2)", popup.skillNameTxt.text);
+		Assert.Equal(nextDamage, Value(popup.attributeContentTxtPieces[0]));
 		Assert.Equal(2, Profile.getPlayerSkillInformationByID("Blade Dash_ID").skillLevel);
 		Assert.Equal(0, Profile.coinBalance);
 		skills.skillUpgradePopup.closeSkillUpgradePopupGUI();
@@ -200,6 +232,9 @@ public class SkillsTests : GameTest
 				Assert.Equal(without[i] + skill.skillSpecialEffects[i].specialEffectAttribute.totalAttributeValue, Profile.getPlayerTotalAttributeValue(types[i]), 3);
 		}
 		Assert.Equal(crystals, Profile.crystalBalance);
+		skills.showSkillUpgradePopup(); // the last passive: its effects text, no attribute pieces
+		Assert.True(skills.skillUpgradePopup.nextLvlPassiveSkillAttrTxt.gameObject.activeSelf);
+		Assert.False(skills.skillUpgradePopup.attributeContentTxtPieces[1].activeSelf);
 		Assert.False(GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade).getPlayerSkillInformationByID("Reflection_ID").skillIsLocked);
 	}
 }
