@@ -376,8 +376,6 @@ public class PetTests : GameTest
 		wolf = OwnPet(hero, PetCharacterType.kPetCharacterWolf, level);
 		hero.equipPetInSlot(1, wolf.petUniqueID);
 		hero.saveCharacterInformation();
-		// The slash trail resource the monsters' attacks load (StageScene lacks it yet).
-		Scenes.Child<ParticleSystem>((GameObject)Resources.Load("SlashTrailVFX"), "SlashTrail");
 		StageScene stage = StageScene.Load();
 		stage.gui.petPlayerHUDHolder = Scenes.Child(stage.guiRoot, "PetHUDs").transform;
 		stage.gui.petPlayerInfoHUDRef = Fill(Scenes.Add<PetPlayerInfoHUD>(Scenes.Prefab("PetPlayerInfoHUD"))).gameObject;

@@ -21,7 +21,8 @@
 //   stage.Kill(monster)                the player hits the monster for more than its health and defence
 // Shared parts written here for now (Scenes.cs lacks them): player prefabs' layer COL_MAINPLAYER and knockback
 // states and VFX fields; every MonsterReferences prefab (class named after the field); every GeneralVFXReferences
-// prefab (coin and item drops with their text box); GeneralSFXReferences.audioController and barrierGate.
+// prefab (coin and item drops with their text box); GeneralSFXReferences.audioController and barrierGate; the
+// Resources "SlashTrailVFX" and "NinjaSlashTrailVFX" with their "SlashTrail" particle child.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -151,6 +152,8 @@ public class StageScene
 		Scenes.Add<GameObjectTransformAnimator>(tortoise.incomingAtkWarningMarker);
 		Scenes.Add<ProjectileShooter>(tortoise.magicShotVFXPrefab);
 
+		// The slash trail resources that slashes load, each with its particle child.
+		foreach (string trail in new[] { "SlashTrailVFX", "NinjaSlashTrailVFX" }) Scenes.Child<ParticleSystem>((GameObject)Resources.Load(trail), "SlashTrail");
 		foreach (FieldInfo f in typeof(GeneralVFXReferences).GetFields()) if (f.FieldType == typeof(GameObject)) Scenes.Prefab(f.Name);
 		Scenes.Add<GameObjectTransformAnimator>(Scenes.Prefabs.transform.Find("incomingAtkRoundMarker").gameObject);
 		foreach (string marker in new[] { "incomingAtkRectMarker", "incomingAtkAngleMarker" })

@@ -119,10 +119,13 @@ public class StageTests : GameTest
 		Assert.InRange(troll.maxHealth, 400 * 15, 500 * 15);
 		Assert.Contains(troll.attackDamage, new[] { 25 * 8, 30 * 8 });
 		Assert.Equal(troll.maxHealth, troll.health);
+		troll.activateAttackVisualEffects(2);   // the slash attack's animation event: two slash trails
+		StandInPlayer.Run(0.6f);
 		stage.Kill(troll);
 		StandInPlayer.Run(0.3f);
 		Assert.InRange(info.coinsCollectedFromStage, 20 * 6 / 5 * 2, 50 * 6 / 5 * 2);   // kill gold and XP x2 too
 		Assert.InRange(info.xpCollectedFromStage, 8 * 2, 16 * 2 + 1);
+		NoExceptions();
 	}
 
 	[Fact]
