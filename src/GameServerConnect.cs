@@ -107,7 +107,10 @@ public class GameServerConnect : MonoBehaviour
 		
 		// the profile must be saved last, as it contains information about the other files
 		CharacterInformation profileInfo = GameAccountManager.GetActiveCharacterInformation();
-		GameAccountManager.SaveCharacterProfileOnWebServer(profileInfo);
+		if(profileInfo != null)
+		{
+			GameAccountManager.SaveCharacterProfileOnWebServer(profileInfo);
+		}
 	}
 	
 	private void saveGameFileToServer(GameSaveFileType fileType)

@@ -184,6 +184,22 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
+	public void AutoSave_OnTheCreatePanelOfANewAccount_UploadsTheFilesButNoProfile()
+	{
+		using LogCapture log = Scenes.CaptureLog();
+		GameLoginGUI login = CharacterSelectScene.Load();
+		LoginPro.Session.SignIn("alice");
+		login.successfullyLoggedIn();
+		StandInPlayer.Run(1f);
+		Assert.True(login.characterGUI.createCharSetup.activeSelf);
+
+		StandInPlayer.Run(60f);
+		Assert.True(RunUntil(() => login.serverConnect.stateTxt.text == "Success!", 1f)); // the account files
+		Assert.False(LoginPro.Manager.FilesOf("alice").ContainsKey("SwordsmanProfile"));
+		Assert.Empty(log.Exceptions);
+	}
+
+	[Fact]
 	public void ServerSave_AsGuest_SendsNothing()
 	{
 		GameServerConnect server = CharacterSelectScene.LoadAsGuest().serverConnect;
