@@ -35,8 +35,8 @@ public class GameStage11 : GameStageScene
 		}
 		else
 		{
-			// A stage that has not been completed gets the shared stage record, and this branch
-			// sets its difficulty by hand. The saved record already carries its own difficulty.
+			// A stage that has not been completed gets a copy of the stage definition, and this
+			// branch sets its difficulty by hand. The saved record already carries its own difficulty.
 			gameStageInfo = GameStageInfoManager.Instance.getGameStageInfoForStageID (gameStageID);
 			//set the difficulty of the level
 			gameStageInfo.stageDifficultyMode = stageDifficultyMode;

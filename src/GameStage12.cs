@@ -33,16 +33,16 @@ public class GameStage12 : GameStageScene
         bool stageCompleted = player.characterInfoSave.hasPlayerCompletedGameStage(stageID, stageDifficultyMode);
         if (stageCompleted == true)
         {
-            // A cleared level reuses the player's saved record, so what was earned on the earlier
-            // run carries into this session.
+            // A cleared level starts from a copy of the player's saved record, so what was earned
+            // on the earlier run carries into this session.
             gameStageInfo = player.characterInfoSave.getCompletedGameStageWithID(stageID, stageDifficultyMode);
         }
         else
         {
-            // A level not yet cleared starts from the shared stage data, which holds no difficulty
-            // of its own.
+            // A level not yet cleared starts from a copy of the stage data, which holds no
+            // difficulty of its own.
             gameStageInfo = GameStageInfoManager.Instance.getGameStageInfoForStageID(stageID);
-			// Without this line the fresh stage info would keep whatever difficulty the shared
+			// Without this line the fresh stage info would keep whatever difficulty the stage
 			// data held, not the one chosen for this session.
 			gameStageInfo.stageDifficultyMode = stageDifficultyMode;
         }

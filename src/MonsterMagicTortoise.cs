@@ -177,7 +177,7 @@ public class MonsterMagicTortoise : Monster
 
 	void activateMagicShot() {
 
-		// Skips the shot if the monster left the normal state during the 0.6 s delay.
+		// Skips the shot if the monster stopped attacking during the 0.6 s delay.
 		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}

@@ -116,7 +116,7 @@ public class MonsterMinataur : Monster
 
 	void activateGroundSmash() {
 
-		// Skips the effect if the monster left the normal state during the delay.
+		// Skips the effect if the monster stopped attacking during the delay.
 		if (this.attackingState != MonsterAttackState.kMonsterAttackStateIsAttacking) {
 			return;
 		}

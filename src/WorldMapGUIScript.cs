@@ -216,7 +216,7 @@ public class WorldMapGUIScript : BaseMenuGUI {
 			stageInfoToDisplay = activeChar.getCompletedGameStageWithID(stageID, difficultyMode);
 		}else{
 			stageInfoToDisplay = GameStageInfoManager.Instance.getGameStageInfoForStageID(stageID);
-			// For a stage that has not been cleared, the shared stage info is given the current
+			// For a stage that has not been cleared, a copy of the stage info is given the current
 			// difficulty before it is shown.
 			stageInfoToDisplay.stageDifficultyMode = difficultyMode;
 		}

@@ -1,6 +1,6 @@
 // Stand-in for Pixel Crushers' Quest Machine (Unity UI): UnityUIBaseUI, the base of the game's QuestJournalGUI
-// and QuestInfoGUI. It shows and hides through its UIPanel (or its GameObject) and lays quest content out as
-// instances of its templates in its content container.
+// and QuestInfoGUI. It shows and hides through its UIPanel (or its GameObject); the content methods are the
+// empty virtual members that QuestInfoGUI overrides.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,104 +57,20 @@ namespace PixelCrushers.QuestMachine
 		// Controller navigation between the UI's selectables is presentation only; the stand-in navigates nothing.
 		protected void RefreshNavigableSelectables() { }
 
-		protected virtual void SetContents(QuestParticipantTextInfo speaker, List<QuestContent> contents)
-		{
-			string displayName = (speaker != null) ? StringField.GetStringValue(speaker.displayName) : null;
-			Sprite image = (speaker != null) ? speaker.image : null;
-			SetContents(displayName, image, contents);
-		}
-
-		protected virtual void SetContents(string displayName, Sprite image, List<QuestContent> contents)
-		{
-			if (entityName != null) entityName.text = displayName;
-			if (entityImage != null) entityImage.sprite = image;
-			ClearContent();
-			AddContents(contents);
-			RefreshNavigableSelectables();
-		}
-
-		protected virtual void AddContents(List<QuestContent> contents)
-		{
-			if (contents == null) return;
-			foreach (QuestContent content in contents) AddContent(content);
-		}
-
-		protected virtual void AddContent(QuestContent content)
-		{
-			if (content is HeadingTextQuestContent) AddHeadingContent((HeadingTextQuestContent)content);
-			else if (content is BodyTextQuestContent) AddBodyContent((BodyTextQuestContent)content);
-			else if (content is IconQuestContent) AddIconContent((IconQuestContent)content);
-			else if (content is ButtonQuestContent) AddButtonContent((ButtonQuestContent)content);
-			else if (content is AudioClipQuestContent) AddAudioContent((AudioClipQuestContent)content);
-		}
-
-		protected virtual void AddHeadingContent(HeadingTextQuestContent headingContent)
-		{
-			UnityUITextTemplate instance = Instantiate(GetHeadingTemplate(headingContent.headingLevel));
-			currentContentManager.Add(instance, currentContentContainer);
-			instance.Assign(headingContent.runtimeText);
-			currentIconList = null;
-			currentButtonList = null;
-		}
-
-		protected virtual void AddBodyContent(BodyTextQuestContent bodyContent)
-		{
-			UnityUITextTemplate instance = Instantiate(currentBodyTemplate);
-			currentContentManager.Add(instance, currentContentContainer);
-			instance.Assign(bodyContent.runtimeText);
-			currentIconList = null;
-			currentButtonList = null;
-		}
-
-		protected virtual void AddIconContent(IconQuestContent iconContent)
-		{
-			PrepareIconList();
-			currentIconList.AddIcon(iconContent);
-		}
-
-		protected virtual void PrepareIconList()
-		{
-			if (currentIconList == null) currentIconList = AddIconList();
-		}
-
-		protected virtual UnityUIIconListTemplate AddIconList()
-		{
-			UnityUIIconListTemplate instance = Instantiate(currentIconListTemplate);
-			currentContentManager.Add(instance, currentContentContainer);
-			return instance;
-		}
-
-		protected virtual void AddButtonContent(ButtonQuestContent buttonContent)
-		{
-			PrepareButtonList();
-			currentButtonList.AddButton(buttonContent);
-		}
-
-		protected virtual void PrepareButtonList()
-		{
-			if (currentButtonList == null) currentButtonList = AddButtonList();
-		}
-
-		protected virtual UnityUIButtonListTemplate AddButtonList()
-		{
-			UnityUIButtonListTemplate instance = Instantiate(currentButtonListTemplate);
-			currentContentManager.Add(instance, currentContentContainer);
-			return instance;
-		}
-
-		protected virtual void AddAudioContent(AudioClipQuestContent audioContent)
-		{
-			if (audioContent.audioClip != null && audioContent.useAudioSourceOn != null)
-			{
-				audioContent.useAudioSourceOn.Play(audioContent.audioClip);
-			}
-		}
-
-		protected virtual void ClearContent()
-		{
-			currentContentManager.Clear();
-			currentIconList = null;
-			currentButtonList = null;
-		}
+		// The content methods that the game's QuestInfoGUI overrides (it lays the content out itself).
+		protected virtual void SetContents(QuestParticipantTextInfo speaker, List<QuestContent> contents) { }
+		protected virtual void SetContents(string displayName, Sprite image, List<QuestContent> contents) { }
+		protected virtual void AddContents(List<QuestContent> contents) { }
+		protected virtual void AddContent(QuestContent content) { }
+		protected virtual void AddHeadingContent(HeadingTextQuestContent headingContent) { }
+		protected virtual void AddBodyContent(BodyTextQuestContent bodyContent) { }
+		protected virtual void AddIconContent(IconQuestContent iconContent) { }
+		protected virtual void PrepareIconList() { }
+		protected virtual UnityUIIconListTemplate AddIconList() { return null; }
+		protected virtual void AddButtonContent(ButtonQuestContent buttonContent) { }
+		protected virtual void PrepareButtonList() { }
+		protected virtual UnityUIButtonListTemplate AddButtonList() { return null; }
+		protected virtual void AddAudioContent(AudioClipQuestContent audioContent) { }
+		protected virtual void ClearContent() { }
 	}
 }
