@@ -301,8 +301,7 @@ public class PetViewPopupHUD : MonoBehaviour {
 			evolvePetFoodPriceTxt.color = new Color(1, 0.1f, 0.1f, 1);
 		}
 
-		// synthesizeStonesOwned is not reset when the item is absent, so a count from an earlier
-		// call can remain.
+		synthesizeStonesOwned = 0;
 		playerSynthStonesItem = activeCharInfo.searchInventoryArrayForItemName(InventoryArrayType.kInventoryArrayMaterialItems, ("Pet Spiritstone"));
 		if(playerSynthStonesItem != null){
 			synthesizeStonesOwned = playerSynthStonesItem.identicalNumberOfItems;

@@ -262,6 +262,9 @@ public class PetTests : GameTest
 
 		AddMaterial(Active, "Pet Spiritstone", 1);
 		Press(menu, "Wolf");
+		hud.viewPetBtnPressed();
+		Assert.Equal("20/20", hud.viewPetPopup.synthPetPriceTxt.text);
+		hud.closeViewPetPopup();
 		hud.synthesizePetBtnPressed();
 		Assert.Equal(0, Count(Active, "Pet Spiritstone"));
 		PetCharacterProfile wolf = PetCharacterManager.Instance.getSavedPetProfileForPetID(Assert.Single(Active.allOwnedPetIDs));
@@ -291,6 +294,8 @@ public class PetTests : GameTest
 		hud.synthesizePetBtnPressed();
 		Assert.Equal("Insufficient Funds", town.notification.msgTxt.text);
 		Assert.Single(Active.allOwnedPetIDs);
+		hud.viewPetBtnPressed();
+		Assert.Equal("0/15", hud.viewPetPopup.synthPetPriceTxt.text);
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 
