@@ -113,13 +113,14 @@ public static class ActiveCharacter {
 	}
 
 	/// <summary>
-	/// The save runs before the XP is added, so the new XP is not written by this call.
+	/// The save runs after the XP is added, so the new XP is written by this call.
 	/// </summary>
 	public static bool addPlayerXPWithResult (int XPAmount) {
 		CharacterInformation info = getActiveCharacterInformation();
+		bool result = info.addPlayerXPWithResult(XPAmount);
 		info.saveCharacterInformation();
 
-		return info.addPlayerXPWithResult(XPAmount);
+		return result;
 	}
 
 	/// <summary>
