@@ -14,6 +14,10 @@ public class BattleAreaGate : MonoBehaviour {
 
 	GameObject activeSoundObj;
 
+	Coroutine fadeOutRoutine;
+
+	Coroutine hideRoutine;
+
 	// Use this for initialization
 	void Awake () {
 
@@ -75,13 +79,23 @@ public class BattleAreaGate : MonoBehaviour {
 
 		if(active) {
 			
-			// Activation only runs when the gate is hidden, so repeated calls do not restart the
-			// fade.
-			if(!gameObject.activeInHierarchy) {
+			// Activation only runs when the gate is hidden or being hidden, so repeated calls do not
+			// restart the fade.
+			if(!gameObject.activeInHierarchy || hideRoutine != null) {
 
 				AudioController.Play("GateBarrier1", transform.position, null);
 
 				gameObject.SetActive(true);
+
+				if(fadeOutRoutine != null) {
+					StopCoroutine(fadeOutRoutine);
+					fadeOutRoutine = null;
+				}
+
+				if(hideRoutine != null) {
+					StopCoroutine(hideRoutine);
+					hideRoutine = null;
+				}
 
 				StartCoroutine(animateFadeIn(fadeDur));
 
@@ -96,7 +110,7 @@ public class BattleAreaGate : MonoBehaviour {
 		}
 		else {
 			
-			if(gameObject.activeInHierarchy) {
+			if(gameObject.activeInHierarchy && hideRoutine == null) {
 				
 				AudioController.Stop("GateBarrier1");
 
@@ -106,11 +120,13 @@ public class BattleAreaGate : MonoBehaviour {
 
 				}
 
-				StartCoroutine(animateFadeOut(fadeDur));
+				fadeOutRoutine = StartCoroutine(animateFadeOut(fadeDur));
 
 				// Deactivated only after the fade has finished.
-				StartCoroutine(Extensions.DelayWithDurationAndCallback(fadeDur, ()=>{
+				hideRoutine = StartCoroutine(Extensions.DelayWithDurationAndCallback(fadeDur, ()=>{
 					
+				hideRoutine = null;
+				fadeOutRoutine = null;
 				gameObject.SetActive(false);
 
 				}));
