@@ -267,8 +267,7 @@ public class BattleTrapMonster : BattleTrap {
 		if (!hasKnockbackFlag)
 		{
 			// If no animation exists for the requested type, falls back to weaker types with lower
-			// enum values. Because the flag is checked before it is set, newKnockBackType ends on
-			// value 0 after the loop, not on the first match found.
+			// enum values. The loop stops at the first match found.
 			for(int i = (int)knockBackType - 1; i >= 0; i--)
 			{
 				newKnockBackType = (GamePlayerKnockBackType)i;
@@ -276,6 +275,7 @@ public class BattleTrapMonster : BattleTrap {
 				if(hasKnockbackAnimationForKnockbackType(newKnockBackType) && !hasKnockbackFlag)
 				{
 					hasKnockbackFlag = true;
+					break;
 				}
 			}
 			
@@ -590,6 +590,6 @@ public class BattleTrapMonster : BattleTrap {
 
 		}
 		
-		base.Start ();
+		base.Update ();
 	}
 }
