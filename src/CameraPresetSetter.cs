@@ -21,9 +21,9 @@ public class CameraPresetSetter : MonoBehaviour {
 	void Start () {
 
 		if (overridePlayerCameraOnStart) {
-			// The first preset is always used at start, whatever defaultPresetNumber is set to.
+			// The preset at defaultPresetNumber is used at start.
 			// Until playerCamera is assigned below, this call only logs "Camera is null".
-			setCameraPresetIndex (0);
+			setCameraPresetIndex (defaultPresetNumber);
 		}
 
 		if (MainGameScene.mainGameSceneInstance != null) {
