@@ -949,8 +949,8 @@ public class CharacterInformation
 	{
 		int count = 0;
 		
-		// A bit mask, so several stores can be selected at once. A material stack counts once
-		// here, not by how many it holds.
+		// A bit mask, so several stores can be selected at once. A material stack counts by
+		// how many it holds.
 		if ((inventoryBitmask & InventoryArrayType.kInventoryArrayInventoryBagItems ) != 0 
 		    || (inventoryBitmask & InventoryArrayType.kInventoryArrayAllArrays ) != 0)
 		{
@@ -974,7 +974,7 @@ public class CharacterInformation
 				
 				if (gStoredItem.itemName.Equals(itemName))
 				{
-					count++;
+					count += gStoredItem.identicalNumberOfItems;
 				}
 			}
 		}
@@ -1124,7 +1124,7 @@ public class CharacterInformation
 
 
 			// Remove attributes based on the equipped item if equipped first
-			if (isGameItemNameEquipped(gameItem.itemName))
+			if (isGameItemIDEquipped(gameItem.itemID))
 			{
 				removeItemAttributesFromPlayerForGameItem(gameItem);
 				gameItem.levelUpItemFusion();

@@ -147,8 +147,9 @@ public class FusionTests : GameTest
 		CharacterInformation hero = Scenes.SaveProfile(Blade);
 		GameItem main = Give(hero, "Great Helmet"); // 3 stars, fusion level 1
 		GameItem a = Give(hero, "Novice Helmet"), b = Give(hero, "Novice Boots"); // 2 stars: 200 XP each
+		hero.equipItemInInventorySlotWithItemID(Give(hero, "Great Helmet").itemID); // a worn copy of the same name
 		hero.saveCharacterInformation();
-		float mainHP = main.getGameItemTotalAttributeValue(HP);
+		float mainHP = main.getGameItemTotalAttributeValue(HP), bonusHP = hero.getPlayerBonusAttributeValue(HP);
 		Open();
 		int gold = Hero.coinBalance;
 
@@ -182,6 +183,7 @@ public class FusionTests : GameTest
 		Assert.Equal(2, fused.itemFusionLevel); // 175 XP to level 2, 225 left of the 525 to level 3
 		Assert.Equal(225, fused.itemFusionXP);
 		Assert.True(fused.getGameItemTotalAttributeValue(HP) > mainHP);
+		Assert.Equal(bonusHP, Hero.getPlayerBonusAttributeValue(HP)); // the bag item's gains are not the player's
 		Assert.Equal(2, GameFileSaveManager.LoadPlayerProfileSaveFileForPlayerClass(Blade).inventoryGameItemsDict[main.itemID].itemFusionLevel);
 		StandInPlayer.Run(0.6f); // the fusion effect, then the altar empties
 		Assert.Equal("Great Helmet (Lv. 2)", fusion.itemInfoBox.itemNameTxt.text);
