@@ -405,7 +405,7 @@ public class CharacterSelectGUI : MonoBehaviour {
 	}
 
 	IEnumerator loadSceneCoroutine(string sceneName) {
-		LoadingScreenGUI loadingScreenScript = loadingScreenObj.GetComponent<LoadingScreenGUI>();
+		LoadingScreenGUI loadingScreenScript = loadingScreenObj != null ? loadingScreenObj.GetComponent<LoadingScreenGUI>() : null;
 		
 		AsyncOperation asyncLoad = Application.LoadLevelAsync(sceneName);
 
@@ -413,7 +413,9 @@ public class CharacterSelectGUI : MonoBehaviour {
 
 			// Async loading reports at most 0.9 until activation, so the value is divided by 0.9
 			// to reach a full bar.
-			loadingScreenScript.setLoadingBarFillPercent(asyncLoad.progress/0.9f);
+			if (loadingScreenScript != null) {
+				loadingScreenScript.setLoadingBarFillPercent(asyncLoad.progress/0.9f);
+			}
 
 			yield return null;
 		}
