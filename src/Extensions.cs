@@ -328,6 +328,7 @@ public static class Extensions
       index += rate * Time.deltaTime;
       yield return 0;
     }
+    tran.localPosition += endPos - oldPos;
   }
 
   public static IEnumerator MoveGlobalTransformToLocWithDur( Transform tran , Vector3 endPos , float dur ){
@@ -349,6 +350,7 @@ public static class Extensions
       index += rate * Time.deltaTime;
       yield return 0;
     }
+    tran.position += endPos - oldPos;
   }
 
 
