@@ -110,6 +110,8 @@ public class FlyingMageSkill4 : PlayerSkill
 			Skill4_CancelLevitation();
 		}
 		clearAllMagnetLightningBolts();
+		UnityEngine.Object.Destroy(activeSkyLightningBolt);
+		activeSkyLightningBolt = null;
 		AudioController.Stop("FM_Skill_4");
 	}
 
@@ -538,9 +540,9 @@ public class FlyingMageSkill4 : PlayerSkill
 				if (zero.x != 0.0 || zero.z != 0.0)
 				{
 					float num2 = num;
-					// 360/PI turns atan2 into twice the heading in degrees. The halving below then
+					// 180/PI turns atan2 into the heading in degrees. The halving below then
 					// gives a yaw-only quaternion of (0, sin(h/2), 0, cos(h/2)).
-					float num3 = 360f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
+					float num3 = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
 					if (num3 > 360f)
 					{
 						num3 -= 360f;
