@@ -40,6 +40,8 @@ public static class GameFileSaveManager
             var nFileInfo = new FileInfo(newPathInfoFldrInfo + "/" + oFileInfo.Name);
             if(!nFileInfo.Exists){
                 oFileInfo.MoveTo(newPathInfoFldrInfo + "/" + oFileInfo.Name);    
+            } else {
+                oFileInfo.Delete();
             }
         }
         

@@ -142,6 +142,10 @@ public class AccountTests : GameTest
 	public void Login_WithNothingOnServer_OffersToMoveGuestSave_AndMovesIt()
 	{
 		Scenes.SaveProfile(Blade, "Blade01");
+		string timeFile = GameFileSaveManager.GetSaveFileName(GameSaveFileType.kGameSaveFileTypeGameTimeTrackerFile) + ".gamefile";
+		GameTimeManager.GetGameTimeInfoForActivePlayer();
+		Directory.CreateDirectory(Path.Combine(dataPath, "User_alice_Files"));   // alice's folder already holds a time file too
+		File.Copy(Path.Combine(dataPath, "User_Guest_Files", timeFile), Path.Combine(dataPath, "User_alice_Files", timeFile));
 		GameAccountManager.InitStaticVariables();
 		GameLoginGUI login = CharacterSelectScene.Load();
 
