@@ -107,18 +107,18 @@ public class GamePlayer : MonoBehaviour
 			// Set default physics properties:
 			float localScl = transform.lossyScale.x;
 			// The larger of the x and z world scales is used, so the default radius and height
-			// shrink as the model grows; a scale of 2 gives radius 0.25 and height 0.9.
+			// grow with the model; a scale of 2 gives radius 1 and height 3.6.
 			if (transform.lossyScale.z > transform.lossyScale.x)
 			{
 				localScl = transform.lossyScale.z;
 			}
 			// Radius:
 			if (physicsBodyRadius == 0){
-				physicsBodyRadius = 0.5f / localScl;
+				physicsBodyRadius = 0.5f * localScl;
 			}
 			// Height:
 			if (physicsBodyHeight == 0){
-				physicsBodyHeight = 1.8f / localScl;
+				physicsBodyHeight = 1.8f * localScl;
 			}
 			// Center:
 			if (physicsBodyCenter.magnitude == 0)
@@ -386,7 +386,7 @@ public class GamePlayer : MonoBehaviour
     {
         get
         {
-            return _criticalChance + getTotalBuffsValueForAttr(PlayerAttributeType.kPlayerAttributeTypeCriticalChance);
+            return _criticalChance + getTotalBuffsFloatValueForAttr(PlayerAttributeType.kPlayerAttributeTypeCriticalChance);
         }
         set
         {
@@ -398,7 +398,7 @@ public class GamePlayer : MonoBehaviour
     {
         get
         {
-            return _dodgeChance + getTotalBuffsValueForAttr(PlayerAttributeType.kPlayerAttributeTypeDodgeChance);
+            return _dodgeChance + getTotalBuffsFloatValueForAttr(PlayerAttributeType.kPlayerAttributeTypeDodgeChance);
         }
         set
         {
@@ -464,6 +464,19 @@ public class GamePlayer : MonoBehaviour
 		}
 		return (int)totalBuff;
 	}
+
+    private float getTotalBuffsFloatValueForAttr(PlayerAttributeType attrType)
+    {
+        float totalBuff = 0;
+        foreach (PlayerAttribute attrBuff in playerAttributeBuffs)
+        {
+            if (attrBuff.attributeType == attrType)
+            {
+                totalBuff += attrBuff.attributeValue;
+            }
+        }
+        return totalBuff;
+    }
 
 
     public virtual void activateBuffVFXWithPositiveBuff(bool posBuff)
