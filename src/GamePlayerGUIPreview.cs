@@ -39,7 +39,7 @@ public class GamePlayerGUIPreview : MonoBehaviour
 	
 	GamePlayer activeGamePlayerOnDisplay;
 	/// <summary>
-	/// Each call adds a new model under the holder without removing the current one.
+	/// Each call replaces the current model under the holder with a new one.
 	/// </summary>
 	public void setGamePlayerClassTypeOnDisplay(GamePlayerClassType gc)
 	{
@@ -53,6 +53,12 @@ public class GamePlayerGUIPreview : MonoBehaviour
 			monsterPrefabs = prefabReferencesObj.GetComponent<MonsterReferences>();
 		}
 
+		if(activeGamePlayerOnDisplay != null)
+		{
+			GameObject.Destroy(activeGamePlayerOnDisplay.gameObject);
+			activeGamePlayerOnDisplay = null;
+		}
+
 		GameObject prefab = characterPrefabs.getPreviewPrefabForGamePlayerClassType(gc);
 		GameObject charModel = (GameObject) MonoBehaviour.Instantiate(prefab);
 		charModel.transform.SetParent(model3DHolder.transform, false);
@@ -61,10 +67,11 @@ public class GamePlayerGUIPreview : MonoBehaviour
 
 	public void setPetPlayerOnDisplay(PetCharacterProfile petProfile)
 	{
-		// A null profile is only logged; the petName read below still runs.
+		// A null profile is logged and the shown model is kept.
 		if(petProfile == null)
 		{
 			Debug.Log("pet profile is null");
+			return;
 		}
 
 
