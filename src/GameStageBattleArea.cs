@@ -103,11 +103,10 @@ public class GameStageBattleArea{
 		{
 			//Randomly switch out the amounts set in our array, to produce a random array
 			//every time a new wave is created.
-			int pointChoice = pointChoiceRandomizer.Next(numOfSpawnPoints);
+			int pointChoice = pointChoiceRandomizer.Next(spawnPoint, numOfSpawnPoints);
 			// Swap step of a Fisher-Yates-style shuffle: the slot at spawnPoint takes a random
 			// index, so each pass tests one newly drawn spawn point. Because pointChoice is drawn
-			// from the whole array rather than from spawnPoint onward, a point may be tested more
-			// than once and another never tested in a single call.
+			// from spawnPoint onward, every point is tested exactly once in a single call.
 			int randomPointValue = randomSpawnPointArray[pointChoice];
 			randomSpawnPointArray[pointChoice] = randomSpawnPointArray[spawnPoint];
 			randomSpawnPointArray[spawnPoint] = randomPointValue;
