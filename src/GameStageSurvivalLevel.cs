@@ -301,7 +301,7 @@ public class GameStageSurvivalLevel : GameStageScene {
 		System.Random rnd = new System.Random();
 		for (int i = 0; i < spawnPntsCount; ++i) {
 
-			int rndValue = rnd.Next(spawnPntsCount);
+			int rndValue = rnd.Next(i, spawnPntsCount);
 			int temp = spawnPntArr[rndValue];
 			spawnPntArr[rndValue] = spawnPntArr[i];
 			spawnPntArr[i] = temp;
