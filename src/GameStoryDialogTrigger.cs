@@ -55,6 +55,10 @@ public class GameStoryDialogTrigger:MonoBehaviour
 
     void OnTriggerStay(Collider other) 
     {
+        if (other.gameObject.layer != LayerMask.NameToLayer("COL_MAINPLAYER"))
+        {
+            return;
+        }
         if (timer > 0)
         {
             timer -= Time.deltaTime;
