@@ -14,12 +14,12 @@ public static class GameTimeManager{
         if(gameSaveFile == null){
             Debug.Log("There is no GameSaveFile. Creating one");
             gTimeInfo = new GameTimeInfo();
-            GameTimeManager.SaveGameTimeInfoForActivePlayer(gTimeInfo);
+            GameTimeManager.SaveGameTimeInfo(gTimeInfo, playerInfo);
         }else{
             gTimeInfo = gameSaveFile.getGameTimeInfo(playerInfo);
             if(gTimeInfo == null){
                 gTimeInfo = new GameTimeInfo();
-                GameTimeManager.SaveGameTimeInfoForActivePlayer(gTimeInfo);
+                GameTimeManager.SaveGameTimeInfo(gTimeInfo, playerInfo);
             }
         }
         
@@ -73,7 +73,7 @@ public static class GameTimeManager{
         
         gti.resetTimeRemainingForFreeChest(chestNumber);
         
-        GameTimeManager.SaveGameTimeInfoForActivePlayer(gti);
+        GameTimeManager.SaveGameTimeInfo(gti, info);
         
     }
 }
