@@ -181,8 +181,9 @@ public class GemEnchantmentMenuGemScroller : MonoBehaviour
         StartCoroutine(WaitUntilThreadFinished( () =>  {
             // Remove inventory scroller items that we don't own anymore.
             foreach (InventoryScrollerItem invItem in itemsToRemove) {
-                // Destroy is deferred to the end of the frame, so the destroyed slots still show
-                // up in child lookups made later in this same frame.
+                // Destroy is deferred to the end of the frame, so the slot is detached first to keep
+                // it out of child lookups made later in this same frame.
+                invItem.transform.SetParent(null, false);
                 Destroy(invItem.gameObject);
             }
         
