@@ -252,7 +252,7 @@ public class GameItem
 				totalAttrValue += attr.totalAttributeValue;
 			}
 		}
-		foreach (GameItemGemEnchantmentSlot gemSlot in gemEnchantmentSlots) {
+		foreach (GameItemGemEnchantmentSlot gemSlot in gemEnchantmentSlots ?? new List<GameItemGemEnchantmentSlot>()) {
 			if(gemSlot.slotIsFilled && gemSlot.gemAttrType == attrType){
 				totalAttrValue += gemSlot.attrValue;
 			}
