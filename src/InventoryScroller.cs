@@ -166,7 +166,9 @@ public class InventoryScroller : MonoBehaviour
             foreach (InventoryScrollerItem invItem in scrollerItems) {
                 if (invItem.inventoryItemID.Equals(itemID)) {
                     selectTab(t);
-                    selectInventoryItem(invItem);
+                    StartCoroutine(WaitUntilLoadingFinished( () => {
+                        selectInventoryItem(invItem);
+                    }));
                     return;
                 }
             }
@@ -287,6 +289,7 @@ public class InventoryScroller : MonoBehaviour
         isSortingItemsOnBGThread = true;
         
         Thread thread = new Thread( () => {
+            try {
             foreach (InventoryScrollerItem selTabItem in selTabItems) {
                 if (!selTabItem.isEmptyItemSlot) {
                     // Each item type has its own identity key. Equipment is keyed by ID, gems by
@@ -378,9 +381,11 @@ public class InventoryScroller : MonoBehaviour
             slotsToAdd = totalAmountOfSlotsToDisplay - (usedSlotsToDisplayCounter + emptySlotsToDisplayCounter);
             slotsToRemove = usedSlotsToDisplayCounter + emptySlotsToDisplayCounter - totalAmountOfSlotsToDisplay;
             
-            // This must stay the last step of the worker, because clearing the flag lets the
-            // coroutine read the results.
-            isSortingItemsOnBGThread = false;
+            } finally {
+                // This must stay the last step of the worker, because clearing the flag lets the
+                // coroutine read the results.
+                isSortingItemsOnBGThread = false;
+            }
         });
         thread.Start();
         
@@ -390,8 +395,9 @@ public class InventoryScroller : MonoBehaviour
         StartCoroutine(WaitUntilLoadingFinished( () =>  {
             // Remove inventory scroller items that we don't own anymore.
             foreach (InventoryScrollerItem invItem in itemsToRemove) {
-                // Destroy is deferred to the end of the frame, so these slots still appear in the
-                // child lookup below and get their counts updated as well.
+                // Destroy is deferred to the end of the frame, so these slots are deactivated first
+                // to keep them out of the child lookup below.
+                invItem.gameObject.SetActive(false);
                 Destroy(invItem.gameObject);
             }
             

@@ -389,6 +389,22 @@ public class InventoryTests : GameTest
 	}
 
 	[Fact]
+	public void Sell_TheLastOfAMaterialTakesItsCellAway()
+	{
+		using LogCapture log = Scenes.CaptureLog();
+		CharacterInformation hero = Scenes.SaveProfile(Blade);
+		Give(hero, "Pet Food");
+		hero.saveCharacterInformation();
+		InventoryMenu inv = InventoryMenu.Open();
+		Click(inv.gui.materialsTabBtn);
+		inv.Select("Pet Food");
+		Click(inv.other.sellBtn);
+		Click(inv.sellPopup, "OkBtn");
+		Assert.Null(InventoryMenu.Cell(inv.scroller.tabsArray[1], "Pet Food"));
+		Assert.Empty(log.Exceptions);
+	}
+
+	[Fact]
 	public void Tabs_ListBagAndMaterials_AMaterialSellsFromItsHud_ClosingQueuesTheProfileForTheServer()
 	{
 		LoginPro.Session.SignIn("alice");
