@@ -46,7 +46,9 @@ public class ItemFusionEquipmentPickerPopup : MonoBehaviour {
 		selectedItemIDsArray = new List<string>();
 		selectedItemIDArraySave = new List<string>();
 		
-		refreshAndSortInventoryEquipmentItems();
+		if (mainFusionGameItem != null) {
+			refreshAndSortInventoryEquipmentItems();
+		}
 
 	}
 	
