@@ -21,11 +21,12 @@ public class LaunchSceneGUI : BaseMenuGUI
     /// </summary>
     IEnumerator LoadCharacterSelectScene()
     {
-        StartCoroutine(FadeTo(255, 2.5F * 100, ixdaLor));
+        Coroutine fadeIn = StartCoroutine(FadeTo(255, 2.5F * 100, ixdaLor));
 
         yield return new WaitForSeconds(3F);
 
         //fade out of Presents title
+        StopCoroutine(fadeIn);
         StartCoroutine(FadeTo(-255, 2.5F * 100, ixdaLor));
 
         //wait for ixdalor to fade out
@@ -44,14 +45,14 @@ public class LaunchSceneGUI : BaseMenuGUI
     }
 
     /// <summary>
-    /// time rises by one every frame. With 250, the first frame adds deltaTime/250 to t and the
-    /// next adds deltaTime/251. A target of 255 or -255 lies outside alpha's 0 to 1 range. The RGB
+    /// Each frame adds deltaTime/time to t, so t reaches 1 after time seconds.
+    /// A target of 255 or -255 lies outside alpha's 0 to 1 range. The RGB
     /// is always reset to white.
     /// </summary>
     IEnumerator FadeTo(float value, float time, Image image){
         
         float alpha = image.color.a;
-        for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / time++) {
+        for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / time) {
             Color newColor = new Color(1, 1, 1, Mathf.Lerp(alpha, value, t));
             image.color = newColor;
 
