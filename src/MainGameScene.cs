@@ -160,8 +160,8 @@ public class MainGameScene : MonoBehaviour
     }
     protected virtual void OnDestroy()
     {
-        // Clears the static reference even if it points at another instance.
-        if (mainGameSceneInstance != null) {
+        // Clears the static reference only if it points at this instance.
+        if (mainGameSceneInstance == this) {
             mainGameSceneInstance = null;
         } // just clear instance
     }	
@@ -195,14 +195,17 @@ public class MainGameScene : MonoBehaviour
         } // otherwise we are in main menu...
         
         // loadingScreenScript stays null when neither the in-game layer nor loadingScreenObj
-        // exists, and the loop below then throws.
+        // exists, and the loop below then only waits.
         AsyncOperation asyncLoad = Application.LoadLevelAsync(sceneName);
 
         while (!asyncLoad.isDone)
         {
             // AsyncOperation.progress stops at 0.9 until the scene activates, so dividing by 0.9
             // maps that point to a full bar; progress 0.45 fills to 0.5.
-            loadingScreenScript.setLoadingBarFillPercent(asyncLoad.progress / 0.9f);
+            if (loadingScreenScript != null)
+            {
+                loadingScreenScript.setLoadingBarFillPercent(asyncLoad.progress / 0.9f);
+            }
             yield return null; // wait for next frame
         }
     }
