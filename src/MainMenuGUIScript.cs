@@ -17,6 +17,8 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 
 	private GameObject playerCam;
 
+	private Coroutine menuOpenDelayRoutine;
+
 	public GameObject sceneRenderImageObj;
 
 	public CnControls.SimpleJoystick joystick;
@@ -56,11 +58,11 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 		if (!GameAccountManager.CharacterProfileHasBeenCreatedForCharacter (Global.activeGamePlayerClassType)) 
 		{
 			Debug.Log ("Character info was not yet created. Creating one now for: " + Global.activeGamePlayerClassType);
-			// A missing profile gets a default one saved to the device. The active class is then
-			// switched to Blade Master, so the saved profile and the active class can differ.
+			// A missing profile gets a default one saved to the device. The active class stays the
+			// one the profile was saved for.
 			CharacterInformation characterInformation = new CharacterInformation(Global.activeGamePlayerClassType, "DemoCharacter_123");
 			GameAccountManager.SavePlayerProfileToDevice (characterInformation);
-			Global.setActiveGamePlayerClassType (GamePlayerClassType.kPlayerClassBladeMaster);
+			Global.setActiveGamePlayerClassType (Global.activeGamePlayerClassType);
 		}
 
 		if (Global.playInTestMode) 
@@ -78,14 +80,14 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 		camRenderTxtr = new RenderTexture (Screen.width / 2, Screen.height / 2, 16, RenderTextureFormat.RGB565);
 		playerCam = GameObject.FindGameObjectWithTag ("MainCamera");
 		Camera renderCam = playerCam.transform.Find ("RenderTextureCam").GetComponent<Camera>();
-		// A target texture already set on the camera is kept, but the raw image below is still
-		// pointed at the new texture.
+		// A target texture already set on the camera is kept, and the raw image below shows
+		// whichever texture the camera renders into.
 		if (renderCam.targetTexture == null) 
 		{
 			renderCam.targetTexture = camRenderTxtr;
 		}
 		//Show the render texture in the scene image
-		sceneRenderImageObj.GetComponent<UnityEngine.UI.RawImage> ().texture = camRenderTxtr;
+		sceneRenderImageObj.GetComponent<UnityEngine.UI.RawImage> ().texture = renderCam.targetTexture;
 	}
 
 	private void Start ()
@@ -228,7 +230,7 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 		{
 			gameSceneGUIElementsHolder.SetActive (false);
 
-			StartCoroutine(Extensions.DelayWithDurationAndCallback(0.3f, delegate {
+			menuOpenDelayRoutine = StartCoroutine(Extensions.DelayWithDurationAndCallback(0.3f, delegate {
 				playerCam.SetActive(false);
 				if (!isFullScreenMenu) 
 				{
@@ -238,6 +240,11 @@ public class MainMenuGUIScript : BaseMenuGUI, PixelCrushers.IMessageHandler
 		} 
 		else 
 		{
+			if (menuOpenDelayRoutine != null) 
+			{
+				StopCoroutine(menuOpenDelayRoutine);
+				menuOpenDelayRoutine = null;
+			}
 			playerCam.SetActive(true);
 			if (!isFullScreenMenu) 
 			{
