@@ -541,18 +541,17 @@ public class MainPlayerCharacter : GamePlayer
         if (!hasKBAnimation)
         {
             // Falls back to the highest lower knockback type that has an animation. The
-            // !hasKBAnimation guard keeps the first match, and the loop keeps going but no longer
-            // changes the choice. This depends on the enum order from weak to strong.
+            // loop stops at the first match. This depends on the enum order from weak to strong.
             for (int fallbackTypeInt = (int)knockBackType - 1; fallbackTypeInt >= 0; fallbackTypeInt--)
             {
-                // actualKBType ends at the lowest type that was checked, not the one that was
-                // found. The trigger below uses this value.
+                // actualKBType ends at the type that was found. The trigger below uses this value.
                 actualKBType = (GamePlayerKnockBackType)fallbackTypeInt;
                 
                 if (hasKnockbackAnimationForKnockbackType(actualKBType) && !hasKBAnimation)
                 {
                     hasKBAnimation = true;
                     Debug.Log("Did not have " + knockBackType + " animation so falling back on " + actualKBType + " animation");
+                    break;
                 }
             }
             
