@@ -483,6 +483,7 @@ public class Monster : GamePlayer
                     if (!hasKnockbackAnimationType) {
                         hasKnockbackAnimationType = true;
                     }
+                    break;
                 }
             }
 
