@@ -87,7 +87,7 @@ public class MonsterBattleTrap : Monster {
 
 		// These captured values are what setTrapAwake restores and what Update and FixedUpdate pin
 		// the position to.
-		startPosition = transform.localPosition;
+		startPosition = transform.position;
 		startRotation = transform.localRotation.eulerAngles;
 		startScale = transform.localScale;
 
@@ -135,7 +135,7 @@ public class MonsterBattleTrap : Monster {
 
 		if(awake) {
 			// Restoring the start scale undoes the zero scale applied by hideDuringSleep.
-			transform.localPosition = startPosition; //Show on awake incase hidden
+			transform.position = startPosition; //Show on awake incase hidden
 			transform.localRotation = Quaternion.Euler(startRotation);
 			transform.localScale = startScale;
 
@@ -346,12 +346,12 @@ public class MonsterBattleTrap : Monster {
 		GamePlayerKnockBackType usableKnockBackType = knockBackType;
 		bool hasAnimation = hasKnockbackAnimationForKnockbackType(knockBackType);
 		if(!hasAnimation) { //Check if another animation can be used instead
-			// Falls back through lower knockback types. The loop does not stop early, so
-			// usableKnockBackType always ends at 0 even when a higher fallback was found.
+			// Falls back through lower knockback types and stops at the first one found.
 			for(int i = ((int)knockBackType - 1); i >= 0; i -= 1) {
 				usableKnockBackType = (GamePlayerKnockBackType)i;
 				if(hasKnockbackAnimationForKnockbackType(usableKnockBackType) && !hasAnimation) { //Found animation
 					hasAnimation = true;
+					break;
 				}
 			}
 			if(!hasAnimation) {
@@ -421,8 +421,10 @@ public class MonsterBattleTrap : Monster {
 		monsterState = MonsterState.kMonsterStateDead;
 
 		GameStageScene gameStageScene = gameScene as GameStageScene;
-		// Throws outside a GameStageScene, since the cast gives null there.
-		gameStageScene.manageRewardsForKillingMonster(this);
+		// Rewards are only managed inside a GameStageScene; the cast gives null elsewhere.
+		if(gameStageScene != null) {
+			gameStageScene.manageRewardsForKillingMonster(this);
+		}
 
 		if(canBeAttacked) {
 			gameScene.enemyTeam.Remove(this);
