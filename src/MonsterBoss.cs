@@ -131,6 +131,7 @@ public class MonsterBoss : Monster {
 				usableKnockBackType = (GamePlayerKnockBackType)i;
 				if(hasKnockbackAnimationForKnockbackType(usableKnockBackType) && !hasAnimation) { //Found animation
 					hasAnimation = true;
+					break;
 				}
 			}
 			if(!hasAnimation) {
