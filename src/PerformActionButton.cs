@@ -48,7 +48,9 @@ public class PerformActionButton : GameObjectTrigger {
 	}
 	
 	public void showGUI(bool show) {
-		_performActionBtn3DGUI.showGUI(show);
+		if(_performActionBtn3DGUI != null) {
+			_performActionBtn3DGUI.showGUI(show);
+		}
 	}
 	
 	public override void targetEnteredTriggerArea(bool entered) {
