@@ -63,9 +63,8 @@ public class PetMenuGUI : BaseMenuGUI
 			moveAmount = 20;
 		
 		if (GetComponent<AudioSource> () != null) {
-			// Destroys the whole GameObject that holds this AudioSource, not only the AudioSource
-			// component.
-			Destroy (GetComponent<AudioSource> ().gameObject);
+			// Destroys only the AudioSource component, not the GameObject that holds it.
+			Destroy (GetComponent<AudioSource> ());
 		}
 		modelHolder.localPosition = new Vector3 (modelHolder.localPosition.x, origY + moveAmount, modelHolder.localPosition.z);
 	}
