@@ -27,8 +27,7 @@ public class PetMenuHUD : MonoBehaviour {
     public Text synthesizeBtnCostTxt;
 
     /// <summary>
-    /// Cached stone count, set only by refreshGUI; if no stones item exists it keeps its previous
-    /// value rather than dropping to zero.
+    /// Cached stone count, set only by refreshGUI; if no stones item exists it drops to zero.
     /// </summary>
     private int synthesizeStonesOwned;
 
