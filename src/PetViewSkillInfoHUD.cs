@@ -39,7 +39,7 @@ public class PetViewSkillInfoHUD : MonoBehaviour {
 		}
 
 		//Turn off sub holder
-		if(skillDamageTxt.gameObject.activeInHierarchy == false && skillCooldownTxt.gameObject.activeInHierarchy == false){
+		if(skillDamageTxt.gameObject.activeSelf == false && skillCooldownTxt.gameObject.activeSelf == false){
 			skillDamageTxt.transform.parent.gameObject.SetActive(false);
 		}
 		else{
