@@ -98,10 +98,10 @@ public class PlayerAttribute {
 				attributeValue = attributeValue*upgradeIncreaseRate;
 			}
 			else {
-				// Linear growth adds originalAttributeValue times the current rate.
-				// upgradeIncreaseRate holds a multiplier such as 1.01 here, not 0.01, so each
-				// level adds about the full original value.
-				attributeValue += originalAttributeValue*upgradeIncreaseRate;
+				// Linear growth adds originalAttributeValue times the current rate's percentage.
+				// upgradeIncreaseRate holds a multiplier such as 1.01 here, so the 1.0 is taken
+				// off and each level adds only the small share of the original value.
+				attributeValue += originalAttributeValue*(upgradeIncreaseRate - 1.0f);
 			}
 
 			/* ends here */
