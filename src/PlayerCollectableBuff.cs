@@ -56,9 +56,9 @@ public class PlayerCollectableBuff : MonoBehaviour {
 			collectBuffText = "Mana +" + buffPercentValue + "%";
 		} else if(playerBuffAttrType == PlayerAttributeType.kPlayerAttributeTypeDamage) {
 			instantiateVFX = Instantiate(atkBuffObtainVFX) as GameObject;
-			// Scales attack by (1 + percent / 100): 20% on 100 attack adds 120 to the flat value,
-			// not 20.
-			totalBuffValue += (gameScene.player.attackDamage * ((1f + (buffPercentValue / 100f))));
+			// Scales attack by (percent / 100): 20% on 100 attack adds 20 to the flat value,
+			// not 120.
+			totalBuffValue += (gameScene.player.attackDamage * (buffPercentValue / 100f));
 
 			PlayerAttribute buffAttr = new PlayerAttribute(playerBuffAttrType, totalBuffValue);
 			gameScene.player.addAttributeBuffWithDuration(buffAttr, buffRemainingDuration);
