@@ -101,7 +101,7 @@ public class PlayerSkill : MonoBehaviour
 		// With a centered stick the rotation is left unchanged.
 		if (zero.x != 0.0 || zero.z != 0.0)
 		{
-			float num = 360f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
+			float num = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
 			if (num > 360f)
 			{
 				num -= 360f;
