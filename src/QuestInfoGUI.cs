@@ -185,15 +185,15 @@ public class QuestInfoGUI : UnityUIBaseUI
         {
             addQuestRewards(questDataContent);  //finally add the quest reward items
 
-            // Both branches show the gold and experience holder. Only the branch with quest data
-            // sets its texts, so without data the previous quest's values stay visible.
+            // Only the branch with quest data shows the gold and experience holder and sets its
+            // texts. Without data the holder stays hidden.
             goldEXPHolder.SetActive(true);
             questExpRewardText.text = questDataContent.xpReward.GetDecimalStyleStringFromInt();
             questGoldRewardText.text = questDataContent.goldReward.GetDecimalStyleStringFromInt();
         }
         else
         {
-            goldEXPHolder.SetActive(true);
+            goldEXPHolder.SetActive(false);
         }
 
         //refresh the layout now
