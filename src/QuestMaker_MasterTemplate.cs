@@ -39,7 +39,7 @@ public class QuestMaker_MasterTemplate : ScriptableObject
         //INITIALIZE SOME STRINGS
         //NECESSARY FOR CONDITIONS AND QUEST NODES
         //KEY CONDITIONS AND QUEST NODE VALUES
-        string questName = "FindCoins";
+        string questName = name;
         //QUEST TITLE AND CONTENT
         string questTitle = this.questTitle.value;
         // These locals shadow the fields of the same name, so the fields are read through this.
