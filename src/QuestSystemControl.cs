@@ -258,7 +258,7 @@ public class QuestSystemControl : MonoBehaviour, IMessageHandler
 					questGiver = g;
 				}
 			}
-			openTravelPortalForQuest(questGiver.gameObject, stageIdStr);
+			openTravelPortalForQuest(questGiver != null ? questGiver.gameObject : null, stageIdStr);
 		}
 		if (msg == "Quest State Changed")
 		{
@@ -612,7 +612,7 @@ public class QuestSystemControl : MonoBehaviour, IMessageHandler
 
 			if (Global.debug) { Debug.Log("Quest portal open from sender " + senderId + " for stage ID " + stageIdStr); }
 
-			openTravelPortalForQuest(questGiver.gameObject, stageIdStr);
+			openTravelPortalForQuest(questGiver != null ? questGiver.gameObject : null, stageIdStr);
 
 		}
 
