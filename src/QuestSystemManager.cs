@@ -127,10 +127,8 @@ public sealed class QuestSystemManager
     public static void SetPlayerHasUnlockedQuest (Quest quest, bool unlocked)
     {
         QuestMetadataSaveFile allPlayerQuestsFile = instance.getQuestMetadataSaveFile ();
-        // This loads the file a second time; the change is made on that copy, while
-        // allPlayerQuestsFile is what gets written, so the two loads must return the same object
-        // for the flag to persist.
-        PlayerQuestsMetadata pQMetadata = instance.getActivePlayerQuestMetadataFile ();
+        // The change is made on the record inside allPlayerQuestsFile, which is what gets written.
+        PlayerQuestsMetadata pQMetadata = allPlayerQuestsFile.getPlayerQuestsMetadata (ActiveCharacter.getActiveCharacterInformation().playerClassType);
         if (pQMetadata != null)
         {
             // Only changes an existing entry; a quest that was never added stays unlocked = false.
