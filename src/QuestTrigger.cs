@@ -19,6 +19,7 @@ public class QuestTrigger : GameObjectTrigger, PixelCrushers.IMessageHandler
 	private float playerCurrentRunSpeed;
 	private Vector3 playerPrevLoc;
 	private Vector3 playerCurrentLoc;
+	private bool hasPlayerPrevLoc;
 
     private PerformActionButton openDialogActionBtn;
 
@@ -189,8 +190,13 @@ public class QuestTrigger : GameObjectTrigger, PixelCrushers.IMessageHandler
 				{
 					// grab speed
 					playerCurrentLoc = targetPlayer.transform.position;
-					// Distance since the previous check; the first sample measures from the zero
-					// vector, which can set a large top speed.
+					if(!hasPlayerPrevLoc)
+					{
+						playerPrevLoc = playerCurrentLoc;
+						hasPlayerPrevLoc = true;
+					}
+					// Distance since the previous check; the first sample starts from the current
+					// position, so it measures zero.
 					float moveDiff = Vector3.Distance (playerPrevLoc, playerCurrentLoc);
 					playerPrevLoc = playerCurrentLoc;
 					playerCurrentRunSpeed = moveDiff;
