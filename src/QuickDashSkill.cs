@@ -75,14 +75,14 @@ public class QuickDashSkill : PlayerSkill
 		{
 			FinishDashVFX();
 		}));
-		if (dashTrailVFXPrefab != null && enableDistortionVFX)
+		if (dashWarpTrailVFXPrefab != null && enableDistortionVFX)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(dashWarpTrailVFXPrefab);
 			gameObject.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		}
-		else
+		else if (dashTrailVFXPrefab != null)
 		{
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(dashTrailVFXPrefab);
 			gameObject2.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
@@ -128,7 +128,7 @@ public class QuickDashSkill : PlayerSkill
 		zero = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
 		if (zero.x != 0.0 || zero.z != 0.0)
 		{
-			float num = 360f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
+			float num = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
 			if (num > 360f)
 			{
 				num -= 360f;
