@@ -26,8 +26,8 @@ public class RogueAssassin : MainPlayerCharacter
 		base.Awake ();
 
 		// Set after base.Awake so it overrides any value the base gives it; the combo then runs 1
-		// to 3.
-		attackComboHitCount = 3;
+		// to 5.
+		attackComboHitCount = 5;
 	}
 
 	protected override void Start ()
