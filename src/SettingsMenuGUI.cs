@@ -16,8 +16,8 @@ public class SettingsMenuGUI : BaseMenuGUI
 
 	private MainGameScene mainGameScene;
 	private PlayerCameraScript playerCamera;
-	private Slider sliderCameraDistance;
-	private Slider sliderGraphics;
+	[SerializeField] private Slider sliderCameraDistance;
+	[SerializeField] private Slider sliderGraphics;
 
 
 
