@@ -42,9 +42,8 @@ public class StolenJewelsDropCollectable : InGameDropCollectable
 	{
         PixelCrushers.MessageSystem.SendMessage(this, "Collected", "Jewel");
 
-		// Requires activeTextBox, so the pickup needs hasGUITextDisplay to have been true when the
-		// text was set.
-		string itemName = activeTextBox.GetComponent<GameSceneGUITextBox>().blueGameItemTxt.text;
+		// Reads activeTextBox only when hasGUITextDisplay was true when the text was set.
+		string itemName = activeTextBox != null ? activeTextBox.GetComponent<GameSceneGUITextBox>().blueGameItemTxt.text : null;
 
 		//Add world text for this object
 		targetPlayer.gameScene.inGameLayer.addTextInGameSceneWorld(textBoxWorldLoc, "Collected Jewels", GameSceneWorldTextType.kGameSceneWorldTextTypeDefault);
