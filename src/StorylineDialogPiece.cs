@@ -120,6 +120,7 @@ public class StorylineDialogPiece:MonoBehaviour
         leftDialog.SetActive(false);
         rightDialog.SetActive(false);
 
+        conversationIndex = 0;
         playNextDialog();
     }
 
@@ -229,7 +230,6 @@ public class StorylineDialogPiece:MonoBehaviour
     private void skipToNextDialog()
     {
         conversationIndex++;
-        playNextDialog();
     }
     
     //---------------------------------------------------
@@ -271,7 +271,7 @@ public class StorylineDialogPiece:MonoBehaviour
                 }
                 else if ((foundPetProfile == null) && (speakerName.Equals("Pet #2")))
                 {
-                    foundPetProfile = gameScene.getPetInSlotNumber(1);
+                    foundPetProfile = gameScene.getPetInSlotNumber(2);
                 }
                 else
                 {
@@ -358,7 +358,7 @@ public class StorylineDialogPiece:MonoBehaviour
 
         // The fade-out advance fires only if the index still equals this captured value after 2.5
         // s. A tap or skip in the meantime cancels it.
-        int convoIndex = conversationIndex;
+        int convoIndex = conversationIndex + 1;
 
         if (dConvo.dialogAction == StoryDialogAction.kDialogActionFadeOutAvatar)
         {
