@@ -296,6 +296,7 @@ public class SurvivalMenuGUI : BaseMenuGUI {
 			if(saphireBtn2.name == saphireBtn.name){
 				Transform highligher = saphireBtn2.transform.Find("Highlighted");
 				highligher.gameObject.SetActive(true);
+				selectedStonesBtnNum = count;
 				
 				if(count == 1){
 					this.setNumberOfSaphiresToUse(1);
@@ -356,8 +357,12 @@ public class SurvivalMenuGUI : BaseMenuGUI {
 		gameTimeInfo = GameTimeManager.GetGameTimeInfoForCharacter(playerInfo);
 		
 		GameItem itemSupposedToHave = playerInfo.searchInventoryArrayForItemName(InventoryArrayType.kInventoryArrayMaterialItems, "Skip Scroll");
-		// Removes the whole Skip Scroll stack rather than 40 of them. Throws if no scroll is held.
-		playerInfo.inventoryGameItemMaterialsDict.Remove(itemSupposedToHave.itemID);
+		// Deducts 40 Skip Scrolls, removing the stack when none remain. Throws if no scroll is held.
+		if(itemSupposedToHave.identicalNumberOfItems > 40){
+			itemSupposedToHave.identicalNumberOfItems -= 40;
+		}else{
+			playerInfo.inventoryGameItemMaterialsDict.Remove(itemSupposedToHave.itemID);
+		}
 		playerInfo.saveCharacterInformation();
 		playerInfo = ActiveCharacter.getActiveCharacterInformation();
 		

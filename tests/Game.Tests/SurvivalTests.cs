@@ -188,6 +188,23 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
+	public void J20_SkipModeTakesFortyOfFiftyScrolls_AndAnAllStonesStakeFallsBackToOneOnceSpent()
+	{
+		SetStones(5);
+		AddItem("Skip Scroll", 50);
+		SurvivalMenuGUI menu = OpenMenu();
+		Click(menu.skipBtn);
+		Assert.Equal(10, Count(Saved(), "Skip Scroll"));
+
+		Click(menu.stageSaphiresBtns[3].transform);   // the whole balance
+		Click(menu.startBtn);
+		Click(menu.skipOrPlayGUI.transform.Find("SkipBtn"));
+		Assert.Equal(0, Saved().stonesBalance);
+		Assert.Equal(1, PlayerPrefs.GetInt("NumberOfSahpiresToUseInSurvivalLevel"));
+		Assert.True(log.Exceptions.Count == 0, log.Text);
+	}
+
+	[Fact]
 	public void J21_TheHealthBuffTheTimerTheQueueAndKillsThenTheLevelClearsAtZero()
 	{
 		PlayerPrefs.SetInt("GameStageBuffsBitmask", (int)GameStageBuff.kGameStageBuffHealthBoost);
