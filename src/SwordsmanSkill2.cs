@@ -97,6 +97,7 @@ public class SwordsmanSkill2 : PlayerSkill
         base.finishSkillActivation ();
 
         skillOwnerPlayer.animController.applyRootMotion = true;
+        moveWhileSpinning = false;
         allowDamage = false;
         playAudioLoop = false;
     }
