@@ -174,12 +174,12 @@ public class SwordsmanSkill4 : PlayerSkill {
 		locToDash = new Vector3(locToDash.x + Mathf.Sin(atan2ToUse)*dashDistance, gameScene.getGroundHeightFromXZLoc(locToDash.x, locToDash.z), locToDash.z + Mathf.Cos(atan2ToUse)*dashDistance);
 		waveObj.transform.position = locToDash;
 		// Damage lands 0.15 s after the wave spawns, using the position captured here. This hit
-		// ignores isImmuneToDamage.
+		// skips monsters with isImmuneToDamage set.
 		StartCoroutine(
 				Extensions.DelayWithDurationAndCallback(0.15f,
 					() => {
 						foreach(Monster mon in gameScene.enemyTeam.ToArray()) {
-							if(locToDash.ReturnXZLengthFromVectors(mon.getLocationFromPhysicsBodyCenter()) < 5f) {
+							if(locToDash.ReturnXZLengthFromVectors(mon.getLocationFromPhysicsBodyCenter()) < 5f && !mon.isImmuneToDamage) {
 								gameScene.playerCamera.activateStrongAttackHitShake();
 								
 								bool monsterWasKnockedBack = mon.sufferDamageFromGamePlayer(skillOwnerPlayer, shockwaveDamage);
