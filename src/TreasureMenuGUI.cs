@@ -276,10 +276,12 @@ public class TreasureMenuGUI : BaseMenuGUI {
 			itemsList = legendaryChestItems;
 		}
 
-		// The same pool object may be drawn more than once, so amountObtained is overwritten; each
-		// reward is turned into a new game item in the loop below before that matters.
+		// The same pool object may be drawn more than once, so each draw is copied to keep its own
+		// amountObtained.
 		for(int i=0;i<chestsAmount;i++) {
-			TreasureChestItem randomItem = getRandomTreasureItemFromList(itemsList);
+			TreasureChestItem poolItem = getRandomTreasureItemFromList(itemsList);
+			TreasureChestItem randomItem = new TreasureChestItem(poolItem.itemName, poolItem.minAmount, poolItem.maxAmount, poolItem.itemObtainChance);
+			randomItem.setAdditionalItemInfo(poolItem.itemType, poolItem.equipmentType, poolItem.itemStarRating, poolItem.itemQuality);
 			randomItem.amountObtained = Extensions.GetRandomIntBetween(randomItem.minAmount, randomItem.maxAmount);
 			treasureItems.Add(randomItem);
 		}
