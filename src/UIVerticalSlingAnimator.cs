@@ -103,7 +103,7 @@ public class UIVerticalSlingAnimator : MonoBehaviour {
 	void OnDisable(){
 
 		//mark this object to re-run the sequence flow if initially turned on
-		animateOnEnable = true;
+		animateOnEnable = slingOnEnable;
 
 	}
 	
