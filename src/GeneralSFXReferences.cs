@@ -24,8 +24,8 @@ public class GeneralSFXReferences : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
-		// Any destroyed instance clears the static, even one that never became it.
-		if (SFXReferencesInstance != null) {
+		// Only the instance that became the static reference clears it.
+		if (SFXReferencesInstance == this) {
 			SFXReferencesInstance = null;
 		}
 	}
