@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9, jobs J2, J3, J42, J43, J44: guest play, login with server restore, device and server saves, achievements.</summary>
+/// <summary>Guest play, login with server restore, device and server saves, achievements.</summary>
 public class AccountTests : GameTest
 {
 	const GamePlayerClassType Mage = GamePlayerClassType.kPlayerClassMage;

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 10, job J4: character select and profile creation in "CharacterSelect".</summary>
+/// <summary>Character select and profile creation in "CharacterSelect".</summary>
 public class CharacterSelectTests : GameTest
 {
 	const GamePlayerClassType Mage = GamePlayerClassType.kPlayerClassMage;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 17, jobs J26, J27, J28: item fusion, gem enchantment, gem merging, opened from the inventory menu
+/// Item fusion, gem enchantment, gem merging, opened from the inventory menu
 /// (InventoryTests.cs) with the fusion menu, the enchantment menu and the merge popup under it.
 /// </summary>
 public class FusionTests : GameTest

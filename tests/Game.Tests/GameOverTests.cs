@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 14, jobs J17-J19: victory screen and rewards, defeat screen, pause, replay and quit in GameStage01.</summary>
+/// <summary>Victory screen and rewards, defeat screen, pause, replay and quit in GameStage01.</summary>
 public class GameOverTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -52,7 +52,7 @@ public class GameOverTests : GameTest
 	static bool InTown() { return RunUntil(() => Application.loadedLevelName == "HomeTown" && HomeTownScene.Current != null && HomeTownScene.Current.scene != null, 3f); }
 
 	[Fact]
-	public void J17_VictoryRatesTheTimeGrantsGoldAndItemsRecordsTheClearAndATapReturnsToTown()
+	public void VictoryRatesTheTimeGrantsGoldAndItemsRecordsTheClearAndATapReturnsToTown()
 	{
 		StageScene stage = Play();
 		CharacterInformation hero = stage.player.characterInfoSave;
@@ -93,7 +93,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void J17_AWorseTimeKeepsTheBetterRecordAndAFullBagShowsButKeepsNoEquipment()
+	public void AWorseTimeKeepsTheBetterRecordAndAFullBagShowsButKeepsNoEquipment()
 	{
 		StageScene stage = Play();
 		Clear(stage, 50, 0);
@@ -122,7 +122,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void J18_DeathShowsTheLoseScreenWithTheCPCostAndButtonFiveReturnsToTheSurvivalMenu()
+	public void DeathShowsTheLoseScreenWithTheCPCostAndButtonFiveReturnsToTheSurvivalMenu()
 	{
 		StageScene stage = Play();
 		stage.Enter(1);
@@ -152,7 +152,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void J19_PauseStopsTimeReplaySpendsCPOrSaysNotEnoughAndQuitAsksFirst()
+	public void PauseStopsTimeReplaySpendsCPOrSaysNotEnoughAndQuitAsksFirst()
 	{
 		StageScene stage = Play();
 		InGameGUIScript gui = stage.gui;

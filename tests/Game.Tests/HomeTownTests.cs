@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 11, jobs J5, J6, J41, J48: home town hub, combat points, settings, test tools.</summary>
+/// <summary>Home town hub, combat points, settings, test tools.</summary>
 public class HomeTownTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;

@@ -253,7 +253,7 @@ public class InventoryMenu
 	}
 }
 
-/// <summary>Issue 16, jobs J23 and J24: inventory and equipment, set bonuses, selling.</summary>
+/// <summary>Inventory and equipment, set bonuses, selling.</summary>
 public class InventoryTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;

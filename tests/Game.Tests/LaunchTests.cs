@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1: launch and graphics quality choice, through the launch scene the start example builds.</summary>
+/// <summary>Launch and graphics quality choice, through the launch scene the start example builds.</summary>
 public class LaunchTests : GameTest
 {
 	static bool Selected(Button tab) { return tab.transform.Find("Highlighted").gameObject.activeSelf; }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 19, jobs J30-J33: the pets menu (equip, synthesis, evolution) in town and pets in battle.</summary>
+/// <summary>The pets menu (equip, synthesis, evolution) in town and pets in battle.</summary>
 public class PetTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -184,10 +184,10 @@ public class PetTests : GameTest
 
 	static CharacterInformation Active { get { return ActiveCharacter.getActiveCharacterInformation(); } }
 
-	// ---- J30 ----
+	// ---- equipping ----
 
 	[Fact]
-	public void J30_EquipWolfInSlot1_ClosingSpawnsItBesideThePlayer_UnequipRemovesIt()
+	public void EquipWolfInSlot1_ClosingSpawnsItBesideThePlayer_UnequipRemovesIt()
 	{
 		LoginPro.Session.SignIn("alice");
 		OwnPet(Hero(), PetCharacterType.kPetCharacterWolf, 1);
@@ -241,10 +241,10 @@ public class PetTests : GameTest
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 
-	// ---- J31 ----
+	// ---- synthesis ----
 
 	[Fact]
-	public void J31_SynthesizingTheWolf_Takes20Spiritstones_With19ItIsInsufficientFunds()
+	public void SynthesizingTheWolf_Takes20Spiritstones_With19ItIsInsufficientFunds()
 	{
 		AddMaterial(Hero(), "Pet Spiritstone", 19);
 		HomeTownScene town;
@@ -299,10 +299,10 @@ public class PetTests : GameTest
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 
-	// ---- J32 ----
+	// ---- evolution ----
 
 	[Fact]
-	public void J32_EvolvingALevel1Wolf_TakesGoldAndPetFoodByItsFormula()
+	public void EvolvingALevel1Wolf_TakesGoldAndPetFoodByItsFormula()
 	{
 		CharacterInformation hero = Hero(5);
 		AddMaterial(hero, "Pet Food", 10);
@@ -370,7 +370,7 @@ public class PetTests : GameTest
 		Assert.True(log.Exceptions.Count == 0, log.Text);
 	}
 
-	// ---- J33 ----
+	// ---- pets in battle ----
 
 	// The stage with the pet HUD holder and prefab InGameGUIScript shows pets in; the hero owns the Wolf of the
 	// level in team slot 1.
@@ -413,7 +413,7 @@ public class PetTests : GameTest
 	[Theory]
 	[InlineData(5, true)]
 	[InlineData(4, false)]   // Savage Bite unlocks at pet level 5
-	public void J33_AnEquippedWolfFollowsThePlayerAfterADialog_AttacksEnemies_AndUsesTheSkillsItsLevelUnlocks(int level, bool bites)
+	public void AnEquippedWolfFollowsThePlayerAfterADialog_AttacksEnemies_AndUsesTheSkillsItsLevelUnlocks(int level, bool bites)
 	{
 		PetCharacterProfile profile;
 		StageScene stage = StageWithWolf(level, out profile);

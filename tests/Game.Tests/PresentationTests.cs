@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 23, jobs J45 (mini map), J46 (sound and music), J47 (camera presets).</summary>
+/// <summary>The mini map, sound and music, and camera presets.</summary>
 public class PresentationTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -40,7 +40,7 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
-	public void J45_TheMiniMapMarksThePlayerChestsGiversAndMonsters_AndAKilledMonstersIconGoesWithIt()
+	public void TheMiniMapMarksThePlayerChestsGiversAndMonsters_AndAKilledMonstersIconGoesWithIt()
 	{
 		string[] names = { "GlowCircle_ExtraSmall", "GlowCircle", "BaddieIcon", "EventIcon" };
 		Sprite[] icons = System.Array.ConvertAll(names, Scenes.Sprite);
@@ -112,7 +112,7 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
-	public void J46_GameStage08PlaysItsThemeThenItsBattleTheme_AndThePauseTogglesAndClickSoundsDriveTheAudio()
+	public void GameStage08PlaysItsThemeThenItsBattleTheme_AndThePauseTogglesAndClickSoundsDriveTheAudio()
 	{
 		StageScene stage = StageScene.Load("GameStage08");
 		StandInPlayer.Run(0.5f);
@@ -151,7 +151,7 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
-	public void J46_ABossBringsTheBossTheme_ClearingTheStageTheWinTheme_AndHomeTownItsOwn()
+	public void ABossBringsTheBossTheme_ClearingTheStageTheWinTheme_AndHomeTownItsOwn()
 	{
 		StageScene stage = StageScene.Load("GameStage01");
 		StandInPlayer.Run(0.5f);
@@ -177,7 +177,7 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
-	public void J47_NextPresetSwitchesTheCameraAndWraps_AndAQuestGiverSetsItsPresetUntilThePlayerLeaves()
+	public void NextPresetSwitchesTheCameraAndWraps_AndAQuestGiverSetsItsPresetUntilThePlayerLeaves()
 	{
 		HomeTownScene town = HomeTownScene.Build();
 		CameraPresetSetter setter = Scenes.Add<CameraPresetSetter>(Scenes.Root("CameraPresetSetter"));

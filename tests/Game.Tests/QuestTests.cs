@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 21, jobs J35-J38: quest system, quest givers, quest journal, quests inside stages.</summary>
+/// <summary>Quest system, quest givers, quest journal, quests inside stages.</summary>
 public class QuestTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -73,7 +73,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_AcceptedQuestIsRecorded_KillsCompleteIt_AndClaimingPaysAndHidesIt()
+	public void AcceptedQuestIsRecorded_KillsCompleteIt_AndClaimingPaysAndHidesIt()
 	{
 		HomeTownScene town = LoadTown(false, Trolls, Lumber);
 		CharacterInformation hero = ActiveCharacter.getActiveCharacterInformation();
@@ -116,7 +116,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J35_ProgressIsSavedOnLeavingForCharacterSelect_AndLoadedBackWhenHomeTownLoadsAgain()
+	public void ProgressIsSavedOnLeavingForCharacterSelect_AndLoadedBackWhenHomeTownLoadsAgain()
 	{
 		HomeTownScene town = LoadTown(false, Trolls, Lumber);
 		TalkToElder(town);
@@ -145,7 +145,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J36_WalkingSlowlyIntoTheGiversRadiusOpensTheDialogueAndCamera_RunningByDoesNot_LeavingClosesThem()
+	public void WalkingSlowlyIntoTheGiversRadiusOpensTheDialogueAndCamera_RunningByDoesNot_LeavingClosesThem()
 	{
 		HomeTownScene town = LoadTown(true, Trolls);
 		PlayerCameraScript camera = town.shared.playerCamera;
@@ -180,7 +180,7 @@ public class QuestTests : GameTest
 	QuestListItem[] ListedItems(QuestJournalGUI gui) { return gui.questListScroller.scrollerContent.GetComponentsInChildren<QuestListItem>(); }
 
 	[Fact]
-	public void J37_JournalShowsActiveQuests_AbandonNotifiesAndRefreshes_ASuccessfulQuestOffersItsClaim()
+	public void JournalShowsActiveQuests_AbandonNotifiesAndRefreshes_ASuccessfulQuestOffersItsClaim()
 	{
 		HomeTownScene town = LoadTown(false, Trolls, Lumber);
 		TalkToElder(town);
@@ -236,7 +236,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J38_WhileLittlehoofIsWantedStageOneSpawnsHimAsBossAndStrongerMonsters_OnceHuntedTheStageIsAsUsual()
+	public void WhileLittlehoofIsWantedStageOneSpawnsHimAsBossAndStrongerMonsters_OnceHuntedTheStageIsAsUsual()
 	{
 		HomeTownScene town = LoadTown(false, BabyBosses);
 		TalkToElder(town);
@@ -256,7 +256,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J38_WhileBonebreakerIsWantedStageEightsWolfBossIsReplacedByTheManticoreBoss()
+	public void WhileBonebreakerIsWantedStageEightsWolfBossIsReplacedByTheManticoreBoss()
 	{
 		HomeTownScene town = LoadTown(false, () => QuestScene.MakeQuest("Quest-68126", "Bonebreaker", 1, "KilledBoss", "Bonebreaker"));
 		TalkToElder(town);
@@ -269,7 +269,7 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
-	public void J38_InStageTwoAMinotaurDropsStolenJewels_PickingThemUpAndTheKillAdvanceTheQuests()
+	public void InStageTwoAMinotaurDropsStolenJewels_PickingThemUpAndTheKillAdvanceTheQuests()
 	{
 		GameObject jewels = QuestScene.Drop<StolenJewelsDropCollectable>("StolenJewelsDrop");
 		Scenes.Configure(s => s.vfx.stolenJewelsDropCollectable = jewels);

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 18, job J29: the skills menu, skill upgrades with gold and unlocks with crystals.</summary>
+/// <summary>The skills menu, skill upgrades with gold and unlocks with crystals.</summary>
 public class SkillsTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;

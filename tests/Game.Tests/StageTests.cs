@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 13: story stage play (J10-J16) in the stage scenes StageScene builds.</summary>
+/// <summary>Story stage play in the stage scenes StageScene builds.</summary>
 public class StageTests : GameTest
 {
 	class Listener : IMessageHandler
@@ -64,7 +64,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J10_AreasLockAndSpawnWavesAndTheLastBossClearsTheStageThenVictoryFollows()
+	public void AreasLockAndSpawnWavesAndTheLastBossClearsTheStageThenVictoryFollows()
 	{
 		StageScene stage = Play();
 		GameStageScene scene = stage.scene;
@@ -106,7 +106,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J10_HardScalesMonsterHealthAndDamageAndTheStageRewards()
+	public void HardScalesMonsterHealthAndDamageAndTheStageRewards()
 	{
 		StageScene stage = Play(GameDifficultyMode.kGameDifficultyModeHard);
 		GameStageInfo info = stage.scene.gameStageInfo;
@@ -129,7 +129,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J11_TheBossRagesBelowAQuarterOfItsHealthAndTheLastBossRollsTheRewardTable()
+	public void TheBossRagesBelowAQuarterOfItsHealthAndTheLastBossRollsTheRewardTable()
 	{
 		StageScene stage = Play();
 		GameStageScene scene = stage.scene;
@@ -171,7 +171,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J12_TheAttackButtonStartsTheComboWhoseHitHurtsKnocksBackAndKillsAMonster()
+	public void TheAttackButtonStartsTheComboWhoseHitHurtsKnocksBackAndKillsAMonster()
 	{
 		StageScene stage = Play(GameDifficultyMode.kGameDifficultyModeHard);
 		MainPlayerCharacter player = stage.player;
@@ -199,7 +199,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J12_SkillsSpendManaAndCoolDownAndALevelUpUnlocksTheNextSkill()
+	public void SkillsSpendManaAndCoolDownAndALevelUpUnlocksTheNextSkill()
 	{
 		StageScene stage = Play();
 		MainPlayerCharacter player = stage.player;
@@ -247,7 +247,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AKillDropsGoldAndXpByTheStageFormulasAndTheGoldIsPickedUpWithinReach()
+	public void AKillDropsGoldAndXpByTheStageFormulasAndTheGoldIsPickedUpWithinReach()
 	{
 		StageScene stage = Play();
 		GameStageInfo info = stage.scene.gameStageInfo;
@@ -284,7 +284,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J13_WithAFullBagEquipmentIsNotDroppedButOtherItemsAreAndLootIsPickedUp()
+	public void WithAFullBagEquipmentIsNotDroppedButOtherItemsAreAndLootIsPickedUp()
 	{
 		StageScene stage = Play();
 		GameStageScene scene = stage.scene;
@@ -313,7 +313,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J14_AChestOpensWhenAttackedAndShowsItsGoldWhenTheHeroReachesIt()
+	public void AChestOpensWhenAttackedAndShowsItsGoldWhenTheHeroReachesIt()
 	{
 		GameStageTreasureChest chest = null;
 		StageScene stage = Play(GameDifficultyMode.kGameDifficultyModeNormal, s =>
@@ -354,7 +354,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J15_ATrapStrikesAHeroInRangeOncePerIntervalWithTheStageDamageAndKnocksBack()
+	public void ATrapStrikesAHeroInRangeOncePerIntervalWithTheStageDamageAndKnocksBack()
 	{
 		BattleTrap trap = null;
 		StageScene stage = Play(GameDifficultyMode.kGameDifficultyModeNormal, s => trap = Trap(s, new Vector3(5f, 0f, 0f)), true);
@@ -376,7 +376,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J15_HardTrapsHitEightTimesHarderADodgeTakesNothingAndMonsterTrapsWakeWhenTheHeroComesNear()
+	public void HardTrapsHitEightTimesHarderADodgeTakesNothingAndMonsterTrapsWakeWhenTheHeroComesNear()
 	{
 		BattleTrap trap = null;
 		MonsterBattleTrap plant = null;
@@ -412,7 +412,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J16_AQuestPortalInTownAsksToTeleportAndLoadsTheQuestStage()
+	public void AQuestPortalInTownAsksToTeleportAndLoadsTheQuestStage()
 	{
 		log = Scenes.CaptureLog();
 		Scenes.SaveProfile(GamePlayerClassType.kPlayerClassBladeMaster);

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 22, jobs J39 (story dialog) and J40 (tutorials) in GameStage01 and HomeTown.</summary>
+/// <summary>Story dialog and tutorials in GameStage01 and HomeTown.</summary>
 public class StoryTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -130,7 +130,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J39_TheIntroDialogShowsInItsZone_NextPreviousSkipMoveAndCloseIt_AndItIsNotShownAgain()
+	public void TheIntroDialogShowsInItsZone_NextPreviousSkipMoveAndCloseIt_AndItIsNotShownAgain()
 	{
 		Scenes.SaveProfile(Blade);
 		StageScene stage = LoadStage();
@@ -180,7 +180,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J39_AZoneWaitsForItsConditionAndForTheOpenDialog_TheConditionRules_AndEachCharacterHasItsOwnRecord()
+	public void AZoneWaitsForItsConditionAndForTheOpenDialog_TheConditionRules_AndEachCharacterHasItsOwnRecord()
 	{
 		Scenes.SaveProfile(Blade);
 		StageScene stage = LoadStage();
@@ -224,7 +224,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J39_TheHomeTownMenuShowsTheTownDialogOnceTheSixthStageIsCleared()
+	public void TheHomeTownMenuShowsTheTownDialogOnceTheSixthStageIsCleared()
 	{
 		CharacterInformation hero = Scenes.SaveProfile(Blade);
 		hero.setGameStageCompleted(Cleared(GameStageInfoManager.gameStageFiveID));
@@ -258,7 +258,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J40_TheGameplayTutorialStartsAfterTheIntroDialog_AndMovingTheJoystickAdvancesItsFirstFrame()
+	public void TheGameplayTutorialStartsAfterTheIntroDialog_AndMovingTheJoystickAdvancesItsFirstFrame()
 	{
 		StageScene stage = StageWithTutorial();
 		Stay(stage, zones[0], 2f);
@@ -280,7 +280,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J40_StageFramesWaitForAnEnemyAndTheAttackButton_AndKeepTheXPBonusAt100()
+	public void StageFramesWaitForAnEnemyAndTheAttackButton_AndKeepTheXPBonusAt100()
 	{
 		StageScene stage = StageWithTutorial();
 		StandInPlayer.Run(2f);   // outside the zone: no dialog, the tutorial starts at 1.5 s
@@ -320,7 +320,7 @@ public class StoryTests : GameTest
 	GameObject Popup(int f) { return tut.tutPopupsHolder.transform.Find("Popup" + f).gameObject; }
 
 	[Fact]
-	public void J40_HomeTownStartsTheHomeTutorial_SkippingAsksThenStopsItAndMarksItCompleted()
+	public void HomeTownStartsTheHomeTutorial_SkippingAsksThenStopsItAndMarksItCompleted()
 	{
 		HomeTownScene town = TownWithTutorials("Novice Rags", "Novice Helmet", "Novice Arm Bandages");
 		StandInPlayer.Frame(1f / 30f);
@@ -348,7 +348,7 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void J40_TheHomeTutorialWaitsForTheNoviceItems_AndPlayedThroughItsPopupsItIsCompleted()
+	public void TheHomeTutorialWaitsForTheNoviceItems_AndPlayedThroughItsPopupsItIsCompleted()
 	{
 		HomeTownScene town = TownWithTutorials("Novice Rags");
 		StandInPlayer.Run(1.5f);

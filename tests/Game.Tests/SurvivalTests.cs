@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 15, jobs J20-J22: the survival menu in HomeTown, the survival levels and their results.</summary>
+/// <summary>The survival menu in HomeTown, the survival levels and their results.</summary>
 public class SurvivalTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
@@ -93,7 +93,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J20_StartTakesTheStakedStonesAndBuffCrystalsStoresTheChoicesAndLoadsTheLevel()
+	public void StartTakesTheStakedStonesAndBuffCrystalsStoresTheChoicesAndLoadsTheLevel()
 	{
 		SetStones(5);
 		int crystals = hero.crystalBalance;
@@ -129,7 +129,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J20_NoStonesOrTooFewCrystalsStopTheStart()
+	public void NoStonesOrTooFewCrystalsStopTheStart()
 	{
 		SetStones(0);
 		hero.subtractFromCharacterInformationPropertyWithResult(CharacterInformationProperty.kCharacterInformationPropertyCrystalBalance, hero.crystalBalance - 25);
@@ -153,7 +153,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J20_SkipModeNeedsFortyScrollsLastsAnHourAndPaysTheBestRunTimesTheStones()
+	public void SkipModeNeedsFortyScrollsLastsAnHourAndPaysTheBestRunTimesTheStones()
 	{
 		SetStones(5);
 		AddItem("Skip Scroll", 39);
@@ -188,7 +188,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J20_SkipModeTakesFortyOfFiftyScrolls_AndAnAllStonesStakeFallsBackToOneOnceSpent()
+	public void SkipModeTakesFortyOfFiftyScrolls_AndAnAllStonesStakeFallsBackToOneOnceSpent()
 	{
 		SetStones(5);
 		AddItem("Skip Scroll", 50);
@@ -205,7 +205,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J21_TheHealthBuffTheTimerTheQueueAndKillsThenTheLevelClearsAtZero()
+	public void TheHealthBuffTheTimerTheQueueAndKillsThenTheLevelClearsAtZero()
 	{
 		PlayerPrefs.SetInt("GameStageBuffsBitmask", (int)GameStageBuff.kGameStageBuffHealthBoost);
 		SurvivalScene.Load("SurvivalLevel1");
@@ -254,7 +254,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J21_NightmareAndHellSpawnTheirOwnEnemiesAtTheirAverageLevel()
+	public void NightmareAndHellSpawnTheirOwnEnemiesAtTheirAverageLevel()
 	{
 		SurvivalScene level = Play("SurvivalLevel2");   // trolls first, tortoises from the 6th, dark knights from the 21st
 		Assert.IsType<SurvivalLevel2>(level.scene);
@@ -269,7 +269,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J22_ClearingPaysTheMultipliedGoldAndBonusTimesTheStonesAddsScrollsKeepsTheRecordAndReplays()
+	public void ClearingPaysTheMultipliedGoldAndBonusTimesTheStonesAddsScrollsKeepsTheRecordAndReplays()
 	{
 		SetStones(5);
 		PlayerPrefs.SetInt("NumberOfSahpiresToUseInSurvivalLevel", 2);
@@ -300,7 +300,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void J22_ALostRunPaysNoBonusNorScrollsKeepsTheBetterRecordAndSelectReturnsToTheMenu()
+	public void ALostRunPaysNoBonusNorScrollsKeepsTheBetterRecordAndSelectReturnsToTheMenu()
 	{
 		SaveRecord(150, 0, 0);
 		int gold = hero.coinBalance;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 20, job J34: the treasure menu's chests, paid and free opens.</summary>
+/// <summary>The treasure menu's chests, paid and free opens.</summary>
 public class TreasureTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;

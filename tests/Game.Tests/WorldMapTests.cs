@@ -120,7 +120,7 @@ public class WorldMap
 	}
 }
 
-/// <summary>Issue 12, jobs J7, J8, J9: world map and stage entry, chapter chests, auto battle.</summary>
+/// <summary>World map and stage entry, chapter chests, auto battle.</summary>
 public class WorldMapTests : GameTest
 {
 	const GamePlayerClassType Blade = GamePlayerClassType.kPlayerClassBladeMaster;
