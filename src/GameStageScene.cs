@@ -35,10 +35,10 @@ public class GameStageScene : MainGameScene
 		// Requires an object tagged "GameMap"; addBattleAreas searches under it for triggers,
 		// gates and spawn points.
 		this.gameMap = GameObject.FindGameObjectWithTag("GameMap").transform;
-		GameObject game_object = GameObject.Find("InGameGUI");
-		if (game_object != null)
+		GameObject inGameGUIObject = GameObject.Find("InGameGUI");
+		if (inGameGUIObject != null)
 		{
-			this.inGameLayer = game_object.GetComponent<InGameGUIScript>();
+			this.inGameLayer = inGameGUIObject.GetComponent<InGameGUIScript>();
 		}
 		// Only set when stage values were applied before Awake; otherwise
 		// setupStageValuesWithStageID resets it later.
@@ -67,11 +67,11 @@ public class GameStageScene : MainGameScene
 
 	public virtual void setupAudioForScene()
 	{
-		GameObject gameObject = GameObject.Find("GameStageAudioCTRL");
+		GameObject audioControllerObject = GameObject.Find("GameStageAudioCTRL");
 		// Reuses an audio controller already in the scene so two are never created.
-		if (!gameObject)
+		if (!audioControllerObject)
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this.generalSFXPrefabRefs.audioController);
+			audioControllerObject = UnityEngine.Object.Instantiate<GameObject>(this.generalSFXPrefabRefs.audioController);
 		}
 		this.activatedBossRageMusic = false;
 	}
@@ -94,28 +94,28 @@ public class GameStageScene : MainGameScene
 		}
 		int stageNumber = this.gameStageInfo.stageNumber;
 		string clip = "Null";
-		string text = "MountainTheme";
+		string musicAreaPrefix = "MountainTheme";
 		// The clip family is picked by stage number: 1–7 mountain, 8–14 lava caves, 15–20 ice
 		// world, 21 and up desert sands.
 		if (stageNumber > 7)
 		{
-			text = "LavaCaves";
+			musicAreaPrefix = "LavaCaves";
 		}
 		if (stageNumber > 14)
 		{
-			text = "IceWorld";
+			musicAreaPrefix = "IceWorld";
 		}
 		if (stageNumber > 20)
 		{
-			text = "DesertSands";
+			musicAreaPrefix = "DesertSands";
 		}
 		if (musicType == GamePlayMusicType.kGamePlayBattleMusicTheme)
 		{
-			clip = text + "_ThemeSong";
+			clip = musicAreaPrefix + "_ThemeSong";
 		}
 		if (musicType == GamePlayMusicType.kGamePlayBattleMusicBattle)
 		{
-			clip = text + "_Battle";
+			clip = musicAreaPrefix + "_Battle";
 		}
 		// Every area uses the mountain boss clip, whatever the stage number.
 		if (musicType == GamePlayMusicType.kGamePlayBattleMusicBoss)
@@ -143,9 +143,9 @@ public class GameStageScene : MainGameScene
 	/// </summary>
 	public void modifyCurrentMusicProperties(float pitchFactor, float animateTime)
 	{
-		float pitch = AudioController.GetCurrentMusic().pitch;
-		float to = pitch * pitchFactor;
-		base.StartCoroutine(this.animateValue(pitch, to, animateTime, delegate(float lerpValue)
+		float currentPitch = AudioController.GetCurrentMusic().pitch;
+		float targetPitch = currentPitch * pitchFactor;
+		base.StartCoroutine(this.animateValue(currentPitch, targetPitch, animateTime, delegate(float lerpValue)
 		{
 			AudioController.GetCurrentMusic().pitch = lerpValue;
 		}));
@@ -176,8 +176,8 @@ public class GameStageScene : MainGameScene
 		GameDifficultyMode stageDifficultyMode = this.getStageDifficultyMode();
 		// A stage the player has cleared at this difficulty reuses its saved record. Otherwise a
 		// fresh definition is taken from the manager and tagged with the current difficulty.
-		bool flag = this.player.characterInfoSave.hasPlayerCompletedGameStage(stageID, stageDifficultyMode);
-		if (flag)
+		bool stageWasCompletedBefore = this.player.characterInfoSave.hasPlayerCompletedGameStage(stageID, stageDifficultyMode);
+		if (stageWasCompletedBefore)
 		{
 			this.gameStageInfo = this.player.characterInfoSave.getCompletedGameStageWithID(stageID, stageDifficultyMode);
 		}
@@ -263,13 +263,13 @@ public class GameStageScene : MainGameScene
 					this.player.mana = this.player.maxMana;
 				}
 			}
-			foreach (GamePlayer current in this.playerTeam)
+			foreach (GamePlayer teamMember in this.playerTeam)
 			{
 				// Pets regain 1/150 of their max health each second. A pet with 300 max health
 				// gains 2 per second.
-				if (current is PetGamePlayer && current.health < current.maxHealth)
+				if (teamMember is PetGamePlayer && teamMember.health < teamMember.maxHealth)
 				{
-					current.health += current.maxHealth / 150;
+					teamMember.health += teamMember.maxHealth / 150;
 				}
 			}
 			// The checks run in order, so the boss state wins when monsters and bosses are both
@@ -330,49 +330,45 @@ public class GameStageScene : MainGameScene
 	public virtual void addBattleAreas()
 	{
 		this.battleAreas = new List<GameStageBattleArea>();
-		BattleTriggerAreaScript[] componentsInChildren = this.gameMap.GetComponentsInChildren<BattleTriggerAreaScript>();
-		BattleAreaSpawnPointGroup[] componentsInChildren2 = this.gameMap.GetComponentsInChildren<BattleAreaSpawnPointGroup>();
-		BattleTriggerAreaScript[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		BattleTriggerAreaScript[] triggerAreas = this.gameMap.GetComponentsInChildren<BattleTriggerAreaScript>();
+		BattleAreaSpawnPointGroup[] spawnPointGroups = this.gameMap.GetComponentsInChildren<BattleAreaSpawnPointGroup>();
+		for (int i = 0; i < triggerAreas.Length; i++)
 		{
-			BattleTriggerAreaScript battleTriggerAreaScript = array[i];
-			int battleAreaNumber = battleTriggerAreaScript.battleAreaNumber;
-			List<BattleAreaGate> list = new List<BattleAreaGate>();
+			BattleTriggerAreaScript triggerArea = triggerAreas[i];
+			int battleAreaNumber = triggerArea.battleAreaNumber;
+			List<BattleAreaGate> gatesForArea = new List<BattleAreaGate>();
 			// All gates are searched again for every trigger. One gate can serve several areas if
 			// isGateForBattleAreaNumber matches more than one number.
-			BattleAreaGate[] componentsInChildren3 = this.gameMap.GetComponentsInChildren<BattleAreaGate>();
-			BattleAreaGate[] array2 = componentsInChildren3;
-			for (int j = 0; j < array2.Length; j++)
+			BattleAreaGate[] allGates = this.gameMap.GetComponentsInChildren<BattleAreaGate>();
+			for (int j = 0; j < allGates.Length; j++)
 			{
-				BattleAreaGate battleAreaGate = array2[j];
-				if (battleAreaGate.isGateForBattleAreaNumber(battleAreaNumber))
+				BattleAreaGate gate = allGates[j];
+				if (gate.isGateForBattleAreaNumber(battleAreaNumber))
 				{
-					list.Add(battleAreaGate);
+					gatesForArea.Add(gate);
 				}
 			}
-			List<Transform> list2 = new List<Transform>();
-			BattleAreaSpawnPointGroup[] array3 = componentsInChildren2;
-			for (int k = 0; k < array3.Length; k++)
+			List<Transform> spawnPoints = new List<Transform>();
+			for (int k = 0; k < spawnPointGroups.Length; k++)
 			{
-				BattleAreaSpawnPointGroup battleAreaSpawnPointGroup = array3[k];
-				if (battleAreaSpawnPointGroup.spawnPointsForBattleAreaNumber == battleAreaNumber)
+				BattleAreaSpawnPointGroup spawnPointGroup = spawnPointGroups[k];
+				if (spawnPointGroup.spawnPointsForBattleAreaNumber == battleAreaNumber)
 				{
 					// Only the direct children of a spawn group become spawn points.
-					foreach (Transform transform in battleAreaSpawnPointGroup.transform)
+					foreach (Transform spawnPoint in spawnPointGroup.transform)
 					{
-						list2.Add(transform);
+						spawnPoints.Add(spawnPoint);
 					}
 				}
 			}
-			GameStageBattleArea item = new GameStageBattleArea(this, battleAreaNumber, battleTriggerAreaScript, list, list2);
-			this.battleAreas.Add(item);
+			GameStageBattleArea battleArea = new GameStageBattleArea(this, battleAreaNumber, triggerArea, gatesForArea, spawnPoints);
+			this.battleAreas.Add(battleArea);
 		}
 		// Collects every AttackableObject in the scene, not only those under gameMap.
-		AttackableObject[] array4 = UnityEngine.Object.FindObjectsOfType(typeof(AttackableObject)) as AttackableObject[];
-		AttackableObject[] array5 = array4;
-		for (int l = 0; l < array5.Length; l++)
+		AttackableObject[] attackableObjects = UnityEngine.Object.FindObjectsOfType(typeof(AttackableObject)) as AttackableObject[];
+		for (int l = 0; l < attackableObjects.Length; l++)
 		{
-			AttackableObject attackableObject = array5[l];
+			AttackableObject attackableObject = attackableObjects[l];
 			this.stageAttackableObjects.Add(attackableObject);
 		}
 	}
@@ -381,22 +377,22 @@ public class GameStageScene : MainGameScene
 	{
 		// Every area with a matching number gets the wave. If no area matches, the wave is dropped
 		// without notice.
-		foreach (GameStageBattleArea current in this.battleAreas)
+		foreach (GameStageBattleArea battleArea in this.battleAreas)
 		{
-			if (areaNum == current.battleAreaNumber)
+			if (areaNum == battleArea.battleAreaNumber)
 			{
-				current.addEnemyWaveToAppearAtBattleArea(enemies);
+				battleArea.addEnemyWaveToAppearAtBattleArea(enemies);
 			}
 		}
 	}
 
 	public void addBossToAppearAtBattleAreaNumber(GameStageBattleAreaEnemyInfo bossInfo, int areaNum, int waveNum)
 	{
-		foreach (GameStageBattleArea current in this.battleAreas)
+		foreach (GameStageBattleArea battleArea in this.battleAreas)
 		{
-			if (areaNum == current.battleAreaNumber)
+			if (areaNum == battleArea.battleAreaNumber)
 			{
-				current.addBossToAppearAtBattleArea(bossInfo, waveNum);
+				battleArea.addBossToAppearAtBattleArea(bossInfo, waveNum);
 			}
 		}
 	}
@@ -406,12 +402,12 @@ public class GameStageScene : MainGameScene
 	/// </summary>
 	public int getAllBossesRemainingInGameStage()
 	{
-		int num = 0;
-		foreach (GameStageBattleArea current in this.battleAreas)
+		int remainingBosses = 0;
+		foreach (GameStageBattleArea battleArea in this.battleAreas)
 		{
-			num += current.remainingBossesInBattleArea;
+			remainingBosses += battleArea.remainingBossesInBattleArea;
 		}
-		return num;
+		return remainingBosses;
 	}
 
 	public bool getIsActiveBossInBattle()
@@ -423,8 +419,8 @@ public class GameStageScene : MainGameScene
 	{
 		if (this.activeBattleArea != null)
 		{
-			int num = this.activeBattleArea.activeMonstersInBattle.Count;
-			return num > 0;
+			int activeMonsterCount = this.activeBattleArea.activeMonstersInBattle.Count;
+			return activeMonsterCount > 0;
 		}
 		return false;
 	}
@@ -433,8 +429,8 @@ public class GameStageScene : MainGameScene
 	{
 		if (this.activeBattleArea != null)
 		{
-			int num = this.activeBattleArea.activeBossesInBattle.Count;
-			return num > 0;
+			int activeBossCount = this.activeBattleArea.activeBossesInBattle.Count;
+			return activeBossCount > 0;
 		}
 		return false;
 	}
@@ -460,9 +456,9 @@ public class GameStageScene : MainGameScene
 	public void leaveGameStage()
 	{
 		this.activateLeaveCountdown = false;
-		foreach (Monster current in this.enemyTeam)
+		foreach (Monster monster in this.enemyTeam)
 		{
-			current.monsterState = MonsterState.kMonsterStateInactive;
+			monster.monsterState = MonsterState.kMonsterStateInactive;
 		}
 		this.inGameLayer.showGameVictoryScreenWithStageInfo(this.gameStageInfo);
 		this.playGameStageMusic(GamePlayMusicType.kGamePlayGameOverWin);
@@ -475,17 +471,17 @@ public class GameStageScene : MainGameScene
 			this.player.shouldStopMoving = !joystickOn;
 			this.player.currentPlayerState = PlayerState.kPlayerStateIdle;
 		}
-		foreach (Monster current in this.enemyTeam)
+		foreach (Monster monster in this.enemyTeam)
 		{
 			// Turning play on sends every monster straight toward the player.
-			current.monsterState = ((!gamePlayOn) ? MonsterState.kMonsterStateInactive : MonsterState.kMonsterStateMovingToPlayer);
+			monster.monsterState = ((!gamePlayOn) ? MonsterState.kMonsterStateInactive : MonsterState.kMonsterStateMovingToPlayer);
 		}
-		foreach (GamePlayer current2 in this.playerTeam)
+		foreach (GamePlayer teamMember in this.playerTeam)
 		{
-			if (current2 is PetGamePlayer)
+			if (teamMember is PetGamePlayer)
 			{
-				PetGamePlayer petGamePlayer = (PetGamePlayer)current2;
-				petGamePlayer.petPlayerState = ((!gamePlayOn) ? PetPlayerState.kPetPlayerStateInactive : PetPlayerState.kPetPlayerStateFollowing);
+				PetGamePlayer pet = (PetGamePlayer)teamMember;
+				pet.petPlayerState = ((!gamePlayOn) ? PetPlayerState.kPetPlayerStateInactive : PetPlayerState.kPetPlayerStateFollowing);
 			}
 		}
 		if (this.inGameLayer != null)
@@ -511,16 +507,16 @@ public class GameStageScene : MainGameScene
 		{
 			// Equipment and gems still on the ground count against inventory space. Capacity 30
 			// with 27 stored and 2 uncollected leaves 1 slot, so one more drops.
-			int num = 0;
-			foreach (GameItem current in this.rewardItemsArray)
+			int uncollectedEquipmentAndGems = 0;
+			foreach (GameItem rewardItem in this.rewardItemsArray)
 			{
-				if (current.itemType == GameItemType.kGameItemTypeEquipment || current.itemType == GameItemType.kGameItemTypeEnchantmentGem)
+				if (rewardItem.itemType == GameItemType.kGameItemTypeEquipment || rewardItem.itemType == GameItemType.kGameItemTypeEnchantmentGem)
 				{
-					num++;
+					uncollectedEquipmentAndGems++;
 				}
 			}
-			int num2 = this.player.characterInfoSave.inventoryCapacity - this.player.characterInfoSave.inventoryGameItemsDict.Count - num;
-			if (num2 < 1)
+			int freeInventorySlots = this.player.characterInfoSave.inventoryCapacity - this.player.characterInfoSave.inventoryGameItemsDict.Count - uncollectedEquipmentAndGems;
+			if (freeInventorySlots < 1)
 			{
 				UnityEngine.Debug.Log("Inventory is full! Cannot drop item " + item.itemName);
 				return;
@@ -544,11 +540,11 @@ public class GameStageScene : MainGameScene
 		}
 		// Materials and other items are not checked against capacity.
 		this.rewardItemsArray.Add(item);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.gameItemDropCollectable);
-		gameObject.transform.position = killedMon.getLocationFromPhysicsBodyCenter();
+		GameObject itemDropObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.gameItemDropCollectable);
+		itemDropObject.transform.position = killedMon.getLocationFromPhysicsBodyCenter();
 		// The drop faces the monster's heading turned by up to 90° either way.
-		gameObject.transform.rotation = Quaternion.Euler(0f, killedMon.transform.rotation.eulerAngles.y + Extensions.GetRandomFloatBetween(-90f, 90f), 0f);
-		gameObject.GetComponent<GameItemDropCollectable>().setDropCollectableGameItem(item, this);
+		itemDropObject.transform.rotation = Quaternion.Euler(0f, killedMon.transform.rotation.eulerAngles.y + Extensions.GetRandomFloatBetween(-90f, 90f), 0f);
+		itemDropObject.GetComponent<GameItemDropCollectable>().setDropCollectableGameItem(item, this);
 		if (item.itemType == GameItemType.kGameItemTypeEnchantmentGem)
 		{
 			AudioController.Play("Item_Gem", base.transform.position, null);
@@ -582,39 +578,39 @@ public class GameStageScene : MainGameScene
 	{
 		// Gold = random 20–50 × (1 + level/5) × (1 + goldBonus%), then ×2 on Hard or ×3 on Expert,
 		// truncated. For example, 30 at level 10 gives 90; a 20% bonus gives 108; Hard gives 216.
-		float randomFloatBetween = Extensions.GetRandomIntBetween(20, 50);
-		float num = 1f + (float)mon.monsterLevel / 5f;
-		randomFloatBetween *= num;
-		randomFloatBetween *= 1f + this.player.goldBonus / 100f;
+		float goldAmount = Extensions.GetRandomIntBetween(20, 50);
+		float levelMultiplier = 1f + (float)mon.monsterLevel / 5f;
+		goldAmount *= levelMultiplier;
+		goldAmount *= 1f + this.player.goldBonus / 100f;
 		GameDifficultyMode stageDifficultyMode = this.getStageDifficultyMode();
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeHard)
 		{
-			randomFloatBetween *= 2f;
+			goldAmount *= 2f;
 		}
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeExpert)
 		{
-			randomFloatBetween *= 3f;
+			goldAmount *= 3f;
 		}
-		return (int)randomFloatBetween;
+		return (int)goldAmount;
 	}
 
 	public virtual void dropCoinsForKillingMonster(Monster mon)
 	{
-		Vector3 locationFromPhysicsBodyCenter = mon.getLocationFromPhysicsBodyCenter();
-		Vector3 eulerAngles = mon.transform.rotation.eulerAngles;
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.coinDropCollectable);
-		gameObject.transform.position = locationFromPhysicsBodyCenter;
-		gameObject.transform.rotation = Quaternion.Euler(eulerAngles);
-		int num = this.calculateCoinsDropValueFromMon(mon);
-		this.gameStageInfo.coinsCollectedFromStage += num;
-		gameObject.GetComponent<CoinDropCollectable>().setDropCollectableText(num + " Gold", this);
+		Vector3 dropLocation = mon.getLocationFromPhysicsBodyCenter();
+		Vector3 monsterEulerAngles = mon.transform.rotation.eulerAngles;
+		GameObject coinDropObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.coinDropCollectable);
+		coinDropObject.transform.position = dropLocation;
+		coinDropObject.transform.rotation = Quaternion.Euler(monsterEulerAngles);
+		int coinAmount = this.calculateCoinsDropValueFromMon(mon);
+		this.gameStageInfo.coinsCollectedFromStage += coinAmount;
+		coinDropObject.GetComponent<CoinDropCollectable>().setDropCollectableText(coinAmount + " Gold", this);
 	}
 
 	public bool getSuccessResultFromChanceOutOf100(float chanceValue)
 	{
-		float randomFloatBetween = Extensions.GetRandomFloatBetween(0f, 100f);
+		float roll = Extensions.GetRandomFloatBetween(0f, 100f);
 		// True when a roll in 0–100 falls below chanceValue.
-		return randomFloatBetween < chanceValue;
+		return roll < chanceValue;
 	}
 
 	public GameItem getRandomGameItemFromKillingMonster(Monster mon)
@@ -622,34 +618,34 @@ public class GameStageScene : MainGameScene
 		// Base chance is 50, minus 5 on Hard or 10 on Expert, minus monster level/5 and player
 		// level/10 (integer division). For example, Normal, monster level 10 and player level 20
 		// give 50 − 2 − 2 = 46.
-		int num = 50;
+		int dropChance = 50;
 		GameDifficultyMode stageDifficultyMode = this.getStageDifficultyMode();
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeHard)
 		{
-			num -= 5;
+			dropChance -= 5;
 		}
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeExpert)
 		{
-			num -= 10;
+			dropChance -= 10;
 		}
-		num -= mon.monsterLevel / 5;
-		num -= this.player.characterInfoSave.playerLevel / 10;
-		// num2 ends one higher than the number of rolls it took to succeed. Success on the first
-		// roll gives 2, and the highest is 101. A lower chance therefore allows higher equipment
-		// quality.
-		int num2 = 1;
+		dropChance -= mon.monsterLevel / 5;
+		dropChance -= this.player.characterInfoSave.playerLevel / 10;
+		// maxEquipmentQuality ends one higher than the number of rolls it took to succeed. Success
+		// on the first roll gives 2, and the highest is 101. A lower chance therefore allows higher
+		// equipment quality.
+		int maxEquipmentQuality = 1;
 		for (int i = 0; i < 100; i++)
 		{
-			bool successResultFromChanceOutOf = this.getSuccessResultFromChanceOutOf100((float)num);
-			if (successResultFromChanceOutOf)
+			bool rollSucceeded = this.getSuccessResultFromChanceOutOf100((float)dropChance);
+			if (rollSucceeded)
 			{
 				// Setting i to 100 ends the loop after the current pass.
 				i = 100;
 			}
-			num2++;
+			maxEquipmentQuality++;
 		}
-		List<GameItem> list = new List<GameItem>();
-		string[] array = new string[]
+		List<GameItem> candidateItems = new List<GameItem>();
+		string[] namedItemNames = new string[]
 		{
 			"Gold",
 			"Pet Food",
@@ -657,36 +653,36 @@ public class GameStageScene : MainGameScene
 			"Pet Evolution Stone",
 			"Crystals"
 		};
-		foreach (GameItem current in GameItemManager.Instance.allGameItemsArray)
+		foreach (GameItem gameItem in GameItemManager.Instance.allGameItemsArray)
 		{
-			if (current.itemType == GameItemType.kGameItemTypeEquipment && current.itemEquipmentQuality <= num2)
+			if (gameItem.itemType == GameItemType.kGameItemTypeEquipment && gameItem.itemEquipmentQuality <= maxEquipmentQuality)
 			{
-				list.Add(current);
+				candidateItems.Add(gameItem);
 			}
-			// Gems and the named items use chance 80 − num. With num 46 that is a 34% roll for
-			// each gem or named item.
-			if (current.itemType == GameItemType.kGameItemTypeEnchantmentGem && this.getSuccessResultFromChanceOutOf100(80f - (float)num))
+			// Gems and the named items use chance 80 − dropChance. With dropChance 46 that is a 34%
+			// roll for each gem or named item.
+			if (gameItem.itemType == GameItemType.kGameItemTypeEnchantmentGem && this.getSuccessResultFromChanceOutOf100(80f - (float)dropChance))
 			{
-				list.Add(current);
+				candidateItems.Add(gameItem);
 			}
-			for (int j = 0; j < array.Length; j++)
+			for (int j = 0; j < namedItemNames.Length; j++)
 			{
-				if (current.itemName.Equals(array[j]) && this.getSuccessResultFromChanceOutOf100(80f - (float)num))
+				if (gameItem.itemName.Equals(namedItemNames[j]) && this.getSuccessResultFromChanceOutOf100(80f - (float)dropChance))
 				{
-					list.Add(current);
+					candidateItems.Add(gameItem);
 				}
 			}
 		}
 		// Picks uniformly from the candidates gathered above.
-		int randomIntBetween = Extensions.GetRandomIntBetween(0, list.Count - 1);
-		return GameItemManager.Instance.generateNewItemFromItemName(list[randomIntBetween].itemName);
+		int pickedIndex = Extensions.GetRandomIntBetween(0, candidateItems.Count - 1);
+		return GameItemManager.Instance.generateNewItemFromItemName(candidateItems[pickedIndex].itemName);
 	}
 
 	public virtual void manageRewardsForKillingMonster(Monster mon)
 	{
 		// A 100 roll wins whenever the roll is below 100.
-		bool successResultFromChanceOutOf = this.getSuccessResultFromChanceOutOf100(100f);
-		if (successResultFromChanceOutOf)
+		bool shouldDropCoins = this.getSuccessResultFromChanceOutOf100(100f);
+		if (shouldDropCoins)
 		{
 			// Coins drop slightly before XP is awarded.
 			base.StartCoroutine(Extensions.DelayWithDurationAndCallback(0.05f, delegate
@@ -700,7 +696,7 @@ public class GameStageScene : MainGameScene
 			this.addXPToPlayer(xpAmount);
 		}));
 		// Read before any drops, so the first clear of a stage uses the uncompleted-stage chance.
-		bool flag = this.player.characterInfoSave.hasPlayerCompletedGameStage(this.gameStageInfo.stageID, this.gameStageInfo.stageDifficultyMode);
+		bool stageWasCompletedBefore = this.player.characterInfoSave.hasPlayerCompletedGameStage(this.gameStageInfo.stageID, this.gameStageInfo.stageDifficultyMode);
 		if (mon.monsterIsBoss)
 		{
 			// Runs before bossWasKilled, so a count of 1 means this is the last boss of the stage.
@@ -709,21 +705,21 @@ public class GameStageScene : MainGameScene
 			{
 				return;
 			}
-			foreach (PossibleGameRewardItem current in this.gameStageInfo.possibleRewardItems)
+			foreach (PossibleGameRewardItem possibleReward in this.gameStageInfo.possibleRewardItems)
 			{
-				if (current.itemForGameDifficultyMode == this.gameStageInfo.stageDifficultyMode)
+				if (possibleReward.itemForGameDifficultyMode == this.gameStageInfo.stageDifficultyMode)
 				{
-					float num = current.percentChanceToGetItem;
-					if (!flag)
+					float dropChance = possibleReward.percentChanceToGetItem;
+					if (!stageWasCompletedBefore)
 					{
-						num = current.getPercentChanceForUncompletedStage();
+						dropChance = possibleReward.getPercentChanceForUncompletedStage();
 					}
-					bool successResultFromChanceOutOf2 = this.getSuccessResultFromChanceOutOf100(num);
-					if (successResultFromChanceOutOf2)
+					bool rewardRollSucceeded = this.getSuccessResultFromChanceOutOf100(dropChance);
+					if (rewardRollSucceeded)
 					{
-						GameItem gameItem = GameItemManager.Instance.generateNewItemFromItemName(current.rewardItemName);
-						gameItem.identicalNumberOfItems = current.itemCount;
-						this.dropRewardItemInGameWithItemName(gameItem, mon);
+						GameItem rewardItem = GameItemManager.Instance.generateNewItemFromItemName(possibleReward.rewardItemName);
+						rewardItem.identicalNumberOfItems = possibleReward.itemCount;
+						this.dropRewardItemInGameWithItemName(rewardItem, mon);
 					}
 				}
 			}
@@ -731,8 +727,8 @@ public class GameStageScene : MainGameScene
 		else
 		{
 			// Ordinary monsters have a 5% chance to drop a random item.
-			bool successResultFromChanceOutOf3 = this.getSuccessResultFromChanceOutOf100(5f);
-			if (successResultFromChanceOutOf3)
+			bool shouldDropRandomItem = this.getSuccessResultFromChanceOutOf100(5f);
+			if (shouldDropRandomItem)
 			{
 				this.dropRewardItemInGameWithItemName(this.getRandomGameItemFromKillingMonster(mon), mon);
 			}
@@ -743,53 +739,53 @@ public class GameStageScene : MainGameScene
 	{
 		// XP = random 5–10 × (1 + level/2) + level, then ×2 on Hard or ×3 on Expert, truncated.
 		// For example, roll 6 at level 4 gives 6 × 3 + 4 = 22; Expert gives 66.
-		float randomFloatBetween = Extensions.GetRandomIntBetween(5, 10);
-		float num = 1f + (float)mon.monsterLevel / 2f;
-		randomFloatBetween = randomFloatBetween * num + (float)mon.monsterLevel;
+		float xpAmount = Extensions.GetRandomIntBetween(5, 10);
+		float levelMultiplier = 1f + (float)mon.monsterLevel / 2f;
+		xpAmount = xpAmount * levelMultiplier + (float)mon.monsterLevel;
 		GameDifficultyMode stageDifficultyMode = this.getStageDifficultyMode();
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeHard)
 		{
-			randomFloatBetween *= 2f;
+			xpAmount *= 2f;
 		}
 		if (stageDifficultyMode == GameDifficultyMode.kGameDifficultyModeExpert)
 		{
-			randomFloatBetween *= 3f;
+			xpAmount *= 3f;
 		}
-		return (int)randomFloatBetween;
+		return (int)xpAmount;
 	}
 
 	public virtual void addXPToPlayer(int xpAmount)
 	{
-		float num = (float)xpAmount;
+		float boostedXP = (float)xpAmount;
 		// The XP bonus is applied here, so it also covers stage-clear XP. For example, 100 XP with
 		// a 25% bonus gives 125.
-		num *= 1f + this.player.xpBonus / 100f;
-		int num2 = (int)num;
-		this.gameStageInfo.xpCollectedFromStage += num2;
+		boostedXP *= 1f + this.player.xpBonus / 100f;
+		int xpGained = (int)boostedXP;
+		this.gameStageInfo.xpCollectedFromStage += xpGained;
 		// Base attributes are read before XP is added, so the level-up HUD can show how much each
 		// one rose.
 		float originalHP = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeHP);
 		float originalMP = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeMP);
 		float originalAtk = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDamage);
 		float originalDef = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDefence);
-		bool flag = this.player.characterInfoSave.addPlayerXPWithResult(num2);
-		if (flag)
+		bool playerLeveledUp = this.player.characterInfoSave.addPlayerXPWithResult(xpGained);
+		if (playerLeveledUp)
 		{
 			this.player.refreshInitialPlayerAttributes();
 			base.StartCoroutine(Extensions.DelayWithDurationAndCallback(0.25f, delegate
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.playerLevelUpVFX);
-				Vector3 locationFromPhysicsBodyCenter = this.player.getLocationFromPhysicsBodyCenter();
+				GameObject levelUpVFXObject = UnityEngine.Object.Instantiate<GameObject>(this.generalVFXPrefabRefs.playerLevelUpVFX);
+				Vector3 vfxLocation = this.player.getLocationFromPhysicsBodyCenter();
 				// The level-up effect is placed on the ground below the player's body center.
-				locationFromPhysicsBodyCenter.y = this.getGroundHeightFromLocation(locationFromPhysicsBodyCenter);
-				gameObject.transform.position = locationFromPhysicsBodyCenter;
+				vfxLocation.y = this.getGroundHeightFromLocation(vfxLocation);
+				levelUpVFXObject.transform.position = vfxLocation;
 			}));
 			float newHP = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeHP);
 			float newMP = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeMP);
 			float newAtk = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDamage);
 			float newDef = this.player.characterInfoSave.getPlayerBaseAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDefence);
-			float second = 0.4f;
-			base.StartCoroutine(Extensions.DelayWithDurationAndCallback(second, delegate
+			float hudDelay = 0.4f;
+			base.StartCoroutine(Extensions.DelayWithDurationAndCallback(hudDelay, delegate
 			{
 				this.inGameLayer.levelUpHUD.activateLevelUpHUD(this.player.characterInfoSave.playerLevel, newHP - originalHP, newMP - originalMP, newAtk - originalAtk, newDef - originalDef);
 				this.inGameLayer.refreshGUI();
@@ -801,17 +797,17 @@ public class GameStageScene : MainGameScene
 
 	public override void monsterWasKilled(Monster mon)
 	{
-		bool flag = false;
+		bool alreadyKilled = false;
 		// Skips a monster whose uniqueID was already handled, so one death never rewards or counts
 		// twice.
-		foreach (string current in this.enemiesKilledIDArray)
+		foreach (string killedID in this.enemiesKilledIDArray)
 		{
-			if (mon.uniqueID.Equals(current))
+			if (mon.uniqueID.Equals(killedID))
 			{
-				flag = true;
+				alreadyKilled = true;
 			}
 		}
-		if (!flag)
+		if (!alreadyKilled)
 		{
 			this.enemiesKilledIDArray.Add(mon.uniqueID);
 			// Rewards run before bossWasKilled, which the last-boss check relies on.
@@ -835,15 +831,15 @@ public class GameStageScene : MainGameScene
 			this.enemyTeam.Remove(mon);
 			int monstersRemainingInCurrentWave = this.activeBattleArea.getMonstersRemainingInCurrentWave();
 			int totalEnemyWaves = this.activeBattleArea.totalEnemyWaves;
-			bool flag2 = monstersRemainingInCurrentWave == 0;
+			bool waveIsCleared = monstersRemainingInCurrentWave == 0;
 			// An area is finished when its last wave is empty and it has no bosses left. It then
 			// unlocks its gates and clears the killed-ID list so IDs can repeat in the next area.
-			bool flag3 = this.activeBattleArea.currentEnemyWave >= totalEnemyWaves && flag2;
+			bool allWavesCleared = this.activeBattleArea.currentEnemyWave >= totalEnemyWaves && waveIsCleared;
 			int remainingBossesInBattleArea = this.activeBattleArea.remainingBossesInBattleArea;
 			int allBossesRemainingInGameStage = this.getAllBossesRemainingInGameStage();
-			if (flag2)
+			if (waveIsCleared)
 			{
-				if (flag3 && remainingBossesInBattleArea == 0)
+				if (allWavesCleared && remainingBossesInBattleArea == 0)
 				{
 					this.activeBattleArea.shouldLockGates(false);
 					this.enemiesKilledIDArray.Clear();
@@ -855,7 +851,7 @@ public class GameStageScene : MainGameScene
 				}
 			}
 			// The stage completes only when no bosses remain anywhere and this wave is empty.
-			if (allBossesRemainingInGameStage == 0 && flag2)
+			if (allBossesRemainingInGameStage == 0 && waveIsCleared)
 			{
 				this.playerHasCompletedGameStage();
 			}
@@ -867,8 +863,8 @@ public class GameStageScene : MainGameScene
 	{
 		// Marking the state completed stops the clock and freezes monsters through Update.
 		this.gamePlayState = GamePlayState.kGamePlayStateCompleted;
-		float second = 2f;
-		base.StartCoroutine(Extensions.DelayWithDurationAndCallback(second, delegate
+		float loseScreenDelay = 2f;
+		base.StartCoroutine(Extensions.DelayWithDurationAndCallback(loseScreenDelay, delegate
 		{
 			this.inGameLayer.showGameLoseScreen();
 		}));
@@ -880,13 +876,13 @@ public class GameStageScene : MainGameScene
 	{
 		// An area starts only once. Entering it sets it as active and spawns its first wave. If
 		// two start in the same frame, the later one in the list becomes active.
-		foreach (GameStageBattleArea current in this.battleAreas)
+		foreach (GameStageBattleArea battleArea in this.battleAreas)
 		{
-			if (current.playerIsInTriggerArea() && !current.hasBeenTriggered)
+			if (battleArea.playerIsInTriggerArea() && !battleArea.hasBeenTriggered)
 			{
-				this.activeBattleArea = current;
-				current.hasBeenTriggered = true;
-				current.startNextBattleWave();
+				this.activeBattleArea = battleArea;
+				battleArea.hasBeenTriggered = true;
+				battleArea.startNextBattleWave();
 			}
 		}
 		// The tick that reaches 0 resets the timer instead of subtracting, so ticks come slightly
@@ -904,11 +900,11 @@ public class GameStageScene : MainGameScene
 		// monsters spawned later.
 		if (this.gamePlayState == GamePlayState.kGamePlayStateCompleted || this.gamePlayState == GamePlayState.kGamePlayStateInactive)
 		{
-			foreach (Monster current2 in this.enemyTeam)
+			foreach (Monster monster in this.enemyTeam)
 			{
-				if (current2.monsterState != MonsterState.kMonsterStateInactive)
+				if (monster.monsterState != MonsterState.kMonsterStateInactive)
 				{
-					current2.monsterState = MonsterState.kMonsterStateInactive;
+					monster.monsterState = MonsterState.kMonsterStateInactive;
 				}
 			}
 		}
@@ -923,12 +919,11 @@ public class GameStageScene : MainGameScene
 	private void resetDialogsForThisStage()
 	{
 		// Marks every story dialog for this stage number as not completed, so they can play again.
-		StorylineDialogData[] allDialogsForStageNumber = StorylineDialogDatabase.Instance.GetAllDialogsForStageNumber(this.gameStageInfo.stageNumber);
-		StorylineDialogData[] array = allDialogsForStageNumber;
-		for (int i = 0; i < array.Length; i++)
+		StorylineDialogData[] stageDialogs = StorylineDialogDatabase.Instance.GetAllDialogsForStageNumber(this.gameStageInfo.stageNumber);
+		for (int i = 0; i < stageDialogs.Length; i++)
 		{
-			StorylineDialogData storylineDialogData = array[i];
-			StorylineDialogManager.SetCompletedStoryDialogID(false, storylineDialogData.getUniqueIDString());
+			StorylineDialogData dialog = stageDialogs[i];
+			StorylineDialogManager.SetCompletedStoryDialogID(false, dialog.getUniqueIDString());
 		}
 	}
 }
