@@ -118,12 +118,12 @@ public class FlyingMageSkill4 : PlayerSkill
 	public void Skill4_ActivateVFX()
 	{
 		activeEnergyDome = UnityEngine.Object.Instantiate(energyDomeSummonVFX);
-		Vector3 locationFromPhysicsBodyCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
-		locationFromPhysicsBodyCenter.y = gameScene.getGroundHeightFromLocation(locationFromPhysicsBodyCenter) + 0.1f;
-		activeEnergyDome.transform.position = locationFromPhysicsBodyCenter;
+		Vector3 domePosition = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
+		domePosition.y = gameScene.getGroundHeightFromLocation(domePosition) + 0.1f;
+		activeEnergyDome.transform.position = domePosition;
 		// The dome prefab is treated as sized for radius 5, so radius 7 scales it by 1.4.
-		float num = maxSkillRadius / 5f;
-		activeEnergyDome.transform.localScale *= num;
+		float domeScale = maxSkillRadius / 5f;
+		activeEnergyDome.transform.localScale *= domeScale;
 		magnetLigtningPointA = activeEnergyDome.transform.Find("LPointA").gameObject;
 		magnetLigtningPointB = activeEnergyDome.transform.Find("LPointB").gameObject;
 		domeDamageIsActive = true;
@@ -149,26 +149,26 @@ public class FlyingMageSkill4 : PlayerSkill
 	/// </summary>
 	public void checkIfDomeBurstHitTarget(float burstRange)
 	{
-		int num = damage;
-		Vector3 vector = base.transform.position;
-		Monster[] array = gameScene.enemyTeam.ToArray();
-		foreach (Monster monster in array)
+		int burstDamage = damage;
+		Vector3 casterPosition = base.transform.position;
+		Monster[] enemies = gameScene.enemyTeam.ToArray();
+		foreach (Monster monster in enemies)
 		{
-			bool flag = enemiesHitArray.Contains(monster.uniqueID);
-			if (!flag)
+			bool alreadyHit = enemiesHitArray.Contains(monster.uniqueID);
+			if (!alreadyHit)
 			{
-				if (Extensions.ReturnXZLengthFromVectors(vector, monster.getLocationFromPhysicsBodyCenter()) < burstRange && !monster.isImmuneToDamage)
+				if (Extensions.ReturnXZLengthFromVectors(casterPosition, monster.getLocationFromPhysicsBodyCenter()) < burstRange && !monster.isImmuneToDamage)
 				{
 					enemiesHitArray.Add(monster.uniqueID);
-					bool flag2 = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, num);
-					if (flag2)
+					bool isStillAlive = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, burstDamage);
+					if (isStillAlive)
 					{
 						monster.activateUnblockableKnockBack(GamePlayerKnockBackType.kKnockBackTypeFall, 0.75f);
 					}
-					GameObject gameObject = UnityEngine.Object.Instantiate(boltHitVFX);
-					Vector3 locationFromPhysicsBodyCenter = monster.getLocationFromPhysicsBodyCenter();
-					locationFromPhysicsBodyCenter.y = gameScene.getGroundHeightFromLocation(locationFromPhysicsBodyCenter);
-					gameObject.transform.position = locationFromPhysicsBodyCenter;
+					GameObject hitEffect = UnityEngine.Object.Instantiate(boltHitVFX);
+					Vector3 effectPosition = monster.getLocationFromPhysicsBodyCenter();
+					effectPosition.y = gameScene.getGroundHeightFromLocation(effectPosition);
+					hitEffect.transform.position = effectPosition;
 					gameScene.playerCamera.activateStrongAttackHitShake();
 					// Lets the same enemy be hit again after the current damage interval.
 					removeMonsterFromArrayAfterDuration(monster.uniqueID, currentDmgInterval);
@@ -184,42 +184,42 @@ public class FlyingMageSkill4 : PlayerSkill
 
 	public void seekOutTargetsWithMagnetLightningBolts()
 	{
-		int num = (int)((float)damage * 0.5f);
+		int boltDamage = (int)((float)damage * 0.5f);
 		// Bolt limit depends on mashing: with maxMagnetBoltsLimit 5, zero bars allows 1 bolt
 		// (never fewer) and five bars allows 5.
 		currentMagnetBoltsLimit = Mathf.Max(1, maxMagnetBoltsLimit - 5 + bars);
-		int num2 = 0;
-		Vector3 vector = base.transform.position;
+		int attachedBoltCount = 0;
+		Vector3 casterPosition = base.transform.position;
 		// Counts bolts currently holding a target. The count is not raised by attachments made in
 		// the loop below, so one pass can attach more than the remaining room.
-		foreach (FlyingMageSkill4_MagnetLightningBolt magnetLightningBolt in magnetLightningBoltsList)
+		foreach (FlyingMageSkill4_MagnetLightningBolt bolt in magnetLightningBoltsList)
 		{
-			if (magnetLightningBolt.activeLightningBolt != null && magnetLightningBolt.attachTarget != null)
+			if (bolt.activeLightningBolt != null && bolt.attachTarget != null)
 			{
-				num2++;
+				attachedBoltCount++;
 			}
 		}
-		Monster[] array = gameScene.enemyTeam.ToArray();
-		foreach (Monster monster in array)
+		Monster[] enemies = gameScene.enemyTeam.ToArray();
+		foreach (Monster monster in enemies)
 		{
-			bool flag = enemiesHitArray.Contains(monster.uniqueID);
+			bool alreadyHit = enemiesHitArray.Contains(monster.uniqueID);
 			// An enemy in range first gets a bolt if there is room; only enemies already holding a
 			// bolt take half damage, so damage starts one frame after attachment.
-			if (Extensions.ReturnXZLengthFromVectors(vector, monster.getLocationFromPhysicsBodyCenter()) < skillRadius)
+			if (Extensions.ReturnXZLengthFromVectors(casterPosition, monster.getLocationFromPhysicsBodyCenter()) < skillRadius)
 			{
-				bool flag2 = doesTargetHaveLightningBoltAttached(monster);
-				if (!flag2)
+				bool hasBolt = doesTargetHaveLightningBoltAttached(monster);
+				if (!hasBolt)
 				{
-					if (num2 < currentMagnetBoltsLimit)
+					if (attachedBoltCount < currentMagnetBoltsLimit)
 					{
 						setAttachMagnetLightningToTarget(monster, doAttach: true);
 					}
 				}
-				else if (!flag)
+				else if (!alreadyHit)
 				{
 					enemiesHitArray.Add(monster.uniqueID);
-					bool flag3 = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, num);
-					if (flag3)
+					bool isStillAlive = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, boltDamage);
+					if (isStillAlive)
 					{
 						// Knockback strength follows the mash bars; bars 2 falls through to the
 						// default knockback.
@@ -241,10 +241,10 @@ public class FlyingMageSkill4 : PlayerSkill
 						// A hit that did not land releases the bolt from that enemy.
 						setAttachMagnetLightningToTarget(monster, doAttach: false);
 					}
-					GameObject gameObject = UnityEngine.Object.Instantiate(hitVFX);
-					Vector3 locationFromPhysicsBodyCenter = monster.getLocationFromPhysicsBodyCenter();
-					locationFromPhysicsBodyCenter.y = gameScene.getGroundHeightFromLocation(locationFromPhysicsBodyCenter);
-					gameObject.transform.position = locationFromPhysicsBodyCenter;
+					GameObject hitEffect = UnityEngine.Object.Instantiate(hitVFX);
+					Vector3 effectPosition = monster.getLocationFromPhysicsBodyCenter();
+					effectPosition.y = gameScene.getGroundHeightFromLocation(effectPosition);
+					hitEffect.transform.position = effectPosition;
 					gameScene.playerCamera.activateAttackHitShake();
 					removeMonsterFromArrayAfterDuration(monster.uniqueID, currentDmgInterval);
 				}
@@ -276,8 +276,8 @@ public class FlyingMageSkill4 : PlayerSkill
 		}
 		// Each beam hit deals a quarter of the damage stored when the skill was prepared.
 		int damageAmount = atkDamage / 4;
-		bool flag = gPlyr.sufferDamageFromGamePlayer(skillOwnerPlayer, damageAmount);
-		if (flag)
+		bool isStillAlive = gPlyr.sufferDamageFromGamePlayer(skillOwnerPlayer, damageAmount);
+		if (isStillAlive)
 		{
 			// A stronger knockback is used only when all three rings fire together.
 			if (usingAllEnergyBeams)
@@ -299,39 +299,38 @@ public class FlyingMageSkill4 : PlayerSkill
 	/// </summary>
 	public void Skill4_ActivateEnergyBeamRing(int ringNum)
 	{
-		float num = 0.5f;
-		float num2 = maxSkillRadius / 4f;
-		int num3 = 5;
-		float num4 = 1f;
-		float num5 = 0f;
+		float ringRadius = maxSkillRadius / 4f;
+		int beamCount = 5;
+		float beamScale = 1f;
+		float angleOffsetDegrees = 0f;
 		switch (ringNum)
 		{
 		case 2:
-			num2 = maxSkillRadius / 2f;
-			num3 = 6;
-			num4 = 1.2f;
-			num5 = 25f;
+			ringRadius = maxSkillRadius / 2f;
+			beamCount = 6;
+			beamScale = 1.2f;
+			angleOffsetDegrees = 25f;
 			break;
 		case 3:
-			num2 = maxSkillRadius / 1.3f;
-			num3 = 10;
-			num4 = 2f;
-			num5 = 360f / (float)num3 / 2f;
+			ringRadius = maxSkillRadius / 1.3f;
+			beamCount = 10;
+			beamScale = 2f;
+			angleOffsetDegrees = 360f / (float)beamCount / 2f;
 			break;
 		}
-		Vector3 locationFromPhysicsBodyCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
-		for (int i = 0; i < num3; i++)
+		Vector3 playerCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
+		for (int i = 0; i < beamCount; i++)
 		{
 			// Integer division: 360 / 6 = 60, but 360 / 7 would give 51, so beam counts that do
 			// not divide 360 leave a gap.
-			float num6 = 360 / num3 * i;
-			num6 = (num6 + num5) * ((float)Math.PI / 180f);
-			Vector3 vector = new Vector3(locationFromPhysicsBodyCenter.x + Mathf.Sin(num6) * num2, 0f, locationFromPhysicsBodyCenter.z + Mathf.Cos(num6) * num2);
-			vector.y = gameScene.getGroundHeightFromLocation(vector);
-			GameObject gameObject = UnityEngine.Object.Instantiate(groundLightBeamVFX);
-			gameObject.transform.position = vector;
-			gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x * num4, gameObject.transform.localScale.y * num4, gameObject.transform.localScale.z * num4);
-			gameObject.GetComponent<BattleDamageTriggerObject>().callbackOnHit = delegate(GamePlayer hitPlayer)
+			float beamAngle = 360 / beamCount * i;
+			beamAngle = (beamAngle + angleOffsetDegrees) * ((float)Math.PI / 180f);
+			Vector3 beamPosition = new Vector3(playerCenter.x + Mathf.Sin(beamAngle) * ringRadius, 0f, playerCenter.z + Mathf.Cos(beamAngle) * ringRadius);
+			beamPosition.y = gameScene.getGroundHeightFromLocation(beamPosition);
+			GameObject beam = UnityEngine.Object.Instantiate(groundLightBeamVFX);
+			beam.transform.position = beamPosition;
+			beam.transform.localScale = new Vector3(beam.transform.localScale.x * beamScale, beam.transform.localScale.y * beamScale, beam.transform.localScale.z * beamScale);
+			beam.GetComponent<BattleDamageTriggerObject>().callbackOnHit = delegate(GamePlayer hitPlayer)
 			{
 				energyBeamDidHitEnemy(hitPlayer);
 			};
@@ -355,24 +354,24 @@ public class FlyingMageSkill4 : PlayerSkill
 
 	private void pullEnemies()
 	{
-		Vector3 locationFromPhysicsBodyCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
-		float num = 0.5f;
-		float num2 = 0.25f;
-		foreach (Monster item in gameScene.enemyTeam)
+		Vector3 playerCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
+		float pullDistance = 0.5f;
+		float pullDuration = 0.25f;
+		foreach (Monster enemy in gameScene.enemyTeam)
 		{
-			float num3 = Extensions.ReturnXZLengthFromVectors(locationFromPhysicsBodyCenter, item.getLocationFromPhysicsBodyCenter());
+			float enemyDistance = Extensions.ReturnXZLengthFromVectors(playerCenter, enemy.getLocationFromPhysicsBodyCenter());
 			// Only enemies in the band just inside the dome edge (past maxSkillRadius - 1) and out
 			// to 8 units are pulled; closer ones are left where they are.
-			if ((!(num3 > maxSkillRadius - 1f) || !(num3 < 8f)) || item.isImmuneToDamage)
+			if ((!(enemyDistance > maxSkillRadius - 1f) || !(enemyDistance < 8f)) || enemy.isImmuneToDamage)
 			{
 				continue;
 			}
-			Vector3 locationFromPhysicsBodyCenter2 = item.getLocationFromPhysicsBodyCenter();
-			Vector3 vector = locationFromPhysicsBodyCenter - locationFromPhysicsBodyCenter2;
+			Vector3 enemyCenter = enemy.getLocationFromPhysicsBodyCenter();
+			Vector3 pullOffset = playerCenter - enemyCenter;
 			// Each pull moves an enemy 0.5 units toward the player over 0.25 s, repeated every
 			// pullInterval.
-			vector = vector.normalized * num;
-			StartCoroutine(Extensions.MoveCharacterOverTime(item.physicsCharacterController, locationFromPhysicsBodyCenter2, locationFromPhysicsBodyCenter2 + vector, num2));
+			pullOffset = pullOffset.normalized * pullDistance;
+			StartCoroutine(Extensions.MoveCharacterOverTime(enemy.physicsCharacterController, enemyCenter, enemyCenter + pullOffset, pullDuration));
 		}
 	}
 
@@ -382,9 +381,9 @@ public class FlyingMageSkill4 : PlayerSkill
 		if (!(activeSkyLightningBolt != null))
 		{
 			activeSkyLightningBolt = UnityEngine.Object.Instantiate(magnetLightningBoltFromSky);
-			DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript component = activeSkyLightningBolt.GetComponent<DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript>();
-			component.Source = magnetLigtningPointA;
-			component.Destination = magnetLigtningPointB;
+			DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript boltScript = activeSkyLightningBolt.GetComponent<DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript>();
+			boltScript.Source = magnetLigtningPointA;
+			boltScript.Destination = magnetLigtningPointB;
 		}
 	}
 
@@ -405,15 +404,15 @@ public class FlyingMageSkill4 : PlayerSkill
 				}
 				else
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(magnetLightningBolt);
-					DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript component = gameObject.GetComponent<DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript>();
-					component.Source = magnetLigtningPointB;
-					component.Destination = target.gameObject;
-					FlyingMageSkill4_MagnetLightningBolt flyingMageSkill4_MagnetLightningBolt = new FlyingMageSkill4_MagnetLightningBolt();
-					flyingMageSkill4_MagnetLightningBolt.activeLightningBolt = component;
-					flyingMageSkill4_MagnetLightningBolt.targetID = target.uniqueID;
-					flyingMageSkill4_MagnetLightningBolt.attachTarget = target.gameObject;
-					magnetLightningBoltsList.Add(flyingMageSkill4_MagnetLightningBolt);
+					GameObject boltObject = UnityEngine.Object.Instantiate(magnetLightningBolt);
+					DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript boltScript = boltObject.GetComponent<DigitalRuby.ThunderAndLightning.LightningBoltPrefabScript>();
+					boltScript.Source = magnetLigtningPointB;
+					boltScript.Destination = target.gameObject;
+					FlyingMageSkill4_MagnetLightningBolt newBolt = new FlyingMageSkill4_MagnetLightningBolt();
+					newBolt.activeLightningBolt = boltScript;
+					newBolt.targetID = target.uniqueID;
+					newBolt.attachTarget = target.gameObject;
+					magnetLightningBoltsList.Add(newBolt);
 				}
 			}
 			if (activeSkyLightningBolt == null)
@@ -436,9 +435,9 @@ public class FlyingMageSkill4 : PlayerSkill
 	{
 		if (target != null)
 		{
-			foreach (FlyingMageSkill4_MagnetLightningBolt magnetLightningBolt in magnetLightningBoltsList)
+			foreach (FlyingMageSkill4_MagnetLightningBolt bolt in magnetLightningBoltsList)
 			{
-				if (target.uniqueID.Equals(magnetLightningBolt.targetID))
+				if (target.uniqueID.Equals(bolt.targetID))
 				{
 					return true;
 				}
@@ -451,11 +450,11 @@ public class FlyingMageSkill4 : PlayerSkill
 	{
 		if (target != null)
 		{
-			foreach (FlyingMageSkill4_MagnetLightningBolt magnetLightningBolt in magnetLightningBoltsList)
+			foreach (FlyingMageSkill4_MagnetLightningBolt bolt in magnetLightningBoltsList)
 			{
-				if (target.uniqueID.Equals(magnetLightningBolt.targetID))
+				if (target.uniqueID.Equals(bolt.targetID))
 				{
-					return magnetLightningBolt;
+					return bolt;
 				}
 			}
 		}
@@ -464,20 +463,20 @@ public class FlyingMageSkill4 : PlayerSkill
 
 	private FlyingMageSkill4_MagnetLightningBolt getAvailableLightningBolt()
 	{
-		FlyingMageSkill4_MagnetLightningBolt[] array = magnetLightningBoltsList.ToArray();
-		foreach (FlyingMageSkill4_MagnetLightningBolt flyingMageSkill4_MagnetLightningBolt in array)
+		FlyingMageSkill4_MagnetLightningBolt[] bolts = magnetLightningBoltsList.ToArray();
+		foreach (FlyingMageSkill4_MagnetLightningBolt bolt in bolts)
 		{
-			if (flyingMageSkill4_MagnetLightningBolt.activeLightningBolt != null)
+			if (bolt.activeLightningBolt != null)
 			{
-				if (flyingMageSkill4_MagnetLightningBolt.attachTarget == null)
+				if (bolt.attachTarget == null)
 				{
-					return flyingMageSkill4_MagnetLightningBolt;
+					return bolt;
 				}
 				continue;
 			}
 			// Entries whose bolt component is gone are dropped; iterating over a copy allows
 			// removal from the list during the loop.
-			magnetLightningBoltsList.Remove(flyingMageSkill4_MagnetLightningBolt);
+			magnetLightningBoltsList.Remove(bolt);
 		}
 		return null;
 	}
@@ -491,18 +490,18 @@ public class FlyingMageSkill4 : PlayerSkill
 
 	private void clearAllMagnetLightningBolts()
 	{
-		FlyingMageSkill4_MagnetLightningBolt[] array = magnetLightningBoltsList.ToArray();
-		foreach (FlyingMageSkill4_MagnetLightningBolt flyingMageSkill4_MagnetLightningBolt in array)
+		FlyingMageSkill4_MagnetLightningBolt[] bolts = magnetLightningBoltsList.ToArray();
+		foreach (FlyingMageSkill4_MagnetLightningBolt bolt in bolts)
 		{
-			if (flyingMageSkill4_MagnetLightningBolt.activeLightningBolt != null)
+			if (bolt.activeLightningBolt != null)
 			{
-				flyingMageSkill4_MagnetLightningBolt.attachTarget = null;
-				flyingMageSkill4_MagnetLightningBolt.targetID = "Empty";
-				if (flyingMageSkill4_MagnetLightningBolt.activeLightningBolt.gameObject != null)
+				bolt.attachTarget = null;
+				bolt.targetID = "Empty";
+				if (bolt.activeLightningBolt.gameObject != null)
 				{
-					UnityEngine.Object.Destroy(flyingMageSkill4_MagnetLightningBolt.activeLightningBolt.gameObject);
+					UnityEngine.Object.Destroy(bolt.activeLightningBolt.gameObject);
 				}
-				flyingMageSkill4_MagnetLightningBolt.activeLightningBolt = null;
+				bolt.activeLightningBolt = null;
 			}
 		}
 		magnetLightningBoltsList.Clear();
@@ -532,28 +531,26 @@ public class FlyingMageSkill4 : PlayerSkill
 				pullTimer = 0f;
 				pullEnemies();
 			}
-			Vector3 zero = Vector3.zero;
-			zero = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
+			Vector3 stickInput = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
 			if (domeDamageIsActive)
 			{
-				float num = 0.05f;
-				if (zero.x != 0.0 || zero.z != 0.0)
+				float turnRate = 0.05f;
+				if (stickInput.x != 0.0 || stickInput.z != 0.0)
 				{
-					float num2 = num;
 					// 180/PI turns atan2 into the heading in degrees. The halving below then
 					// gives a yaw-only quaternion of (0, sin(h/2), 0, cos(h/2)).
-					float num3 = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
-					if (num3 > 360f)
+					float headingDegrees = 180f / (float)Math.PI * Mathf.Atan2(stickInput.x, stickInput.z) + 360f;
+					if (headingDegrees > 360f)
 					{
-						num3 -= 360f;
+						headingDegrees -= 360f;
 					}
-					float num4 = Mathf.Sin((float)Math.PI / 180f * (num3 / 2f));
-					float num5 = Mathf.Cos((float)Math.PI / 180f * (num3 / 2f));
+					float halfSin = Mathf.Sin((float)Math.PI / 180f * (headingDegrees / 2f));
+					float halfCos = Mathf.Cos((float)Math.PI / 180f * (headingDegrees / 2f));
 					Quaternion from = skillOwnerPlayer.transform.rotation;
-					Quaternion to = new Quaternion(0f, num4, 0f, num5);
+					Quaternion to = new Quaternion(0f, halfSin, 0f, halfCos);
 					// A small slerp factor of 0.05 per frame means the dome steers slowly toward
 					// the stick direction.
-					skillOwnerPlayer.transform.rotation = Quaternion.Slerp(from, to, num2);
+					skillOwnerPlayer.transform.rotation = Quaternion.Slerp(from, to, turnRate);
 				}
 			}
 			// Maps filled mash bars to levels 0 to 5; a filled count of 3 still gives level 2.
