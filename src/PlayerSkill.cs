@@ -54,11 +54,11 @@ public class PlayerSkill : MonoBehaviour
 	public virtual void prepareSkillForActivation()
 	{
 		skillOwnerPlayer.currentPlayerState = PlayerState.kPlayerStateUsingSkill;
-		float num = skillOwnerPlayer.characterInfoSave.getPlayerTotalAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDamage);
-		float num2 = skillInfo.damagePercent;
+		float totalDamage = skillOwnerPlayer.characterInfoSave.getPlayerTotalAttributeValue(PlayerAttributeType.kPlayerAttributeTypeDamage);
+		float damagePercent = skillInfo.damagePercent;
 		// Damage is the total damage attribute scaled by the skill percent and truncated; 150 at
 		// 120% gives 180.
-		damage = (int)(num * num2 / 100f);
+		damage = (int)(totalDamage * damagePercent / 100f);
 	}
 
 	public virtual void activateSkill()
@@ -96,20 +96,19 @@ public class PlayerSkill : MonoBehaviour
 
 	public void UpdatePlayerRotationToJoystickWithLerp(float lerp)
 	{
-		Vector3 zero = Vector3.zero;
-		zero = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
+		Vector3 stickInput = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
 		// With a centered stick the rotation is left unchanged.
-		if (zero.x != 0.0 || zero.z != 0.0)
+		if (stickInput.x != 0.0 || stickInput.z != 0.0)
 		{
-			float num = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
-			if (num > 360f)
+			float headingDegrees = 180f / (float)Math.PI * Mathf.Atan2(stickInput.x, stickInput.z) + 360f;
+			if (headingDegrees > 360f)
 			{
-				num -= 360f;
+				headingDegrees -= 360f;
 			}
-			float num2 = Mathf.Sin((float)Math.PI / 180f * (num / 2f));
-			float num3 = Mathf.Cos((float)Math.PI / 180f * (num / 2f));
+			float halfSin = Mathf.Sin((float)Math.PI / 180f * (headingDegrees / 2f));
+			float halfCos = Mathf.Cos((float)Math.PI / 180f * (headingDegrees / 2f));
 			Quaternion from = skillOwnerPlayer.transform.rotation;
-			Quaternion to = new Quaternion(0f, num2, 0f, num3);
+			Quaternion to = new Quaternion(0f, halfSin, 0f, halfCos);
 			skillOwnerPlayer.transform.rotation = Quaternion.Slerp(from, to, lerp);
 		}
 	}

@@ -61,38 +61,37 @@ public class QuickDashSkill : PlayerSkill
 		skillOwnerPlayer.enablePhysicsCollisionsWithMonsters(false);
 		updatePlayerRotation();
 		float dist = dashDistance;
-		float y = skillOwnerPlayer.transform.rotation.eulerAngles.y;
+		float facingDegrees = skillOwnerPlayer.transform.rotation.eulerAngles.y;
 		Vector3 locationFromPhysicsBodyCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
 		float groundHeightFromLocation = gameScene.getGroundHeightFromLocation(locationFromPhysicsBodyCenter);
 		// Target point along the facing direction at ground height; the defaults give 4.5 units.
-		Vector3 vector = new Vector3(locationFromPhysicsBodyCenter.x + Mathf.Sin((float)Math.PI / 180f * y) * dist, groundHeightFromLocation, locationFromPhysicsBodyCenter.z + Mathf.Cos((float)Math.PI / 180f * y) * dist);
-		float num = dashSpeed;
+		Vector3 dashTarget = new Vector3(locationFromPhysicsBodyCenter.x + Mathf.Sin((float)Math.PI / 180f * facingDegrees) * dist, groundHeightFromLocation, locationFromPhysicsBodyCenter.z + Mathf.Cos((float)Math.PI / 180f * facingDegrees) * dist);
 		// Duration is distance / speed, e.g. 4.5 / 30 = 0.15 s; the end VFX call is timed to match
 		// it.
-		float num2 = dist / num;
-		StartCoroutine(Extensions.MoveCharacterOverTime(skillOwnerPlayer.physicsCharacterController, locationFromPhysicsBodyCenter, vector, num2));
-		StartCoroutine(Extensions.DelayWithDurationAndCallback(num2, delegate
+		float dashDuration = dist / dashSpeed;
+		StartCoroutine(Extensions.MoveCharacterOverTime(skillOwnerPlayer.physicsCharacterController, locationFromPhysicsBodyCenter, dashTarget, dashDuration));
+		StartCoroutine(Extensions.DelayWithDurationAndCallback(dashDuration, delegate
 		{
 			FinishDashVFX();
 		}));
 		if (dashWarpTrailVFXPrefab != null && enableDistortionVFX)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(dashWarpTrailVFXPrefab);
-			gameObject.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+			GameObject warpTrail = UnityEngine.Object.Instantiate(dashWarpTrailVFXPrefab);
+			warpTrail.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
+			warpTrail.transform.localPosition = Vector3.zero;
+			warpTrail.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		}
 		else if (dashTrailVFXPrefab != null)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(dashTrailVFXPrefab);
-			gameObject2.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
-			gameObject2.transform.localPosition = Vector3.zero;
-			gameObject2.transform.localRotation = Quaternion.Euler(Vector3.zero);
+			GameObject dashTrail = UnityEngine.Object.Instantiate(dashTrailVFXPrefab);
+			dashTrail.transform.SetParent(skillOwnerPlayer.transform, worldPositionStays: true);
+			dashTrail.transform.localPosition = Vector3.zero;
+			dashTrail.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		}
 		if (dashStartVFXPrefab != null)
 		{
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(dashStartVFXPrefab);
-			gameObject3.transform.position = locationFromPhysicsBodyCenter;
+			GameObject dashStartVFX = UnityEngine.Object.Instantiate(dashStartVFXPrefab);
+			dashStartVFX.transform.position = locationFromPhysicsBodyCenter;
 		}
 		// Contact damage during the dash is enabled only under this condition.
 		if (Global.userHasPremiumTitle)
@@ -124,18 +123,17 @@ public class QuickDashSkill : PlayerSkill
 
 	private void updatePlayerRotation()
 	{
-		Vector3 zero = Vector3.zero;
-		zero = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
-		if (zero.x != 0.0 || zero.z != 0.0)
+		Vector3 stickInput = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), 0f, CnControls.CnInputManager.GetAxis("Vertical"));
+		if (stickInput.x != 0.0 || stickInput.z != 0.0)
 		{
-			float num = 180f / (float)Math.PI * Mathf.Atan2(zero.x, zero.z) + 360f;
-			if (num > 360f)
+			float headingDegrees = 180f / (float)Math.PI * Mathf.Atan2(stickInput.x, stickInput.z) + 360f;
+			if (headingDegrees > 360f)
 			{
-				num -= 360f;
+				headingDegrees -= 360f;
 			}
-			float num2 = Mathf.Sin((float)Math.PI / 180f * (num / 2f));
-			float num3 = Mathf.Cos((float)Math.PI / 180f * (num / 2f));
-			skillOwnerPlayer.transform.rotation = new Quaternion(0f, num2, 0f, num3);
+			float halfSin = Mathf.Sin((float)Math.PI / 180f * (headingDegrees / 2f));
+			float halfCos = Mathf.Cos((float)Math.PI / 180f * (headingDegrees / 2f));
+			skillOwnerPlayer.transform.rotation = new Quaternion(0f, halfSin, 0f, halfCos);
 		}
 	}
 
@@ -144,8 +142,8 @@ public class QuickDashSkill : PlayerSkill
 		Vector3 locationFromPhysicsBodyCenter = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
 		if (dashEndVFXPrefab != null && enableDistortionVFX)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(dashEndVFXPrefab);
-			gameObject.transform.position = locationFromPhysicsBodyCenter;
+			GameObject dashEndVFX = UnityEngine.Object.Instantiate(dashEndVFXPrefab);
+			dashEndVFX.transform.position = locationFromPhysicsBodyCenter;
 		}
 		isDashingForDamage = false;
 	}
@@ -154,18 +152,18 @@ public class QuickDashSkill : PlayerSkill
 	{
 		if (isDashingForDamage)
 		{
-			Monster[] array = gameScene.enemyTeam.ToArray();
-			foreach (Monster monster in array)
+			Monster[] enemies = gameScene.enemyTeam.ToArray();
+			foreach (Monster monster in enemies)
 			{
-				bool flag = enemiesHitArray.Contains(monster.uniqueID);
+				bool alreadyHit = enemiesHitArray.Contains(monster.uniqueID);
 				// Anyone within 2 units on the XZ plane is hit once per dash, since the hit list
 				// clears only when the skill finishes.
-				if (!flag && Extensions.ReturnXZLengthFromVectors(skillOwnerPlayer.getLocationFromPhysicsBodyCenter(), monster.getLocationFromPhysicsBodyCenter()) < 2f && !monster.isImmuneToDamage)
+				if (!alreadyHit && Extensions.ReturnXZLengthFromVectors(skillOwnerPlayer.getLocationFromPhysicsBodyCenter(), monster.getLocationFromPhysicsBodyCenter()) < 2f && !monster.isImmuneToDamage)
 				{
 					enemiesHitArray.Add(monster.uniqueID);
 					gameScene.playerCamera.activateAttackHitShake();
-					bool flag2 = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, damage);
-					if (flag2)
+					bool isStillAlive = monster.sufferDamageFromGamePlayer(skillOwnerPlayer, damage);
+					if (isStillAlive)
 					{
 						monster.activateKnockBack(GamePlayerKnockBackType.kKnockBackTypeDefault, 0f);
 					}
