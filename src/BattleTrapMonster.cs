@@ -476,7 +476,7 @@ public class BattleTrapMonster : BattleTrap {
 
 		// Degrees to radians. Distances are measured from a point 1 unit along the monster's
 		// facing, so ties between players favour the one in front.
-		float angle = 0.0174532924f * transform.rotation.eulerAngles.y;
+		float angle = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 		float backPosDist = 1f;
 		Vector3 behindPos = new Vector3(transform.position.x + Mathf.Sin(angle) * backPosDist, 0f, transform.position.z + Mathf.Cos(angle) * backPosDist);
 		

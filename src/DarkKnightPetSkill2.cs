@@ -24,7 +24,7 @@ public class DarkKnightPetSkill2 : PetPlayerSkill {
 
 	public void Skill2_ActivateAttackSpinVFX() {
 		
-		float radian = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float radian = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 
 		float offZ = 0.5f;
 
@@ -72,7 +72,7 @@ public class DarkKnightPetSkill2 : PetPlayerSkill {
 		SlashTrailVFXGenerator vfxGenerator = this.GetComponent<SlashTrailVFXGenerator> ();
 		vfxGenerator.activateSlashTrailVFXFromPresetNum (2);
 
-		float radian = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float radian = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 
 		float offZ = 1.8f;
 

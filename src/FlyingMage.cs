@@ -266,7 +266,7 @@ public class FlyingMage : MainPlayerCharacter {
 	public override void checkIfHitEnemyWithComboAttackNumber(int atkNumber){
 
 		//to estimate the attack range for all combo
-		float angleInRad = (0.0174532925f * this.transform.rotation.eulerAngles.y);
+		float angleInRad = (Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y);
 		float detectionRadius = 1.3f;
 		float detectionMargin = 1.75f;
 		// Attack 4 checks a point 1.0 ahead with a 2.25 margin, a wider circle closer to the mage
@@ -412,8 +412,8 @@ public class FlyingMage : MainPlayerCharacter {
 						xyAngleForActual -= 360;
 					}
 					
-					float sinYaw = Mathf.Sin(0.5f*(0.0174532925f*xyAngleForActual));
-					float cosYaw = Mathf.Cos(0.5f*(0.0174532925f*xyAngleForActual));
+					float sinYaw = Mathf.Sin(0.5f*(Mathf.Deg2Rad*xyAngleForActual));
+					float cosYaw = Mathf.Cos(0.5f*(Mathf.Deg2Rad*xyAngleForActual));
 					
 					Quaternion orGet = this.transform.rotation;
 					Quaternion newOrGet = new Quaternion(0, sinYaw, 0, cosYaw);

@@ -106,7 +106,7 @@ public class LavaLeaperPet : PetGamePlayer {
         if (!this.targetPlayer) { return; }
 
         // Converts degrees to radians.
-        float rotY = 0.0174532925f * this.transform.rotation.eulerAngles.y;
+        float rotY = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
         float dist = 1.5f; //determines location of hit radar
         float hitRange = 2.0f; //determines range of hit radar
 

@@ -50,7 +50,7 @@ public class MBT_Eater : MonsterBattleTrap
 			return;
 		}
 
-		float ang = 0.017453292f * transform.rotation.eulerAngles.y;
+		float ang = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 
 		float attackOffsetDistance = 0f;
 		float targetAttackWithinRange = 1.5f;

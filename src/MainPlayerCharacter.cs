@@ -799,9 +799,9 @@ public class MainPlayerCharacter : GamePlayer
     public virtual Monster findMonsterToAutoTarget()
     {
         Monster retMonster = null;
-        // 0.017453292 is pi/180, which turns degrees to radians. The look point is 1.2 units ahead
+        // Mathf.Deg2Rad (pi/180) turns degrees to radians. The look point is 1.2 units ahead
         // of the player on XZ, and monsters within 2.5 of that point can be picked.
-        float rotationRads = 0.017453292f * transform.rotation.eulerAngles.y;
+        float rotationRads = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
         float targetRange = 1.2f;
         float targetRad = 2.5f;
 
@@ -864,7 +864,7 @@ public class MainPlayerCharacter : GamePlayer
             if(input.x != 0 || input.z != 0)
                 lookRotYVal = inputRotYVal; //if no target and theres input be sure to move in the direction of input
 
-            Vector3 actualPlayerLook = new Vector3(transform.position.x + Mathf.Sin(0.017453292f * lookRotYVal) * 1f, 0.0f, transform.position.z+ Mathf.Cos(0.017453292f * lookRotYVal) * 1f);
+            Vector3 actualPlayerLook = new Vector3(transform.position.x + Mathf.Sin(Mathf.Deg2Rad * lookRotYVal) * 1f, 0.0f, transform.position.z+ Mathf.Cos(Mathf.Deg2Rad * lookRotYVal) * 1f);
 
             AttackableObject targetObject = null;
             // Unlike the monster search, only the first match is checked against the 2-unit
@@ -900,8 +900,8 @@ public class MainPlayerCharacter : GamePlayer
 
         // Builds a quaternion for a pure yaw by hand, as (0, sin(a/2), 0, cos(a/2)) with a in
         // degrees turned to radians. For example, 90 degrees gives (0, 0.7071, 0, 0.7071).
-        float newLookRotYVal = Mathf.Sin(0.017453292f * (lookRotYVal / 2));
-        float newLookRotXVal = Mathf.Cos(0.017453292f * (lookRotYVal / 2));
+        float newLookRotYVal = Mathf.Sin(Mathf.Deg2Rad * (lookRotYVal / 2));
+        float newLookRotXVal = Mathf.Cos(Mathf.Deg2Rad * (lookRotYVal / 2));
 
         transform.rotation = new Quaternion(0, newLookRotYVal, 0, newLookRotXVal);
 

@@ -1031,10 +1031,10 @@ public class Monster : GamePlayer
             }
 
             for (int i = 0; i < (int)(360f/inc); i++) {
-                Vector3 potDesiredLoc = new Vector3(targetLoc.x + (Mathf.Sin((angle) * 0.0174532925f) 
+                Vector3 potDesiredLoc = new Vector3(targetLoc.x + (Mathf.Sin((angle) * Mathf.Deg2Rad) 
                                                                    * distanceToCheckForAtkLocs),
                                                     targetLoc.y,
-                                                    targetLoc.z + (Mathf.Cos((angle) * 0.0174532925f) 
+                                                    targetLoc.z + (Mathf.Cos((angle) * Mathf.Deg2Rad) 
                                                                    * distanceToCheckForAtkLocs));
 
                 // Check whether there is room for monster within target marked location

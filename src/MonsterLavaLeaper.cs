@@ -64,10 +64,10 @@ public class MonsterLavaLeaper : Monster
 		
 		if (this.isTargetPlayerAttackable ()) {
 
-			// 0.017453292 converts degrees to radians; sin gives the x step and cos the z step, so
+			// Mathf.Deg2Rad converts degrees to radians; sin gives the x step and cos the z step, so
 			// a yaw of 0 points along +z. Example: yaw 90 with distance 1.2 puts the test point
 			// 1.2 units along +x.
-			float angleInRadians = 0.017453292f * this.transform.localRotation.eulerAngles.y;
+			float angleInRadians = Mathf.Deg2Rad * this.transform.localRotation.eulerAngles.y;
 			float midTestingAtkPosDist = 1.2f;
 			float distSqVal = 2.2f;
 
@@ -165,7 +165,7 @@ public class MonsterLavaLeaper : Monster
 
 		this.activeGroundFireSmashVFX = GameObject.Instantiate ( this.groundFireSmashVFX );
 
-		float angleInRadians = this.transform.localRotation.eulerAngles.y * 0.017453292f;
+		float angleInRadians = this.transform.localRotation.eulerAngles.y * Mathf.Deg2Rad;
 		float midAtkOffset = 1.5f;
 
 		// Uses localPosition, unlike the hit test, which uses world position; the two agree only

@@ -100,7 +100,7 @@ public class MonsterMagicTortoise : Monster
 			return;
 		}
 
-		float angleInRadians = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float angleInRadians = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 		float midTestingAtkPosDist = 1.0f;
 		float distVal = 1.75f;
 		if (atkNumber == 2) {
@@ -184,7 +184,7 @@ public class MonsterMagicTortoise : Monster
 
 		float flySpeed = 10.0f;
 		float atkDurationVal = 1.0f;
-		float angleInRadians = this.transform.rotation.eulerAngles.y * 0.017453292f;
+		float angleInRadians = this.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 
 		Vector3 atkPosition = this.getLocationFromPhysicsBodyCenter();
 		int projCount = 1;
@@ -196,10 +196,10 @@ public class MonsterMagicTortoise : Monster
 			if (i == 1) {
 				// Shots 1 and 2 spread 25 degrees to either side of the facing direction; shot 0
 				// goes straight ahead.
-				angleOffset = -25.0f * 0.017453292f;
+				angleOffset = -25.0f * Mathf.Deg2Rad;
 			}
 			if (i == 2) {
-				angleOffset = 25.0f * 0.017453292f;
+				angleOffset = 25.0f * Mathf.Deg2Rad;
 			}
 
 			Vector3 startPosition = new Vector3 ( atkPosition.x + (Mathf.Sin (angleInRadians + angleOffset) * 0.5f), 1.0f,
@@ -244,7 +244,7 @@ public class MonsterMagicTortoise : Monster
 			if (this.monsterVersion == 2) {
 				// Version 2 places three strikes 120 degrees apart on a 1.2 unit ring around the
 				// marked spot, so the centre itself is not struck.
-				float angleInRadians = (float)i * 120.0f * 0.017453292f;
+				float angleInRadians = (float)i * 120.0f * Mathf.Deg2Rad;
 				float offDist = 1.2f;
 				strikePos = new Vector3 ( this.lightningStrikesAtkLoc.x + (Mathf.Sin ( angleInRadians ) * offDist), this.lightningStrikesAtkLoc.y,
 					this.lightningStrikesAtkLoc.z + (Mathf.Cos ( angleInRadians ) * offDist) );

@@ -69,7 +69,7 @@ public class MonsterManticore : Monster
 			return;
 		}
 
-		float angleInRadians = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float angleInRadians = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 		float midTestingAtkPosDist = 1.0f;
 		float distVal = 1.75f;
 		if (atkNumber == 2) {

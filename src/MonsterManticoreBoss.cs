@@ -146,9 +146,9 @@ public class MonsterManticoreBoss : MonsterBoss
         }
 
         Vector3 atkLoc = Vector3.zero;
-        // 0.017453292 is pi/180, so this turns the yaw in degrees into radians; sin gives the X
+        // Mathf.Deg2Rad (pi/180) turns the yaw in degrees into radians; sin gives the X
         // offset and cos the Z offset of a point straight ahead.
-        float angY = 0.017453292f * ( transform.rotation.eulerAngles.y );
+        float angY = Mathf.Deg2Rad * ( transform.rotation.eulerAngles.y );
         float atkLocationOffsetRadius = 2.2f;
         float atkRadius = 2.8f;
 
@@ -268,7 +268,7 @@ public class MonsterManticoreBoss : MonsterBoss
         // version used.
         int vfxIdx = monsterVersion - 1;
 
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float vfxOffsetRadius = 2.2f;
         Vector3 vfxLoc = new Vector3(transform.position.x + Mathf.Sin(angY) * vfxOffsetRadius, 0, transform.position.z + Mathf.Cos(angY) * vfxOffsetRadius);
         vfxLoc.y = gameScene.getGroundHeightFromLocation(vfxLoc);
@@ -282,7 +282,7 @@ public class MonsterManticoreBoss : MonsterBoss
 
     public void activateShieldVFX()
     {
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float shieldOffsetRadius = 1.25f;
         Vector3 shieldLoc = new Vector3(transform.position.x + Mathf.Sin(angY) * shieldOffsetRadius, 0, transform.position.z + Mathf.Cos(angY) * shieldOffsetRadius);
         shieldLoc.y = gameScene.getGroundHeightFromLocation(shieldLoc);
@@ -321,7 +321,7 @@ public class MonsterManticoreBoss : MonsterBoss
         // update.
         if (activeShieldVFX != null)
         {
-            float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+            float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
             float shieldOffsetRadius = 1.25f;
             Vector3 shieldLoc = new Vector3(transform.position.x + Mathf.Sin(angY) * shieldOffsetRadius, 0, transform.position.z + Mathf.Cos(angY) * shieldOffsetRadius);
             shieldLoc.y = gameScene.getGroundHeightFromLocation(shieldLoc) + 1.5f;

@@ -60,7 +60,7 @@ public class MonsterMinataur : Monster
 			return;
 		}
 
-		float angleInRadians = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float angleInRadians = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 		float midTestingAtkPosDist = 1.0f;
 		float distVal = 1.75f;
 		if (atkNumber == 2) {
@@ -126,7 +126,7 @@ public class MonsterMinataur : Monster
 		}
 			
 		this.isAllowedToRotate = false;
-		float angleInRadians = this.transform.rotation.eulerAngles.y * 0.017453292f;
+		float angleInRadians = this.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 		Vector3 atkPosition = this.getLocationFromPhysicsBodyCenter();
 		atkPosition = new Vector3 ( atkPosition.x + (Mathf.Sin (angleInRadians) * 1.8f), 0.0f,
 				atkPosition.z + (Mathf.Cos (angleInRadians) * 1.8f) );
@@ -156,7 +156,7 @@ public class MonsterMinataur : Monster
 		}
 
 		this.isAllowedToRotate = false;
-		float angleInRadians = this.transform.rotation.eulerAngles.y * 0.017453292f;
+		float angleInRadians = this.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 		Vector3 bodyCenter = this.getLocationFromPhysicsBodyCenter();
 		Vector3 startPosition = new Vector3 ( bodyCenter.x + (Mathf.Sin (angleInRadians) * 1.0f), 0.0f,
 			bodyCenter.z + (Mathf.Cos (angleInRadians) * 1.0f) );

@@ -192,7 +192,7 @@ public class MonsterMinotaurBoss : MonsterBoss {
         if (!this.isTargetPlayerAttackable()) { return; }
 
         // Check to see if the player was hit
-        float angle = 0.0174532925f * this.transform.rotation.eulerAngles.y;
+        float angle = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
         float originXOffset = 1f;
         float attackRange = 1.75f;
 
@@ -260,7 +260,7 @@ public class MonsterMinotaurBoss : MonsterBoss {
         if (!this.isTargetPlayerAttackable()) { return; }
         this.isAllowedToRotate = false;
 
-        float angle = this.transform.rotation.eulerAngles.y * 0.0174532925f;
+        float angle = this.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         Vector3 originLocation = this.getLocationFromPhysicsBodyCenter();
         // The 1.8 offset and the 2 hit radius are fixed. Boss scale does not change them.
         Vector3 atkOrigin = new Vector3(originLocation.x + Mathf.Sin(angle) * 1.8f, 0f, originLocation.z + Mathf.Cos(angle) * 1.8f);
@@ -290,7 +290,7 @@ public class MonsterMinotaurBoss : MonsterBoss {
         if (!this.isTargetPlayerAttackable()) { return; }
         this.isAllowedToRotate = false;
 
-        float angle = this.transform.rotation.eulerAngles.y * 0.0174532925f;
+        float angle = this.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         Vector3 originLocation = this.getLocationFromPhysicsBodyCenter();
         Vector3 atkOrigin = new Vector3(originLocation.x + Mathf.Sin(angle) * 1f, 0f, originLocation.z + Mathf.Cos(angle) * 1f);
         atkOrigin.y = this.gameScene.getGroundHeightFromLocation(atkOrigin);

@@ -37,7 +37,7 @@ public class MonsterTiger : Monster {
 			return;
 		}
 
-		float angleInRadians = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float angleInRadians = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 		float midTestingAtkPosDist = 1.0f;
 		float distVal = 1.75f;
 		// Attack 2 tests a point 1.2 ahead with a 1.2 radius, reaching up to 2.4 units; attack 1

@@ -27,7 +27,7 @@ public class MonsterVultureBoss : MonsterBoss
         }
 
         Vector3 atkLoc = Vector3.zero;
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float atkLocationOffsetRadius = 5f;
         float atkRadius = 1.6f;
 
@@ -102,7 +102,7 @@ public class MonsterVultureBoss : MonsterBoss
 
     public void activateAttack1TestVFX()
     {
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float atkLocationOffsetRadius = 1f;
         Vector3 vfxLoc = new Vector3(transform.position.x + Mathf.Sin(angY) * atkLocationOffsetRadius, 0, transform.position.z + Mathf.Cos(angY) * atkLocationOffsetRadius);
         vfxLoc.y = gameScene.getGroundHeightFromLocation(vfxLoc);

@@ -123,7 +123,7 @@ public class MonsterWolfBoss : MonsterBoss
         }
 
         Vector3 atkLoc = Vector3.zero;
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float atkLocationOffsetRadius = 2f;
         float atkRadius = 1.6f;
 
@@ -197,7 +197,7 @@ public class MonsterWolfBoss : MonsterBoss
         if (targetAttackNumber == 2)
         {
             Vector3 vfxLoc = getLocationFromPhysicsBodyCenter();
-            float angY = 0.017453292f * (transform.eulerAngles.y);
+            float angY = Mathf.Deg2Rad * (transform.eulerAngles.y);
             float mag = Extensions.ReturnXZLengthFromVectors(vfxLoc, targetPlayer.getLocationFromPhysicsBodyCenter());
             // The leap length is the distance to the player, capped at 5, along the boss's facing;
             // e.g. a player 8 away gives a landing spot 5 ahead.
@@ -231,7 +231,7 @@ public class MonsterWolfBoss : MonsterBoss
 
     public void activateWolfJumpBlastAtk()
     {
-        float angY = 0.017453292f * (transform.rotation.eulerAngles.y);
+        float angY = Mathf.Deg2Rad * (transform.rotation.eulerAngles.y);
         float atkLocationOffsetRadius = 0.3f;
         Vector3 vfxLoc = new Vector3(transform.position.x + Mathf.Sin(angY) * atkLocationOffsetRadius, 0, transform.position.z + Mathf.Cos(angY) * atkLocationOffsetRadius);
         vfxLoc.y = gameScene.getGroundHeightFromLocation(vfxLoc);

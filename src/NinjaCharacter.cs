@@ -119,7 +119,7 @@ public class NinjaCharacter : MainPlayerCharacter
 	{
 		// Converts degrees to radians (pi/180), so Sin/Cos give the facing direction on the XZ
 		// plane.
-		float ang = 0.017453292f * transform.rotation.eulerAngles.y;
+		float ang = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 
 		float attackOffsetDistance = 1.3f;
 		float targetAttackWithinRange = 1.75f;

@@ -496,9 +496,9 @@ public class PetGamePlayer : GamePlayer {
 				
 				// The angle is in degrees and converted to radians. Sin gives the X offset and Cos
 				// gives the Z offset, so 0 degrees points along +Z.
-				Vector3 newLocation = new Vector3(pLocation2.x + Mathf.Sin(deg * 0.017453292f) * startingDistance,
+				Vector3 newLocation = new Vector3(pLocation2.x + Mathf.Sin(deg * Mathf.Deg2Rad) * startingDistance,
 				                                  pLocation2.y,
-				                                  pLocation2.z + Mathf.Cos(deg * 0.017453292f) * startingDistance	);
+				                                  pLocation2.z + Mathf.Cos(deg * Mathf.Deg2Rad) * startingDistance	);
 				
 				float offset = physicsMyBodyRadius;
 				
@@ -591,7 +591,7 @@ public class PetGamePlayer : GamePlayer {
 		// Distance is measured from a point one unit ahead of the pet, along the way it faces, so
 		// enemies in front win ties over those behind.
 		float rotY = transform.rotation.eulerAngles.y;
-		float deg = 0.017453292f * rotY;
+		float deg = Mathf.Deg2Rad * rotY;
 		float separatingDistance = 1.0f;
 		Vector3 newLoc = new Vector3(transform.position.x + Mathf.Sin(deg) * separatingDistance,
 		                             0,

@@ -115,7 +115,7 @@ public class PetHydraSnake : PetGamePlayer {
 		// The hit test centers 1.5 units ahead of the snake's facing. The target's transform must
 		// lie within 2.0 of that point.
 		float rotY = transform.rotation.eulerAngles.y;
-		float deg = 0.017453292f * rotY;
+		float deg = Mathf.Deg2Rad * rotY;
 		float separatingDistance = 1.5f;
 		float hitDistance = 2.0f;
 		

@@ -142,7 +142,7 @@ public class PetWolf : PetGamePlayer {
 			return;
 		
 		// 0.017453292 is degrees to radians, the same as Mathf.Deg2Rad.
-		float myAngle = 0.017453292f * this.transform.rotation.eulerAngles.y;
+		float myAngle = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 
 		float offZ = 1.5f;
 		float offX = 2f;

@@ -59,7 +59,7 @@ public class RogueAssassin : MainPlayerCharacter
 
 			float atkProjectileDur = 1.20f;
 
-			float ang = transform.rotation.eulerAngles.y * 0.017453292f;
+			float ang = transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 			Vector3 loc = getLocationFromPhysicsBodyCenter ();
 			// The Y value is a placeholder that is replaced on the next line by ground height plus
 			// 0.92.
@@ -111,7 +111,7 @@ public class RogueAssassin : MainPlayerCharacter
 
 	public override void checkIfHitEnemyWithComboAttackNumber(int atkNumber)
 	{
-		float ang = 0.017453292f * transform.rotation.eulerAngles.y;
+		float ang = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 
 		float attackOffsetDistance = 1.2f;
 		float targetAttackWithinRange = 1.75f;
@@ -179,7 +179,7 @@ public class RogueAssassin : MainPlayerCharacter
 	public void activateComboAtk1Movement(int strikeNum)
 	{
 		Vector3 loc = getLocationFromPhysicsBodyCenter();
-		float ang = transform.rotation.eulerAngles.y * 0.017453292f;
+		float ang = transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 
 		float moveAmountDis = 0.75f;
 		float atkMoveDur = 0.06f;
@@ -211,7 +211,7 @@ public class RogueAssassin : MainPlayerCharacter
 		// DUMB AUTO TARGET - project hitbox and find monster within...
 		Monster retMonsterTarget = null;
 
-		float ang = 0.017453292f * transform.rotation.eulerAngles.y;
+		float ang = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 
 		float attackOffsetDistance = 2.0f;
 		float targetAttackWithinRange = 2.5f;

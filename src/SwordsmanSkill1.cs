@@ -142,9 +142,9 @@ public class SwordsmanSkill1 : PlayerSkill
 
         float flightRange = 4;
 
-        // Turns degrees to radians with 0.0174532925, which is π/180. The result is a 4-unit
+        // Turns degrees to radians with Mathf.Deg2Rad, which is π/180. The result is a 4-unit
         // vector along the player's facing on the XZ plane.
-        Vector3 flightVector = new Vector3 (Mathf.Sin (skillOwnerPlayer.transform.rotation.eulerAngles.y * 0.0174532925f) * flightRange, 0, Mathf.Cos (skillOwnerPlayer.transform.rotation.eulerAngles.y * 0.0174532925f) * flightRange);
+        Vector3 flightVector = new Vector3 (Mathf.Sin (skillOwnerPlayer.transform.rotation.eulerAngles.y * Mathf.Deg2Rad) * flightRange, 0, Mathf.Cos (skillOwnerPlayer.transform.rotation.eulerAngles.y * Mathf.Deg2Rad) * flightRange);
 
         StartCoroutine (Extensions.MoveTransformToLocWithDur (skillOwnerPlayer.activeWeapon, flightVector, flyingDuration));
 

@@ -206,7 +206,7 @@ public class SwordsmanSkill2 : PlayerSkill
                 move = move.normalized * Time.deltaTime * moveSpd;
                 skillOwnerPlayer.physicsCharacterController.Move (move);
             }else{
-                float angle = skillOwnerPlayer.transform.rotation.eulerAngles.y * 0.0174532925f;
+                float angle = skillOwnerPlayer.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
                 float moveSpd = skillOwnerPlayer.movementSpeed / 2f;
 
                 move = new Vector3 (Mathf.Sin(angle),0, Mathf.Cos(angle)) * Time.deltaTime * moveSpd;
@@ -234,8 +234,8 @@ public class SwordsmanSkill2 : PlayerSkill
                 }
                
                 // Builds a rotation around Y from the half-angle sine and cosine of the heading.
-                float quatY = Mathf.Sin (0.0174532925f * (desiredAngle / 2));
-                float quatW = Mathf.Cos (0.0174532925f * (desiredAngle / 2));
+                float quatY = Mathf.Sin (Mathf.Deg2Rad * (desiredAngle / 2));
+                float quatW = Mathf.Cos (Mathf.Deg2Rad * (desiredAngle / 2));
 
                 Quaternion startingRot = skillOwnerPlayer.transform.rotation;
                 Quaternion endingRot = new Quaternion (0, quatY, 0, quatW);

@@ -164,7 +164,7 @@ public class SwordsmanSkill3 : PlayerSkill {
 				distanceToDashOnXZ = Extensions.GetRandomFloatBetween(2.8f, 3.2f);
 				// This is an angle in radians, despite its name. It places the target 120 to 160
 				// degrees round the dome from the owner's side, at radius 2.8 to 3.2.
-				dashDistance = (atan2ToCenOfDome + Extensions.GetRandomFloatBetween(120f, 160f))*0.0174532925f;
+				dashDistance = (atan2ToCenOfDome + Extensions.GetRandomFloatBetween(120f, 160f))*Mathf.Deg2Rad;
 				locToDash = new Vector3(domeLoc.x + Mathf.Sin(dashDistance)*distanceToDashOnXZ, locToDash.y, domeLoc.z + Mathf.Cos(dashDistance)*distanceToDashOnXZ);
 			}
 			
@@ -217,8 +217,8 @@ public class SwordsmanSkill3 : PlayerSkill {
 		Vector3 dirToFace = faceLoc;
 		float rotY = 57.2957795f * Mathf.Atan2(playerLoc.x-dirToFace.x, playerLoc.z-dirToFace.z);
 		rotY += 180; 
-		float distance = Mathf.Sin(0.0174532925f * (rotY / 2));
-		float distance2 = Mathf.Cos(0.0174532925f * (rotY / 2));
+		float distance = Mathf.Sin(Mathf.Deg2Rad * (rotY / 2));
+		float distance2 = Mathf.Cos(Mathf.Deg2Rad * (rotY / 2));
 		transform.rotation = new Quaternion(0, distance, 0, distance2);
 	}
 	

@@ -135,7 +135,7 @@ public class SwordsmanSkill4 : PlayerSkill {
 	
 	
 	public void Skill4_CheckIfAirSpinAttackHitEnemy() {
-		float atan2ToUse = skillOwnerPlayer.transform.rotation.eulerAngles.y * 0.0174532925f;
+		float atan2ToUse = skillOwnerPlayer.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 		float dashDistance = 1.5f;
 		
 		Vector3 locToDash = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
@@ -167,7 +167,7 @@ public class SwordsmanSkill4 : PlayerSkill {
 	
 	public void Skill4_ActivateShockwaveVFX() {
 		GameObject waveObj = GameObject.Instantiate(shockwavePrefab) as GameObject;
-		float atan2ToUse = skillOwnerPlayer.transform.rotation.eulerAngles.y * 0.0174532925f;
+		float atan2ToUse = skillOwnerPlayer.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 		float dashDistance = 1.5f;
 		Vector3 locToDash = skillOwnerPlayer.getLocationFromPhysicsBodyCenter();
 		
@@ -233,8 +233,8 @@ public class SwordsmanSkill4 : PlayerSkill {
 			if(rotY > 360) {
 				rotY -= 360;
 			}
-			float distance = Mathf.Sin(0.0174532925f * (rotY / 2));
-			float distance2 = Mathf.Cos(0.0174532925f * (rotY / 2));
+			float distance = Mathf.Sin(Mathf.Deg2Rad * (rotY / 2));
+			float distance2 = Mathf.Cos(Mathf.Deg2Rad * (rotY / 2));
 			
 			Quaternion startRot = skillOwnerPlayer.transform.rotation;
 			Quaternion endRot = new Quaternion(0, distance, 0, distance2);
