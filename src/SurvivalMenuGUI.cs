@@ -423,8 +423,8 @@ public class SurvivalMenuGUI : BaseMenuGUI {
 		CharacterInformation info = playerInfo;
 
 		// Stones are deducted first, and the reward is paid only if the deduction succeeded.
-		bool flag = info.subtractFromCharacterInformationPropertyWithResult (CharacterInformationProperty.kCharacterInformationPropertyStonesBalance, this.useNumberOfSaphires);
-		if (!flag) {
+		bool stonesWereDeducted = info.subtractFromCharacterInformationPropertyWithResult (CharacterInformationProperty.kCharacterInformationPropertyStonesBalance, this.useNumberOfSaphires);
+		if (!stonesWereDeducted) {
 			notificationBox.activateMessageBoxWithMsg("Insufficient Stones");
 			canStart = false;
 			return;
