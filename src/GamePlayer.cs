@@ -454,15 +454,7 @@ public class GamePlayer : MonoBehaviour
     /// </summary>
     public int getTotalBuffsValueForAttr(PlayerAttributeType attrType)
     {
-		float totalBuff = 0;
-        foreach (PlayerAttribute attrBuff in playerAttributeBuffs)
-        {
-			if(attrBuff.attributeType == attrType)
-			{
-				totalBuff += attrBuff.attributeValue;
-			}
-		}
-		return (int)totalBuff;
+		return (int)getTotalBuffsFloatValueForAttr(attrType);
 	}
 
     private float getTotalBuffsFloatValueForAttr(PlayerAttributeType attrType)
