@@ -139,6 +139,15 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
+	public void ServerRestore_BuildsNothingButTheGameSaveTypes()
+	{
+		GameServerConnect server = CharacterSelectScene.Load().serverConnect;
+		string notAProfile = Convert.ToBase64String(GameUtilities.ObjectToByteArray(new Version(1, 0)));
+		Assert.Throws<System.Runtime.Serialization.SerializationException>(() => server.Download_Success(new[] { "SwordsmanProfile", notAProfile }));
+		Assert.False(File.Exists(ProfileFile("Guest", Blade)));
+	}
+
+	[Fact]
 	public void Login_WithNothingOnServer_OffersToMoveGuestSave_AndMovesIt()
 	{
 		Scenes.SaveProfile(Blade, "Blade01");
